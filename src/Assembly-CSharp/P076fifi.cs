@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class P076fifi : PBaseScene
+{
+    protected LockLayer m_lockLayer;
+    [Header("等待X秒进入下一个场景")]
+	public float m_delayGoToNextScene = 1.0f;
+
+	protected override PageNumber GetPageNum()
+	{
+		return PageNumber.P076fifi;
+	}
+
+	protected override void SuperAwake()
+	{
+		base.SuperAwake();
+	}
+
+	protected override void SuperStart()
+	{
+		base.SuperStart();
+		Common.PlaySoundEffect("P070:vo-fifi-has-bad-breath-can-you-help-her");
+
+        m_lockLayer = WJUtils.InstantiatePrefab("Prefab/LockLayer", mCenter).GetComponent<LockLayer>();
+        m_lockLayer.OnUnLock += OnUnLock;
+        m_lockLayer.OnFrameOut += OnFrameOut;
+        m_lockLayer.m_storeKey = "Fifi's Teeth Care";
+    }
+
+	protected void Update()
+	{
+	}
+
+	protected void OnUnLock(LockLayer sender)
+	{
+		SetSceneTouchEnable(false);
+	}
+
+	protected void OnFrameOut(LockLayer sender)
+	{
+		ChangeScreen(delegate
+		{
+			if (sender.IsUnLocked())
+			{
+				GotoScene("p006_fifi", "LoadingScene");
+			}
+			else
+			{
+				GotoScene(PageNumber.P051, "LoadingScene");
+			}
+		}, m_delayGoToNextScene);
+	}
+
+	public override bool OnHomeButtonClicked(UtilButtonHome sender)
+	{
+		m_lockLayer.OnClickClose(true);
+		return base.OnHomeButtonClicked(sender);
+	}
+}

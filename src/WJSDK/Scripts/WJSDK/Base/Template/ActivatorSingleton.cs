@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+/**
+* 继承自MonoBehaviour的单例
+* Activator构造对象
+* 随场景销毁
+*/
+public class ActivatorSingleton<T> : MonoBehaviour where T : ActivatorSingleton<T>
+{
+	private static T sInstance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (sInstance == null)
+			{
+				sInstance = Activator.CreateInstance<T>();
+			}
+			return sInstance;
+		}
+	}
+}
