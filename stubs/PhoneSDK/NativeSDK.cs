@@ -28,6 +28,7 @@ namespace PhoneSDK
         public static void HideBanner() { Log("banner hidden"); }
         public static bool IsBannerLoaded() { return false; }
         public static void ShowInterstitial(string location) { Log("interstitial " + location + ": no ad loaded"); }
+        public static void CacheInterstitial(string location) { Log("cache interstitial " + location + ": no ad server"); }
         public static bool IsRewardVideoLoaded() { return false; }
 
         // the video never plays to its end: onFinished is never called
@@ -72,7 +73,7 @@ namespace PhoneSDK
 
         // ---- more games, Game Center, analytics, exit
         public static bool IsMoreGameAvailable() { return NetworkAnswer; }
-        public static void ShowMoreGameButton(int x, int y, int w, int h, string appId, string url) { Log("more games button " + appId + " " + url); }
+        public static void ShowMoreGameButton(int x, int y, int w, int h, string appId, string url, char style, bool animated) { Log("more games button " + appId + " " + url); }
         public static void HideMoreGameButton() { Log("more games button hidden"); }
         public static void ShowMoreGameDialog(string appId, string url) { Log("more games " + appId + " " + url); }
         public static void ShowLeaderBoard() { Log("Game Center leader board"); }
