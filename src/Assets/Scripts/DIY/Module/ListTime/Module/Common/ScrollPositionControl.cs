@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Holoville.HOTween;
 using UnityEngine;
 /// <summary>
 /// 位置/移动类型的,挂这里面,
