@@ -52,7 +52,7 @@ namespace UnityEngine
             }
             ForEach(behaviours, mb => mb.CallMessage("FixedUpdate", null, false), true);
             ForEach(behaviours, mb => mb.CallMessage("Update", null, false), true);
-            OnFrame?.Invoke(Time.deltaTime, Time.unscaledDeltaTime);
+            RunOnFrame();
             ForEach(behaviours, mb => mb.RunInvokes(), false);
             ForEach(behaviours, mb => mb.RunCoroutines(false), false);
             ForEach(behaviours, mb => mb.CallMessage("LateUpdate", null, false), true);
@@ -71,6 +71,23 @@ namespace UnityEngine
         public static void RunFrames(int frames, float dt = DefaultDeltaTime)
         {
             for (int i = 0; i < frames; i++) Step(dt);
+        }
+
+        // each handler runs as a behaviour's Update would: an exception is logged and the frame goes on
+        private static void RunOnFrame()
+        {
+            if (OnFrame == null) return;
+            foreach (Action<float, float> handler in OnFrame.GetInvocationList())
+            {
+                try
+                {
+                    handler(Time.deltaTime, Time.unscaledDeltaTime);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
 
         private static bool Ready(MonoBehaviour mb)
