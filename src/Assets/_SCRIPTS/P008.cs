@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameName;
 using DG.Tweening;
 
 public partial class P008 : PBaseScene

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameName;
 using DG.Tweening;
 
 public partial class P008 : PBaseScene

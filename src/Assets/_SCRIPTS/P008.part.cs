@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameName;
 using DG.Tweening;
 
 public partial class P008 : PBaseScene

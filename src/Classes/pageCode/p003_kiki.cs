@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Qarth;
 using DG.Tweening;
 
 public class P003Kiki : PBaseScene 

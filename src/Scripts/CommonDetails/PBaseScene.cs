@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using com.dorlemex.WJTools.Examples;
-using Pdoll.Data;
-using com.wj.data;
-using Pdoll_GameData;
 using DG.Tweening;
 
 

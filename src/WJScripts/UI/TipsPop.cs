@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using BOOM;
 
 public class TipsPop : MonoBehaviour
 {

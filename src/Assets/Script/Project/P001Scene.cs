@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mesh_Gpu;
 using DG.Tweening;
 
 //喵咪的厕所清洗
