@@ -260,9 +260,10 @@ public static class GameUtils
         return GetWidgetSize2D(go, withScale) * 0.5f;
     }
 
-    public static BoxCollider AddWidgetCollider(GameObject go)
+    /// <summary> 加上和控件一样大的碰撞体 </summary>
+    public static void AddWidgetCollider(GameObject go)
     {
-        return NGUITools.AddWidgetCollider(go);
+        NGUITools.AddWidgetCollider(go);
     }
 
     /// <summary>

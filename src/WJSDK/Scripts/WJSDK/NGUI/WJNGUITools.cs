@@ -2,7 +2,7 @@ using UnityEngine;
 
 /**
 * NGUI 的扩展工具
-* 滚动框自动滚动; 在物体下添加精灵和按钮
+* 滚动框自动滚动; 在物体下添加按钮
 */
 public static class WJNGUITools
 {
@@ -20,24 +20,14 @@ public static class WJNGUITools
 	}
 
 	/// <summary>
-	/// 添加名为 spriteName 的精灵子物体, 原图大小
-	/// </summary>
-	public static UISprite AddSprite(this GameObject parent, UIAtlas atlas, string spriteName, int depth)
-	{
-		UISprite sprite = NGUITools.AddSprite(parent, atlas, spriteName, depth);
-		sprite.name = spriteName;
-		sprite.MakePixelPerfect();
-		return sprite;
-	}
-
-	/// <summary>
 	/// 添加名为 spriteName 的按钮子物体(带同名精灵和碰撞体), 点击时调用 target 的 method
 	/// </summary>
 	public static GameObject AddButton(this GameObject parent, UIAtlas atlas, string spriteName, int depth, MonoBehaviour target, string method)
 	{
 		GameObject go = NGUITools.AddChild(parent);
 		go.name = spriteName;
-		UISprite sprite = go.AddSprite(atlas, spriteName, depth);
+		UISprite sprite = NGUITools.AddSprite(go, atlas, spriteName, depth);
+		sprite.name = spriteName;
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.size = new Vector3(sprite.width, sprite.height, 0f);
 		UIButton button = go.AddComponent<UIButton>();
