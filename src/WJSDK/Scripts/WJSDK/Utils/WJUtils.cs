@@ -7,10 +7,10 @@ using PhoneSDK;
 
 /**
 * WJ框架的常用工具
-* 查找物体, 实例化Prefab, 可写目录, 几何计算, 截屏
+* 查找物体, 实例化Prefab, 可写目录, 几何计算 (截屏在 WJUtils.Screenshot.cs)
 * 以及手机SDK的调用: 广告, 激励视频, 内购, 网络, 评分, 邮件, 网页, 分享, 更多游戏, GameCenter
 */
-public static class WJUtils
+public static partial class WJUtils
 {
 	public enum ChartboostLocation
 	{
@@ -27,7 +27,6 @@ public static class WJUtils
 
 	private static bool sIapDisabled = false;
 	private static bool sAdsShown = false;
-	private static Texture2D sLastScreenshot = null;
 
 	#region 查找物体 -----------------------------------------------------------
 
@@ -203,95 +202,6 @@ public static class WJUtils
 		{
 			action(param);
 		}
-	}
-
-	#endregion
-
-	#region 截屏 ---------------------------------------------------------------
-
-	/// <summary>
-	/// 把相机拍到的画面读到新的贴图中
-	/// </summary>
-	public static Texture2D CaptureScreen(Camera camera)
-	{
-		int width = Screen.width;
-		int height = Screen.height;
-		RenderTexture rt = new RenderTexture(width, height, 24);
-		RenderTexture oldTarget = camera.targetTexture;
-		camera.targetTexture = rt;
-		camera.Render();
-
-		RenderTexture.active = rt;
-		Texture2D texture = new Texture2D(width, height, TextureFormat.RGB24, false);
-		texture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
-		texture.Apply();
-
-		camera.targetTexture = oldTarget;
-		RenderTexture.active = null;
-		UnityEngine.Object.Destroy(rt);
-		return texture;
-	}
-
-	/// <summary>
-	/// 显示水印模板, delay秒后截屏(带水印)作为最后的截屏, 隐藏模板并回调
-	/// </summary>
-	public static void AppendWatermarkTemplate(GameObject template, Action<Texture2D> onFinish, float delay)
-	{
-		WJApplication.AppInstance.StartCoroutine(DoAppendWatermark(template, onFinish, delay));
-	}
-
-	private static IEnumerator DoAppendWatermark(GameObject template, Action<Texture2D> onFinish, float delay)
-	{
-		if (template != null)
-		{
-			template.SetActive(true);
-		}
-		yield return new WaitForSeconds(delay);
-
-		ReleaseLastScreenshot();
-		sLastScreenshot = CaptureScreen(Camera.main);
-		if (template != null)
-		{
-			template.SetActive(false);
-		}
-		if (onFinish != null)
-		{
-			onFinish(sLastScreenshot);
-		}
-	}
-
-	/// <summary>
-	/// 把最后的截屏存为png, 返回文件路径; 没有截屏时返回空串
-	/// unique: 用时间命名(不覆盖之前的)
-	/// </summary>
-	public static string SaveLastScreenshot(bool unique)
-	{
-		if (sLastScreenshot == null)
-		{
-			return string.Empty;
-		}
-		string name = unique ? "screenshot_" + DateTime.Now.ToString("yyyyMMddHHmmss") : "screenshot";
-		string path = GetWritableFolderPath("Screenshot") + "/" + name + ".png";
-		File.WriteAllBytes(path, sLastScreenshot.EncodeToPNG());
-		return path;
-	}
-
-	public static void SaveLastScreenshotToSystemAlbum(string albumName)
-	{
-		string path = SaveLastScreenshot(true);
-		if (!string.IsNullOrEmpty(path))
-		{
-			NativeSDK.SaveToAlbum(path, albumName);
-		}
-	}
-
-	public static void ReleaseLastScreenshot()
-	{
-		if (sLastScreenshot != null)
-		{
-			UnityEngine.Object.Destroy(sLastScreenshot);
-		}
-		sLastScreenshot = null;
 	}
 
 	#endregion
