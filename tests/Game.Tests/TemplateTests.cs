@@ -9,4 +9,15 @@ public class TemplateTests
         Assert.Contains(SoundTemplate.Lis("BGM"), t => t.key == "BGM:003");
         Assert.True(SoundTemplate.Dic().ContainsKey("BGM:002"));
     }
+
+    [Fact]
+    public void ScrollItemTemplateAnswersByKeyPartsAndType()
+    {
+        ScrollItemTemplate item = ScrollItemTemplate.Tem("P005", "kiki", "01");
+        Assert.Equal("p005_jewellery_kiki", item.Type);
+        Assert.True(item.CanDrag);
+        Assert.Null(ScrollItemTemplate.Tem("P005", "kiki", "99"));
+        Assert.Equal(3, ScrollItemTemplate.Lis("P002", "kiki", "dress").Count);
+        Assert.Contains(ScrollItemTemplate.Dic().Values, t => t.Type == "p002_fifi_Tshirt" && t.GoldCosted > 0);
+    }
 }
