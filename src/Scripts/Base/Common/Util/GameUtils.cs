@@ -42,7 +42,7 @@ public static class GameUtils
         return t;
     }
 
-    /// <summary> 启用/禁用组件(Behaviour, Collider, Renderer) </summary>
+    /// <summary> 启用/禁用组件(Behaviour, Collider) </summary>
     public static void EnableBehaviour<T>(GameObject go, bool enable) where T : Component
     {
         if (go == null)
@@ -57,10 +57,6 @@ public static class GameUtils
         else if (t is Collider)
         {
             (t as Collider).enabled = enable;
-        }
-        else if (t is Renderer)
-        {
-            (t as Renderer).enabled = enable;
         }
     }
 
