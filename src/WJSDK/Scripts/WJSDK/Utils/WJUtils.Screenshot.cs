@@ -1,16 +1,12 @@
 using System;
-using System.IO;
 using System.Collections;
 using UnityEngine;
-using PhoneSDK;
 
 /**
-* WJUtils 的截屏部分: 拍下相机的画面, 加水印, 存文件, 存到系统相册
+* WJUtils 的截屏部分: 拍下相机的画面, 加水印
 */
 public static partial class WJUtils
 {
-	private static Texture2D sLastScreenshot = null;
-
 	/// <summary>
 	/// 把相机拍到的画面读到新的贴图中
 	/// </summary>
@@ -60,39 +56,5 @@ public static partial class WJUtils
 		{
 			onFinish(sLastScreenshot);
 		}
-	}
-
-	/// <summary>
-	/// 把最后的截屏存为png, 返回文件路径; 没有截屏时返回空串
-	/// unique: 用时间命名(不覆盖之前的)
-	/// </summary>
-	public static string SaveLastScreenshot(bool unique)
-	{
-		if (sLastScreenshot == null)
-		{
-			return string.Empty;
-		}
-		string name = unique ? "screenshot_" + DateTime.Now.ToString("yyyyMMddHHmmss") : "screenshot";
-		string path = GetWritableFolderPath("Screenshot") + "/" + name + ".png";
-		File.WriteAllBytes(path, sLastScreenshot.EncodeToPNG());
-		return path;
-	}
-
-	public static void SaveLastScreenshotToSystemAlbum(string albumName)
-	{
-		string path = SaveLastScreenshot(true);
-		if (!string.IsNullOrEmpty(path))
-		{
-			NativeSDK.SaveToAlbum(path, albumName);
-		}
-	}
-
-	public static void ReleaseLastScreenshot()
-	{
-		if (sLastScreenshot != null)
-		{
-			UnityEngine.Object.Destroy(sLastScreenshot);
-		}
-		sLastScreenshot = null;
 	}
 }

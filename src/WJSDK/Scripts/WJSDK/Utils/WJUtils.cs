@@ -1,13 +1,12 @@
 using System;
 using System.IO;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PhoneSDK;
 
 /**
 * WJ框架的常用工具
-* 查找物体, 实例化Prefab, 可写目录, 几何计算 (截屏在 WJUtils.Screenshot.cs)
+* 查找物体, 实例化Prefab, 可写目录, 几何计算, 截屏的文件
 * 以及手机SDK的调用: 广告, 激励视频, 内购, 网络, 评分, 邮件, 网页, 分享, 更多游戏, GameCenter
 */
 public static partial class WJUtils
@@ -27,6 +26,7 @@ public static partial class WJUtils
 
 	private static bool sIapDisabled = false;
 	private static bool sAdsShown = false;
+	private static Texture2D sLastScreenshot = null;
 
 	#region 查找物体 -----------------------------------------------------------
 
@@ -202,6 +202,44 @@ public static partial class WJUtils
 		{
 			action(param);
 		}
+	}
+
+	#endregion
+
+	#region 截屏文件 (拍屏幕在 WJUtils.Screenshot.cs) ------------------------------
+
+	/// <summary>
+	/// 把最后的截屏存为png, 返回文件路径; 没有截屏时返回空串
+	/// unique: 用时间命名(不覆盖之前的)
+	/// </summary>
+	public static string SaveLastScreenshot(bool unique)
+	{
+		if (sLastScreenshot == null)
+		{
+			return string.Empty;
+		}
+		string name = unique ? "screenshot_" + DateTime.Now.ToString("yyyyMMddHHmmss") : "screenshot";
+		string path = GetWritableFolderPath("Screenshot") + "/" + name + ".png";
+		File.WriteAllBytes(path, sLastScreenshot.EncodeToPNG());
+		return path;
+	}
+
+	public static void SaveLastScreenshotToSystemAlbum(string albumName)
+	{
+		string path = SaveLastScreenshot(true);
+		if (!string.IsNullOrEmpty(path))
+		{
+			NativeSDK.SaveToAlbum(path, albumName);
+		}
+	}
+
+	public static void ReleaseLastScreenshot()
+	{
+		if (sLastScreenshot != null)
+		{
+			UnityEngine.Object.Destroy(sLastScreenshot);
+		}
+		sLastScreenshot = null;
 	}
 
 	#endregion
