@@ -23,12 +23,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	// a delegate, or a target that is still there with a method of that name
-	public bool isValid
-	{
-		get { return mCallback != null || (mTarget != null && FindMethod() != null); }
-	}
-
 	public bool Execute()
 	{
 		if (mCallback != null)

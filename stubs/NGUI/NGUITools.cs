@@ -109,7 +109,7 @@ public static class NGUITools
 	}
 
 	// the camera that draws the layer: a UICamera's first, else any
-	public static Camera FindCameraForLayer(int layer)
+	internal static Camera FindCameraForLayer(int layer)
 	{
 		int mask = 1 << layer;
 		Camera main = UICamera.mainCamera;

@@ -34,7 +34,7 @@ public class UIAnchor : MonoBehaviour
 	}
 
 	// the side as a point of the viewport: (0,0) bottom left to (1,1) top right
-	public static Vector2 SideToViewport(Side s)
+	private static Vector2 SideToViewport(Side s)
 	{
 		switch (s)
 		{

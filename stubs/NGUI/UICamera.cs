@@ -39,12 +39,13 @@ public class UICamera : MonoBehaviour
 	public static Vector3 lastWorldPosition = Vector3.zero;
 
 	public EventType eventType = EventType.UI_3D;
-	public LayerMask eventReceiverMask = -1;
 	public bool allowMultiTouch = true;
-	public float mouseDragThreshold = 4f;
-	public float mouseClickThreshold = 10f;
-	public float touchDragThreshold = 40f;
-	public float touchClickThreshold = 40f;
+
+	// in pixels: a touch moved further starts a drag; one moved further is no click
+	private const float MouseDragThreshold = 4f;
+	private const float MouseClickThreshold = 10f;
+	private const float TouchDragThreshold = 40f;
+	private const float TouchClickThreshold = 40f;
 
 	// the camera of the first UICamera, which handles the events
 	public static Camera mainCamera
@@ -119,7 +120,7 @@ public class UICamera : MonoBehaviour
 		{
 			touch.totalDelta += touch.delta;
 			touch.current = Raycast(pos);
-			float drag = mouse ? mouseDragThreshold : touchDragThreshold;
+			float drag = mouse ? MouseDragThreshold : TouchDragThreshold;
 			if (!touch.dragStarted && touch.totalDelta.magnitude > drag)
 			{
 				touch.dragStarted = true;
@@ -135,7 +136,7 @@ public class UICamera : MonoBehaviour
 			touch.current = under;
 			if (touch.dragStarted) Notify(touch.pressed, "OnDragEnd", null);
 			Notify(touch.pressed, "OnPress", false);
-			float click = mouse ? mouseClickThreshold : touchClickThreshold;
+			float click = mouse ? MouseClickThreshold : TouchClickThreshold;
 			if (under != null && under == touch.pressed && touch.totalDelta.magnitude <= click)
 			{
 				Notify(touch.pressed, "OnClick", null);
@@ -162,7 +163,7 @@ public class UICamera : MonoBehaviour
 			Vector3 vp = cam.ScreenToViewportPoint(pos);
 			if (vp.x < 0f || vp.x > 1f || vp.y < 0f || vp.y > 1f) continue;
 			Ray ray = cam.ScreenPointToRay(pos);
-			int mask = cam.cullingMask & uc.eventReceiverMask;
+			int mask = cam.cullingMask;
 			float dist = cam.farClipPlane - cam.nearClipPlane;
 			RaycastHit[] hits = Physics.RaycastAll(ray, dist, mask);
 			GameObject best = null;

@@ -54,7 +54,7 @@ public class UIPanel : UIRect
 	}
 
 	// the part of the panel's space that shows: its clip region moved by the clip offset
-	public Rect clipRect
+	internal Rect clipRect
 	{
 		get
 		{
@@ -63,7 +63,7 @@ public class UIPanel : UIRect
 		}
 	}
 
-	public bool hasClipping { get { return mClipRange.z > 0f && mClipRange.w > 0f; } }
+	internal bool hasClipping { get { return mClipRange.z > 0f && mClipRange.w > 0f; } }
 
 	public void AddWidget(UIWidget w)
 	{

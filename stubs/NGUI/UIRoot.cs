@@ -6,7 +6,7 @@ public class UIRoot : MonoBehaviour
 {
 	public int manualHeight = 768;
 
-	public int activeHeight { get { return Mathf.Max(manualHeight, 2); } }
+	private int activeHeight { get { return Mathf.Max(manualHeight, 2); } }
 
 	public float pixelSizeAdjustment { get { return (float)activeHeight / Mathf.Max(Screen.height, 1); } }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
 {
-	public List<EventDelegate> onChange = new List<EventDelegate>();
+	internal List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected float mValue = 1f;
 

@@ -121,7 +121,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	// moves the content; the shown region stays where it is
-	public void MoveRelative(Vector3 relative)
+	internal void MoveRelative(Vector3 relative)
 	{
 		transform.localPosition += relative;
 		UIPanel p = panel;
@@ -130,7 +130,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	// the scroll bars show where the shown region is within the content
-	public void UpdateScrollbars()
+	private void UpdateScrollbars()
 	{
 		UIPanel p = panel;
 		if (p == null || !p.hasClipping) return;
@@ -147,7 +147,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	// shows the part of the content given by x (0 left end, 1 right end) and y (0 top end, 1 bottom end)
-	public void SetDragAmount(float x, float y)
+	private void SetDragAmount(float x, float y)
 	{
 		UIPanel p = panel;
 		if (p == null || !p.hasClipping) return;
@@ -179,7 +179,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	// springs back when the shown region went past the content's ends; false when it is within them
-	public bool RestrictWithinBounds()
+	private bool RestrictWithinBounds()
 	{
 		UIPanel p = panel;
 		if (p == null || !p.hasClipping) return false;
@@ -235,11 +235,11 @@ public class UIDragScrollView : MonoBehaviour
 
 public class SpringPanel : MonoBehaviour
 {
-	public delegate void OnFinished();
+	internal delegate void OnFinished();
 
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
-	public OnFinished onFinished;
+	internal OnFinished onFinished;
 
 	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
 	{

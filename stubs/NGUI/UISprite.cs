@@ -48,6 +48,9 @@ public class UISprite : UIBasicSprite
 		set { mSpriteName = value; }
 	}
 
+	// the atlas's texture
+	public Texture mainTexture { get { return mAtlas != null ? mAtlas.texture : null; } }
+
 	// takes the size of its picture in the atlas
 	public override void MakePixelPerfect()
 	{
@@ -61,23 +64,18 @@ public class UISprite : UIBasicSprite
 public class UISpriteData
 {
 	public string name = "Sprite";
-	public int x;
-	public int y;
 	public int width;
 	public int height;
 }
 
 public class UIAtlas : MonoBehaviour
 {
+	[SerializeField] private Material material;
 	[SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public List<UISpriteData> spriteList
-	{
-		get { return mSprites; }
-		set { mSprites = value; }
-	}
+	public Texture texture { get { return material != null ? material.mainTexture : null; } }
 
-	public UISpriteData GetSprite(string name)
+	internal UISpriteData GetSprite(string name)
 	{
 		if (string.IsNullOrEmpty(name)) return null;
 		foreach (UISpriteData s in mSprites)

@@ -40,7 +40,7 @@ public class UIWidget : UIRect
 		set { mColor.a = value; }
 	}
 
-	public bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
+	internal bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
 
 	public int depth
 	{
@@ -98,14 +98,14 @@ public class UIWidget : UIRect
 	}
 
 	// (0,0) bottom left to (1,1) top right
-	public static Vector2 PivotOffset(Pivot p)
+	private static Vector2 PivotOffset(Pivot p)
 	{
 		int i = (int)p;
 		return new Vector2((i % 3) * 0.5f, 1f - (i / 3) * 0.5f);
 	}
 
 	// the widget's rectangle in its own space: x, y of its bottom left corner, then width and height
-	public Rect localRect
+	internal Rect localRect
 	{
 		get
 		{
