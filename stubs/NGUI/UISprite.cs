@@ -70,10 +70,10 @@ public class UISpriteData
 
 public class UIAtlas : MonoBehaviour
 {
-	[SerializeField] private Material material;
+	[SerializeField] private Material mMaterial;
 	[SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public Texture texture { get { return material != null ? material.mainTexture : null; } }
+	public Texture texture { get { return mMaterial != null ? mMaterial.mainTexture : null; } }
 
 	internal UISpriteData GetSprite(string name)
 	{
