@@ -192,6 +192,18 @@ namespace UnityEngine
             }
         }
 
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 inverseScale = new Vector3(Div(1f, mLocalScale.x), Div(1f, mLocalScale.y), Div(1f, mLocalScale.z));
+                Matrix4x4 local = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, inverseScale)
+                    * Matrix4x4.TRS(Vector3.zero, Quaternion.Inverse(mLocalRotation), Vector3.one)
+                    * Matrix4x4.TRS(-mLocalPosition, Quaternion.identity, Vector3.one);
+                return mParent != null ? local * mParent.worldToLocalMatrix : local;
+            }
+        }
+
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = mLocalRotation * Vector3.Scale(mLocalScale, p) + mLocalPosition;
