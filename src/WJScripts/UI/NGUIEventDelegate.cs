@@ -93,12 +93,12 @@ public class NGUIEventDelegate : MonoBehaviour
     public static Vector2 Screen2Local(Transform tf, Vector2 delta)
     {
         Camera cam = UICamera.mainCamera;
-        if (!cam)
+        if (!cam || UICamera.currentTouch == null)
         {
             return delta;
         }
 
-        Vector3 now = UICamera.currentTouch != null ? (Vector3)UICamera.currentTouch.pos : (Vector3)UICamera.lastTouchPosition;
+        Vector3 now = UICamera.currentTouch.pos;
         Vector3 world = cam.ScreenToWorldPoint(now) - cam.ScreenToWorldPoint(now - (Vector3)delta);
         if (tf.parent)
         {
