@@ -29,7 +29,7 @@ public class FingerTipTests
         Assert.Equal(1, before);
         Assert.Equal(Vector3.one, tip.transform.localScale);
         FrameRunner.Run(1.25f);
-        Assert.True(Vector3.Distance(target.transform.position, tip.transform.position) < 0.01f);
+        Assert.True(TouchWorld.Near(target.transform.position, tip.transform.position));
         FrameRunner.Run(0.5f);
         Assert.Equal(1, finished);
 
