@@ -77,8 +77,8 @@ public static class CryptUtils
 		{
 			byte[] properties = new byte[5];
 			byte[] sizeBytes = new byte[8];
-			input.Read(properties, 0, 5);
-			input.Read(sizeBytes, 0, 8);
+			input.ReadExactly(properties, 0, 5);
+			input.ReadExactly(sizeBytes, 0, 8);
 			long outSize = BitConverter.ToInt64(sizeBytes, 0);
 
 			using (LzmaStream lzma = new LzmaStream(properties, input, input.Length - LZMA_HEADER_SIZE, outSize))
