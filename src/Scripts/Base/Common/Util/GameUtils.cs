@@ -397,8 +397,8 @@ public static class GameUtils
         }
     }
 
-    /// <summary> 物体下所有控件的透明度在 duration 秒内变到 alpha </summary>
-    public static void DoAplha(GameObject go, float alpha, float duration)
+    /// <summary> 物体下所有控件的透明度在 duration 秒内(按 ease 曲线)变到 alpha </summary>
+    public static void DoAplha(GameObject go, float alpha, float duration, Ease ease = Ease.Linear)
     {
         if (go == null)
         {
@@ -408,7 +408,7 @@ public static class GameUtils
         {
             UIWidget w = widget;
             DOTween.Kill(w);
-            DOTween.To(() => w.alpha, a => w.alpha = a, alpha, duration).SetId(w);
+            DOTween.To(() => w.alpha, a => w.alpha = a, alpha, duration).SetEase(ease).SetId(w);
         }
     }
 

@@ -14,7 +14,7 @@ public static partial class WJUtils
 	{
 		int width = Screen.width;
 		int height = Screen.height;
-		RenderTexture rt = new RenderTexture(width, height, 24);
+		RenderTexture rt = new RenderTexture(width, height, 24, RenderTextureFormat.ARGB32);
 		RenderTexture oldTarget = camera.targetTexture;
 		camera.targetTexture = rt;
 		camera.Render();
