@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's cameras, colliders and raycasts: Camera (orthographic and perspective projection),
+// Stand-in for UnityEngine's cameras (no renderer), colliders and raycasts: Camera (orthographic and perspective projection),
 // Collider, BoxCollider, MeshCollider (its mesh is Unity's built-in quad: meshes are engine assets), RaycastHit,
 // Physics.Raycast/RaycastAll against the enabled colliders of active objects, LayerMask.
 using System;
@@ -256,6 +256,7 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public RenderTexture targetTexture;
 
         public static Camera main
         {
@@ -333,5 +334,13 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
+
+        // nothing is drawn here (no renderer): rendering clears the target to the background colour
+        public void Render()
+        {
+            if (targetTexture == null) return;
+            Color[] pixels = targetTexture.DrawnPixels();
+            for (int i = 0; i < pixels.Length; i++) pixels[i] = backgroundColor;
+        }
     }
 }
