@@ -27,7 +27,7 @@ public class Store : PopupBoxBase {
 
     // ------------------------------------------------------------------------------------
     public static void ShowMainStore() {
-        MessageBox.Popup("请连接网络后免费解锁!", MessageBox.Result.YES, (MessageBox.Result RESULT) => {
+        MessageBox.Popup("请连接网络后免费解锁!", (int)MessageBox.Result.Yes, (MessageBox.Result RESULT) => {
             WJUtils.SetIapDisabled(WJUtils.IsNetworkAvailable());
             NotifyPurchasedCallback();
         });

@@ -325,7 +325,7 @@ public class PopupBoxBase : MonoBehaviour
         });
     }
 
-    public void Show(ED_Void onshowed, PopupMode mode = PopupMode.ScaleOutback)
+    public void Show(ED_Void onshowed = null, PopupMode mode = PopupMode.ScaleOutback)
     {
         EventPopupModeCallback popupmodecall = null;
         mPopupMode = mode;
@@ -352,7 +352,7 @@ public class PopupBoxBase : MonoBehaviour
         });
     }
 
-    public void Hide(ED_Void onhide, bool autoDestroy = false)
+    public void Hide(ED_Void onhide = null, bool autoDestroy = false)
     {
         EventPopupModeCallback popupmodecall = null;
         switch (mPopupMode)

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// 挂在场景上,让场景里所有的FollowTouch(眼珠)跟着被触摸的物体看
+/// Begin/Moving 看着物体, End 回到原位
+/// </summary>
+public class FollowTouchControl : MonoBehaviour
+{
+    public void Follow<T>(T sender, FollowTouch.TouchType type) where T : Object
+    {
+        GameObject go = sender as GameObject;
+        if (!go && sender is Component)
+        {
+            go = (sender as Component).gameObject;
+        }
+        FollowGameObject(go, type);
+    }
+
+    public void FollowGameObject(GameObject go, FollowTouch.TouchType type)
+    {
+        if (!enabled)
+        {
+            return;
+        }
+
+        foreach (FollowTouch eye in FollowTouch.All.ToArray())
+        {
+            eye.Follow(go, type);
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[Collection("World")]
+public class DragObjectTests
+{
+    public DragObjectTests()
+    {
+        FrameRunner.Reset();
+        TouchWorld.Create();
+    }
+
+    [Fact]
+    public void FollowsTheDragRaisesItsEventsInOrderAndGoesBack()
+    {
+        DragObject drag = TouchWorld.Touchable("sponge", Vector2.zero).AddComponent<DragObject>();
+        List<string> events = new List<string>();
+        Vector3 atEnd = Vector3.zero;
+        drag.OnTouchBegin += s => { events.Add("begin"); return false; };
+        drag.OnMoving += (s, d) => { events.Add("moving"); return false; };
+        drag.OnTouchEnd += s => { events.Add("end"); atEnd = s.transform.localPosition; return false; };
+        drag.OnGoBack += s => { events.Add("goback"); return false; };
+
+        TouchWorld.Drag(Vector2.zero, new Vector2(50f, 0f), new Vector2(100f, 0f), new Vector2(150f, -30f));
+
+        Assert.Equal(new[] { "begin", "moving", "moving", "moving", "end", "goback" }, events);
+        // 跟着手指走, 加上按下时抬起的 TouchEffectPositionBy
+        Assert.True(TouchWorld.Near(new Vector3(150f, -30f, 0f) + drag.TouchEffectPositionBy, atEnd));
+        FrameRunner.Run(0.5f);
+        Assert.Equal(Vector3.zero, drag.transform.localPosition);
+        Assert.Equal(Vector3.one, drag.transform.localScale);
+        Assert.False(drag.IsTouched);
+    }
+
+    [Fact]
+    public void AHandledMoveOrEndIsLeftToThePage()
+    {
+        DragObject drag = TouchWorld.Touchable("button", Vector2.zero).AddComponent<DragObject>();
+        drag.TouchEffectPositionBy = Vector3.zero;
+        drag.OnMoving += (s, d) => true;
+        bool wentBack = false;
+        drag.OnGoBack += s => { wentBack = true; return false; };
+
+        TouchWorld.Drag(Vector2.zero, new Vector2(80f, 0f));
+        Assert.Equal(Vector3.zero, drag.transform.localPosition);
+        Assert.True(wentBack);
+
+        drag.OnMoving += (s, d) => false;
+        drag.OnTouchEnd += s => true;
+        wentBack = false;
+        FrameRunner.Run(0.5f);
+        TouchWorld.Drag(Vector2.zero, new Vector2(80f, 0f));
+        FrameRunner.Run(0.5f);
+        Assert.True(TouchWorld.Near(new Vector3(80f, 0f, 0f), drag.transform.localPosition));
+        Assert.False(wentBack);
+    }
+
+    [Fact]
+    public void SetPressFalseEndsTheTouchWhileTheFingerIsDown()
+    {
+        DragObject drag = TouchWorld.Touchable("spoon", Vector2.zero).AddComponent<DragObject>();
+        int ends = 0;
+        drag.OnTouchEnd += s => { ends++; return false; };
+
+        TouchWorld.Touch(Vector2.zero, TouchPhase.Began);
+        TouchWorld.Touch(new Vector2(60f, 0f), TouchPhase.Moved);
+        drag.SetPressFalse();
+        TouchWorld.Touch(new Vector2(120f, 0f), TouchPhase.Moved);
+        TouchWorld.Touch(new Vector2(120f, 0f), TouchPhase.Ended);
+        FrameRunner.Run(0.5f);
+
+        Assert.Equal(1, ends);
+        Assert.Equal(Vector3.zero, drag.transform.localPosition);
+    }
+}

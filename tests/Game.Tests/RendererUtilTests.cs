@@ -1,0 +1,74 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("World")]
+public class RendererUtilTests
+{
+    RendererUtil canvas;
+    DragObject brush;
+
+    // 200x200 的画布在原点, 笔刷(海绵)在画布左下, 笔刷宽高是画布的一半
+    public RendererUtilTests()
+    {
+        FrameRunner.Reset();
+        TouchWorld.Create();
+        GameObject quad = new GameObject("Quad");
+        quad.transform.localScale = new Vector3(200f, 200f, 1f);
+        canvas = quad.AddComponent<RendererUtil>();
+        canvas.Canvas.PaintBrush = Filled(32, Color.white);
+        canvas.SetDrawScale(new Vector2(4f, 4f));
+
+        brush = TouchWorld.Touchable("sponge", new Vector2(-50f, -90f), 20f).AddComponent<DragObject>();
+        brush.TouchEffectPositionBy = Vector3.zero;
+        brush.OnTouchBegin += s => { canvas.OnBegin(s, true); return false; };
+        brush.OnMoving += (s, d) => { canvas.OnMoving(s); return false; };
+        brush.OnTouchEnd += s => { canvas.OnEnd(s); return false; };
+        brush.OnGoBack += s => { canvas.OnGoBack(s); return false; };
+    }
+
+    static Texture2D Filled(int size, Color c)
+    {
+        Texture2D t = new Texture2D(size, size);
+        Color[] pixels = new Color[size * size];
+        for (int i = 0; i < pixels.Length; i++) pixels[i] = c;
+        t.SetPixels(pixels);
+        t.Apply();
+        return t;
+    }
+
+    // 笔刷从家(-50,-90)出发, 先横移到 x, 再从下往上刷一遍
+    void Stroke(float x)
+    {
+        TouchWorld.Drag(new Vector2(-50f, -90f), new Vector2(x, -90f), new Vector2(x, -40f), new Vector2(x, 10f), new Vector2(x, 60f), new Vector2(x, 90f));
+        FrameRunner.Run(0.5f);
+    }
+
+    [Fact]
+    public void BrushedAcrossHalfIsHalfDrawnAndFinishesWhenCovered()
+    {
+        PaintFinishSettle settle = new PaintFinishSettle();
+
+        Stroke(-50f);
+        Assert.InRange(canvas.GetDrawPercentage(true), 0.45f, 0.55f);
+        Assert.Equal(PaintFinishSettle.s_notFinish, settle.GetFinishUtil(canvas, false));
+
+        Stroke(50f);
+        Assert.Equal(1f, canvas.GetDrawPercentage(true));
+        Assert.Equal(PaintFinishSettle.s_finish, settle.GetFinishUtil(canvas, false));
+    }
+
+    [Fact]
+    public void EndingAStrokeKeepsTheTargetWhereBrushed()
+    {
+        canvas.CanvasMaterial.SetTexture("_MainTex", Filled(8, Color.red));
+        canvas.CanvasMaterial.SetTexture("_TargetTex", Filled(8, Color.blue));
+        canvas.LoadTexturePixelColor();
+
+        Stroke(-50f);
+        canvas.OnEnd(brush, CanvasUtil.SaveMaterialUseTexture.ALL);
+        Texture2D main = (Texture2D)canvas.CanvasMaterial.GetTexture("_MainTex");
+
+        Assert.Equal(Color.blue, main.GetPixel(1, 4));
+        Assert.Equal(Color.red, main.GetPixel(6, 4));
+    }
+}
