@@ -1,6 +1,7 @@
 // The program's start: does the engine's part and no more. It creates the entry object as the first scene
-// would, runs frames on the engine stand-in and prints the log.
+// would, loads the title page's scene under the game's own name for it, runs frames and prints the log.
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public static class Program
 {
@@ -12,8 +13,10 @@ public static class Program
         entry.AddComponent<WJApplication>();
         Debug.Log("entry object: " + WJApplication.AppInstance.name);
 
+        SceneManager.LoadScene(PBaseScene.GetSceneName(PageNumber.P050));
+
         FrameRunner.RunFrames(frames);
-        Debug.Log("ran " + Time.frameCount + " frames, " + Time.time.ToString("F2") + " s");
+        Debug.Log("ran " + Time.frameCount + " frames, " + Time.time.ToString("F2") + " s; active scene: " + SceneManager.GetActiveScene().name);
         return 0;
     }
 }

@@ -184,6 +184,15 @@ namespace UnityEngine
         }
     }
 
+    // 2D physics: the game only names the box's type, to remove it
+    public class Collider2D : Behaviour { }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public Vector2 offset = Vector2.zero;
+    }
+
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FollowTouchControl : MonoBehaviour
 {
-    public void Follow<T>(T sender, FollowTouch.TouchType type) where T : Object
+    public void Follow<T>(T sender, FollowTouch.TouchType type = FollowTouch.TouchType.Begin) where T : Object
     {
         GameObject go = sender as GameObject;
         if (!go && sender is Component)
