@@ -71,4 +71,21 @@ public class RendererUtilTests
         Assert.Equal(Color.blue, main.GetPixel(1, 4));
         Assert.Equal(Color.red, main.GetPixel(6, 4));
     }
+
+    // 页面加上组件以后才设置图片和 m_settlement: 完成度按那时选的图(这里 _TargetTex 只有左半边有颜色)算
+    [Fact]
+    public void SettlementChosenAfterAddingCountsThatTexturesPixels()
+    {
+        Texture2D leftHalf = Filled(8, Color.blue);
+        for (int y = 0; y < 8; y++)
+            for (int x = 4; x < 8; x++) leftHalf.SetPixel(x, y, Color.clear);
+        leftHalf.Apply();
+        canvas.CanvasMaterial.SetTexture("_MainTex", Filled(8, Color.red));
+        canvas.CanvasMaterial.SetTexture("_TargetTex", leftHalf);
+        canvas.m_settlement = RendererUtil.SettlementType.TargetTextureColor;
+
+        Stroke(-50f);
+
+        Assert.InRange(canvas.GetDrawPercentage(false), 0.9f, 1f);
+    }
 }

@@ -206,7 +206,6 @@ public class P002Fifi : PBaseScene
                 item.index = index + 1;
                 item.IsSprite = true;
                 item.OnClick += OnMainItemClicked;
-                item.OnClick += OnMainItemClicked;
                 item.OnTouchBegin += (sender, drag) =>
                 {
                     StopTip();
@@ -337,7 +336,7 @@ public class P002Fifi : PBaseScene
                 (float x) => { fristBar.value = x; },
                 0,
                 m_scrollFristRollTime).SetEase(m_scrollFristRollEase);
-            P002FifiConfig.SetFristUse(0, true);
+            P002FifiConfig.SetFristUse(0, false);
         }
     }
     private void OnMainItemClicked(ScrollItem sender, DragObject dragItem)

@@ -453,7 +453,7 @@ public class P001Scene : PBaseScene {
 
         bubbleT.Saved = false;
         pipeList.Add(dirtyT);
-        bubbleT.m_pixelDrawFix = Step6Settle.PixelDrawFix;
+        dirtyT.m_pixelDrawFix = Step6Settle.PixelDrawFix;
     }
     #endregion
 
