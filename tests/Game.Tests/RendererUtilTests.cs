@@ -72,6 +72,23 @@ public class RendererUtilTests
         Assert.Equal(Color.red, main.GetPixel(6, 4));
     }
 
+    // 页面每一笔都 OnEnd(ALL), 最后用 TragetAndDraw 存文件 (P005 的头发, P001 的房子): 存下来的是画好的图
+    [Fact]
+    public void SavingTargetAndDrawAfterStrokesKeepsThePicture()
+    {
+        canvas.CanvasMaterial.SetTexture("_MainTex", Filled(8, Color.red));
+        canvas.CanvasMaterial.SetTexture("_TargetTex", Filled(8, Color.blue));
+        Stroke(-50f);
+        canvas.OnEnd(brush, CanvasUtil.SaveMaterialUseTexture.ALL);
+        string path = System.IO.Path.Combine(Application.persistentDataPath, "renderer_save/hair1.png");
+
+        Assert.True(canvas.SaveTexture2File(path, CanvasUtil.SaveMaterialUseTexture.TragetAndDraw, true));
+        Texture2D saved = GameUtils.GetTexture(path);
+
+        Assert.Equal(Color.blue, saved.GetPixel(1, 4));
+        Assert.Equal(Color.red, saved.GetPixel(6, 4));
+    }
+
     // 页面加上组件以后才设置图片和 m_settlement: 完成度按那时选的图(这里 _TargetTex 只有左半边有颜色)算
     [Fact]
     public void SettlementChosenAfterAddingCountsThatTexturesPixels()
