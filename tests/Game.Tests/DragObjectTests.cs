@@ -1,3 +1,4 @@
+using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,26 @@ public class DragObjectTests
         FrameRunner.Run(0.5f);
         Assert.True(TouchWorld.Near(new Vector3(80f, 0f, 0f), drag.transform.localPosition));
         Assert.False(wentBack);
+    }
+
+    // P006 的牙膏, 抹布: 画完时页面在 OnGoBack 里 DOKill, 把道具移出屏幕, 移完才进下一步
+    [Fact]
+    public void APageMovingTheObjectAwayInGoBackKeepsItsMove()
+    {
+        DragObject drag = TouchWorld.Touchable("toothpaste", Vector2.zero).AddComponent<DragObject>();
+        bool movedOut = false;
+        drag.OnGoBack += s =>
+        {
+            s.transform.DOKill();
+            s.transform.DOLocalMove(new Vector3(900f, 0f, 0f), 0.3f).OnComplete(() => movedOut = true);
+            return false;
+        };
+
+        TouchWorld.Drag(Vector2.zero, new Vector2(80f, 0f));
+        FrameRunner.Run(0.5f);
+
+        Assert.True(movedOut);
+        Assert.Equal(new Vector3(900f, 0f, 0f), drag.transform.localPosition);
     }
 
     [Fact]

@@ -165,14 +165,9 @@ public class DragObject : MonoBehaviour
         GoBack();
     }
 
+    // 先开始回原位, 再通知页面: 页面在 OnGoBack 里 DOKill 后可以换成自己的移动(移出屏幕)
     protected void GoBack()
     {
-        if (OnGoBack != null && OnGoBack(this))
-        {
-            StayHere();
-            return;
-        }
-
         transform.DOKill(false);
         transform.DOScale(m_startScale, m_goBackTime);
         transform.DOLocalRotate(m_startEuler, m_goBackTime);
@@ -180,6 +175,12 @@ public class DragObject : MonoBehaviour
         {
             StayHere();
         });
+
+        if (OnGoBack != null && OnGoBack(this))
+        {
+            transform.DOKill(false);
+            StayHere();
+        }
     }
 
     // 不再回原位: 下一次按下时的位置就是新的原位
