@@ -1146,14 +1146,14 @@ public class P006Kiki : PBaseScene
 					if(percent >= 1f)
 					{
 						percent = 1f;
+						m_addWater = false;
+						m_addWaterFinish = true;
 						GameObject mouthWater = GameUtils.FindGameObjectByName(act5, "mouthwash");
 						if (radioFiller)
 						{
 							GameUtils.SetPressFalse(mouthWater);
 						}
 
-						m_addWater = false;
-						m_addWaterFinish = true;
 						Destroy(cupWater.gameObject);
 
 						AutoAddCoin(GameUtils.FindGameObjectByName(act5, "cupArm/cup/cup/cup/cup_back"));
@@ -1308,7 +1308,7 @@ public class P006Kiki : PBaseScene
 			Vector3 startPos = GameUtils.SetTransformOutScreen2D(cupArm, size.x, size.y, AnchorType.Bottom, Vector3.zero, false);
 			cupArm.transform.localPosition = GameUtils.OnlySetOneTransform(cupArm.gameObject, posEnd.x, GameUtils.PointType.x);
 			cupArm.transform.DOKill();
-			cupArm.transform.DOLocalMove(startPos, _CupArmMoveOutDelay).SetEase(_CupArmMoveOutEase).SetDelay(_CupArmMoveOutDelay).OnComplete(delegate
+			cupArm.transform.DOLocalMove(startPos, _CupArmMoveOutTime).SetEase(_CupArmMoveOutEase).SetDelay(_CupArmMoveOutDelay).OnComplete(delegate
 			{
 				AutoAddCoin(cup);
 				Destroy(cupArm);
@@ -1457,7 +1457,7 @@ public class P006Kiki : PBaseScene
 		{
 			adapter.InTime = _RagMoveInTime;
 			adapter.InEase = _RagMoveInEase;
-			adapter.InDelay = _RagMoveOutDelay;
+			adapter.InDelay = _RagMoveInDelay;
 			adapter.OutTime = _RagMoveOutTime;
 			adapter.OutEase = _RagMoveOutEase;
 			adapter.OutDelay = _RagMoveOutDelay;

@@ -305,7 +305,7 @@ public class P006Fifi : PBaseScene
             const float offsetParcent2D = 0.65f;
             Vector3 targetPos = GameUtils.GetWidgetSize2D(goto_go, true);
             targetPos *= offsetParcent2D;   // 惯性移动
-            targetPos = GameUtils.SetTransformOutScreen2D(sender.gameObject, targetPos.x, targetPos.y, AnchorType.Bottom);
+            targetPos = GameUtils.SetTransformOutScreen2D(sender.gameObject, targetPos.x, targetPos.y, AnchorType.Bottom, Vector3.zero, false);
 
             // 横向上我们不用移动
             targetPos.x = sender.transform.localPosition.x;
@@ -915,7 +915,7 @@ public class P006Fifi : PBaseScene
 
         if (m_toothDirty) {
             List<RendererUtil> listRenderer = new List<RendererUtil>() { m_toothDirty };
-            GameShared.UtilPaintFinish(ref listRenderer, _ToothPasteSettle, sender.gameObject, false, delegate (RendererUtil renderer, int finishType) {
+            GameShared.UtilPaintFinish(ref listRenderer, _ToothBrushSettle, sender.gameObject, false, delegate (RendererUtil renderer, int finishType) {
                 AutoAddCoin(renderer.gameObject);
             });
 
@@ -1073,7 +1073,7 @@ public class P006Fifi : PBaseScene
 
         if (m_teethDirty) {
             List<RendererUtil> listRenderer = new List<RendererUtil>() { m_teethDirty };
-            GameShared.UtilPaintFinish(ref listRenderer, _ToothPasteSettle, sender.gameObject, false, delegate (RendererUtil renderer, int finishType) {
+            GameShared.UtilPaintFinish(ref listRenderer, _TeethBrushSettle, sender.gameObject, false, delegate (RendererUtil renderer, int finishType) {
                 AutoAddCoin(renderer.gameObject);
             });
 
