@@ -5,6 +5,7 @@ static class TouchWorld
 {
     public static Camera Create()
     {
+        new GameObject("WJApplication").AddComponent<WJApplication>();
         GameObject go = new GameObject("UICamera");
         go.tag = "MainCamera";
         Camera cam = go.AddComponent<Camera>();
@@ -22,6 +23,32 @@ static class TouchWorld
         go.transform.position = pos;
         go.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
         return go;
+    }
+
+    // parent 下按路径("a/b")找到或建出子物体, 再加上组件 T
+    public static T Add<T>(GameObject parent, string path) where T : Component
+    {
+        Transform t = parent.transform;
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = t.Find(name);
+            if (child == null)
+            {
+                child = new GameObject(name).transform;
+                child.SetParent(t, false);
+            }
+            t = child;
+        }
+        return t.gameObject.AddComponent<T>();
+    }
+
+    // 带碰撞体的按钮, 放在父节点下的 pos
+    public static UIButton Button(GameObject parent, string path, Vector2 pos)
+    {
+        UIButton button = Add<UIButton>(parent, path);
+        button.transform.localPosition = pos;
+        button.gameObject.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
+        return button;
     }
 
     public static bool Near(Vector3 a, Vector3 b)
