@@ -143,7 +143,7 @@ public class DragObject : MonoBehaviour
         }
 
         // 按下效果
-        m_targetPos = m_startPos + TouchEffectPositionBy;
+        m_targetPos += TouchEffectPositionBy;
         transform.localPosition = m_targetPos;
         transform.localScale = m_startScale + TouchEffectScaleBy;
         transform.localEulerAngles = m_startEuler + TouchEffectRotationBy;
