@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's cameras, colliders and raycasts: Camera (orthographic and perspective projection),
+// Stand-in for UnityEngine's cameras (no renderer), colliders and raycasts: Camera (orthographic and perspective projection),
 // Collider, BoxCollider, MeshCollider (its mesh is Unity's built-in quad: meshes are engine assets), RaycastHit,
 // Physics.Raycast/RaycastAll against the enabled colliders of active objects, LayerMask.
 using System;
@@ -184,6 +184,15 @@ namespace UnityEngine
         }
     }
 
+    // 2D physics: the game only names the box's type, to remove it
+    public class Collider2D : Behaviour { }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public Vector2 offset = Vector2.zero;
+    }
+
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
@@ -256,6 +265,7 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public RenderTexture targetTexture;
 
         public static Camera main
         {
@@ -333,5 +343,13 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
+
+        // nothing is drawn here (no renderer): rendering clears the target to the background colour
+        public void Render()
+        {
+            if (targetTexture == null) return;
+            Color[] pixels = targetTexture.DrawnPixels();
+            for (int i = 0; i < pixels.Length; i++) pixels[i] = backgroundColor;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mesh_Gpu;
 using DG.Tweening;
 
 //喵咪的厕所清洗
@@ -454,7 +453,7 @@ public class P001Scene : PBaseScene {
 
         bubbleT.Saved = false;
         pipeList.Add(dirtyT);
-        bubbleT.m_pixelDrawFix = Step6Settle.PixelDrawFix;
+        dirtyT.m_pixelDrawFix = Step6Settle.PixelDrawFix;
     }
     #endregion
 
