@@ -106,7 +106,17 @@ namespace DG.Tweening
                     t.Kill(false);
                     continue;
                 }
-                t.Goto(t.position + (t.isIndependentUpdate ? unscaledDeltaTime : deltaTime));
+                // safe mode, as DOTween's: a tween whose getter or setter fails is killed, with a warning
+                try
+                {
+                    t.Goto(t.position + (t.isIndependentUpdate ? unscaledDeltaTime : deltaTime));
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.Debug.LogWarning("DOTween: a tween was killed because its target failed: " + e.Message);
+                    t.Kill(false);
+                    continue;
+                }
                 if (t.isComplete) t.Kill(false);
             }
         }
