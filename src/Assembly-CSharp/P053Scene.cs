@@ -41,7 +41,7 @@ public class P053Scene : PBaseScene {
 
 	protected void OnStartButtonTouchBegin(NGUIEventDelegate sender) {
 		UtilSound.Button();
-		if (WJUtils.IsGetFreeRewardVideoReady() ) {
+		if (!WJUtils.IsGetFreeRewardVideoReady() ) {
 			ConnectTips.ShowConnectTips("text");
 			return;
 		}

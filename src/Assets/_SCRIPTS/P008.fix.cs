@@ -1610,8 +1610,6 @@ public partial class P008 : PBaseScene
     [Header("装饰飞行的曲线")]
     public Ease m_decorateMoveEase = Ease.InOutSine;
 
-    private Vector4 m_bubbleRect = Vector4.zero;
-
     //游戏7创建
     private void InitGame7()
     {

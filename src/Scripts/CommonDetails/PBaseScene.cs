@@ -1731,7 +1731,7 @@ public abstract class PBaseScene : MonoBehaviour
                 // 移出界面
                 Vector2 size = GameUtils.GetWidgetSize2D(item);
                 Vector3 v3 = reward.transform.localPosition;
-                v3.x = GameUtils.SetTransformOutScreen2D(reward, size.x, size.y, AnchorType.Right).x;
+                v3.x = GameUtils.SetTransformOutScreen2D(reward, size.x, size.y, AnchorType.Right, Vector3.zero, false).x;
 
                 if (!flag && call != null)
                 {

@@ -138,7 +138,7 @@ public class P040Scene : PBaseScene
         base.SuperStart();
         int res = IsSignInFinish(); // 判断玩家是否已经领取奖励了（当天已经领完了返回0，返回非零是没有领）
         m_collect = this.FindUnderAnchorGameObject("button_collect", AnchorType.Center);
-        if (m_collect && res != 0)
+        if (m_collect)
         {
             if (res != 0)
             {

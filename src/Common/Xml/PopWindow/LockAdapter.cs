@@ -53,7 +53,7 @@ public class LockAdapter : MonoBehaviour
                     UtilSound.Button();
                 var pBase = PBaseScene.GetPBaseScene();
                 if(pBase && m_disableAllTouch)
-                    PBaseScene.SetSceneTouchEnableOutSide(true, null);
+                    PBaseScene.SetSceneTouchEnableOutSide(false, null);
                     pBase.ChangeScreen(delegate ()
                     {
                         if (IsPurchased())
@@ -72,7 +72,7 @@ public class LockAdapter : MonoBehaviour
                         var pBase = PBaseScene.GetPBaseScene();
 
                 if (pBase && m_disableAllTouch)
-                    PBaseScene.SetSceneTouchEnableOutSide(true, null);
+                    PBaseScene.SetSceneTouchEnableOutSide(false, null);
                 pBase.ChangeScreen(delegate ()
                 {
                     if (IsPurchased())

@@ -301,7 +301,7 @@ public static class Common
     {
         if (destroySame && parent != null)
         {
-            string name = prefabPath.Substring(prefabPath.LastIndexOf('/') + 1);
+            string name = prefabPath.Substring(prefabPath.LastIndexOf('/') + 1) + "(Clone)";
             Transform same = parent.transform.Find(name);
             if (same != null)
             {

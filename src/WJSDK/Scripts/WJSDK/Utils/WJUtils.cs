@@ -87,7 +87,7 @@ public static partial class WJUtils
 	}
 
 	/// <summary>
-	/// 从Resources载入Prefab并实例化到parent下, 没有这个Prefab时返回null
+	/// 从Resources载入Prefab并实例化到parent下(名字如Unity的带"(Clone)"), 没有这个Prefab时返回null
 	/// </summary>
 	public static GameObject InstantiatePrefab(string prefabPath, GameObject parent = null)
 	{
@@ -99,7 +99,6 @@ public static partial class WJUtils
 		}
 
 		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
-		go.name = prefab.name;
 		if (parent != null)
 		{
 			Transform t = go.transform;
