@@ -798,13 +798,13 @@ GameObject act6;
 				m_enterSettle = false;
 				ChangeScreen(delegate ()
 				{
-					GotoScene("P003_fifi", "LoadingScene"); 
+					GotoScene("p003_fifi", "LoadingScene"); 
 				}, 0);
 			}))
 			{
 				ChangeScreen(delegate ()
 				{
-					GotoScene("P003_fifi", "LoadingScene"); 
+					GotoScene("p003_fifi", "LoadingScene"); 
 				}, 0);
 			}
 				
