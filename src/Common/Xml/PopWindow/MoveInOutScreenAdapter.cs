@@ -45,11 +45,24 @@ public class MoveInOutScreenAdapter : MonoBehaviour
     protected Vector3 GetOutPosition()
     {
         Vector3 now = transform.localPosition;
-        Vector3 size = GameUtils.GetWidgetSize2D(gameObject);
+        Vector2 size = GetSize();
         transform.localPosition = m_inPos;
         Vector3 outPos = GameUtils.SetTransformOutScreen2D(gameObject, size.x, size.y, m_anchor);
         transform.localPosition = now;
         return outPos;
+    }
+
+    // 物体和它下面所有控件合起来的大小(没有控件的父物体也能整个移出屏幕)
+    protected Vector2 GetSize()
+    {
+        Vector2 size = Vector2.zero;
+        foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true))
+        {
+            Vector2 offset = transform.InverseTransformPoint(w.transform.position);
+            Vector2 half = GameUtils.GetWidgetHalfSize2D(w.gameObject);
+            size = Vector2.Max(size, new Vector2(Mathf.Abs(offset.x) + half.x, Mathf.Abs(offset.y) + half.y) * 2f);
+        }
+        return size;
     }
 
     /// @brief 放到屏幕外,再移进来
