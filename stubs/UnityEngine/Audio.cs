@@ -70,7 +70,6 @@ namespace UnityEngine
         }
 
         public void Pause() { mPlaying = false; }
-        public void UnPause() { mPlaying = clip != null; }
 
         internal override void OnActivated()
         {
@@ -112,8 +111,6 @@ namespace UnityEngine
         }
 
         public bool isPlaying { get { return mPlaying && !mPaused; } }
-        public bool isPaused { get { return mPaused; } }
-        public bool isStopped { get { return !mPlaying; } }
 
         public void Play() { Play(true); }
 

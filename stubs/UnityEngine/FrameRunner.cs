@@ -39,7 +39,6 @@ namespace UnityEngine
         public static void Step(float dt = DefaultDeltaTime)
         {
             Time.Advance(dt);
-            Input.BeginFrame();
 
             MonoBehaviour[] behaviours = sBehaviours.ToArray();
             foreach (MonoBehaviour mb in behaviours)
@@ -198,8 +197,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         private static void Write(LogType type, object message)
         {
             string text = message == null ? "Null" : message.ToString();
@@ -215,9 +212,6 @@ namespace UnityEngine
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
         public static void LogException(Exception e) { Write(LogType.Exception, e); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
 
         // nothing draws here: lines are a renderer's work
         public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -47,9 +47,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; }
         public Quaternion attitude { get; internal set; } = Quaternion.identity;
-        public Vector3 gravity { get; internal set; } = new Vector3(0, -1, 0);
-        public Vector3 rotationRate { get; internal set; }
-        public float updateInterval { get; set; } = 0.0166f;
     }
 
     public static class Input
@@ -62,24 +59,17 @@ namespace UnityEngine
         private static readonly Gyroscope sGyro = new Gyroscope();
 
         public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static Vector3 acceleration { get; internal set; } = new Vector3(0, -1, 0);
         public static Gyroscope gyro { get { return sGyro; } }
 
         public static Touch[] touches { get { return (Touch[])sTouches.Clone(); } }
         public static int touchCount { get { return sTouches.Length; } }
-        public static bool touchSupported { get { return true; } }
-        public static Touch GetTouch(int index) { return sTouches[index]; }
 
         public static Vector3 mousePosition { get { return sMousePosition; } }
-        public static bool anyKey { get { return sKeys.Count > 0 || sMouseDown; } }
 
         public static bool GetMouseButton(int button) { return button == 0 && sMouseDown; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && sMouseDown && !sMouseWasDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !sMouseDown && sMouseWasDown; }
 
-        public static bool GetKey(KeyCode key) { return sKeys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return sKeys.Contains(key) && !sKeysBefore.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !sKeys.Contains(key) && sKeysBefore.Contains(key); }
 
         internal static void SetTouches(Touch[] touches)
@@ -98,8 +88,6 @@ namespace UnityEngine
             if (down) sKeys.Add(key);
             else sKeys.Remove(key);
         }
-
-        internal static void BeginFrame() { }
 
         // after a frame, touches that ended are gone and the others stand still; key and button edges last a frame
         internal static void EndFrame()

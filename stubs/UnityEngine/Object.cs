@@ -23,8 +23,6 @@ namespace UnityEngine
             set { mName = value; }
         }
 
-        public int GetInstanceID() { return mInstanceId; }
-
         internal static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.mDestroyed; }
 
         public static implicit operator bool(Object o) { return IsAlive(o); }
@@ -302,8 +300,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value)
         {
             if (mActiveSelf == value || mDestroyed) return;
@@ -470,8 +466,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             GameObject[] all = FindGameObjectsWithTag(tag);
@@ -513,14 +507,6 @@ namespace UnityEngine
             foreach (Transform child in mTransform.Children())
             {
                 child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = mTransform; t != null; t = t.parent)
-            {
-                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
             }
         }
 
@@ -682,8 +668,6 @@ namespace UnityEngine
         {
             FrameRunner.Register(this);
         }
-
-        public bool useGUILayout { get; set; }
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -864,30 +848,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true)]
     public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min;
-        public readonly float max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName) { }
-    }
 
     public class MissingReferenceException : Exception
     {

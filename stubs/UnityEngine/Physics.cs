@@ -27,19 +27,6 @@ namespace UnityEngine
             sNames.Add(layerName);
             return sNames.Count - 1;
         }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < sNames.Count ? sNames[layer] : string.Empty; }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 
     public struct Bounds
@@ -75,28 +62,17 @@ namespace UnityEngine
         public float distance { get; internal set; }
         public Vector2 textureCoord { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-    }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic = true;
-        public bool useGravity;
     }
 
     public abstract class Collider : Component
     {
         [SerializeField] private bool mEnabled = true;
 
-        public bool isTrigger;
-
         public bool enabled
         {
             get { return mEnabled; }
             set { mEnabled = value; }
         }
-
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         public Bounds bounds
         {
@@ -196,7 +172,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
 
         public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
@@ -288,8 +263,6 @@ namespace UnityEngine
                 return cams.ToArray();
             }
         }
-
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         public float pixelWidth { get { return Screen.width * rect.width; } }
         public float pixelHeight { get { return Screen.height * rect.height; } }
