@@ -193,9 +193,10 @@ public static class Common
         foreach (string name in names)
         {
             GameObject go = GameObject.Find("UI Root/" + name);
-            if (go != null && go.GetComponent<UIAnchor>() != null)
+            UIAnchor anchor = go != null ? go.GetComponent<UIAnchor>() : null;
+            if (anchor != null)
             {
-                anchors.Add(go.GetComponent<UIAnchor>());
+                anchors.Add(anchor);
             }
         }
         return anchors.ToArray();

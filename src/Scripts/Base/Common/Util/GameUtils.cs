@@ -84,7 +84,7 @@ public static class GameUtils
     }
 
     /// <summary>
-    /// 按路径查找: 路径以 separator 分隔, 每一段先找直接子节点, 再找更深的子孙
+    /// 按路径查找: 路径以 separator 分隔, 每一段按 WJUtils.FindGameObjectByName 找(先直接子节点, 再更深的子孙)
     /// </summary>
     public static GameObject FindGameObjectByName(GameObject parent, string path, string separator = "/")
     {
@@ -95,7 +95,7 @@ public static class GameUtils
         GameObject go = parent;
         foreach (string name in path.Split(new string[] { separator }, System.StringSplitOptions.RemoveEmptyEntries))
         {
-            go = FindChild(go, name, StringSearchType.StartWith, true);
+            go = WJUtils.FindGameObjectByName(go, name);
             if (go == null)
             {
                 return null;
@@ -111,11 +111,11 @@ public static class GameUtils
         {
             return null;
         }
-        return FindChild(parent, name, searchType, false);
+        return FindChild(parent, name, searchType);
     }
 
-    // 广度优先查找子孙; exact 时名字要相等
-    private static GameObject FindChild(GameObject parent, string name, StringSearchType searchType, bool exact)
+    // 广度优先查找子孙
+    private static GameObject FindChild(GameObject parent, string name, StringSearchType searchType)
     {
         Queue<Transform> queue = new Queue<Transform>();
         queue.Enqueue(parent.transform);
@@ -123,7 +123,7 @@ public static class GameUtils
         {
             foreach (Transform child in queue.Dequeue())
             {
-                if (exact ? child.name == name : IsMatch(child.name, name, searchType))
+                if (IsMatch(child.name, name, searchType))
                 {
                     return child.gameObject;
                 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /**
 * 2D声音: 背景音乐和音效
-* 声音按名字从 Resources/Sound/ 载入, 没有的声音用一秒长的空白声音代替
+* 声音按名字从 Resources/Sound/ 载入
 * 声源挂在程序入口物体上(MonoSingleton), 静音时回调 OnMuteCallback
 */
 public class WJSound2D : MonoSingleton<WJSound2D>
@@ -12,13 +12,11 @@ public class WJSound2D : MonoSingleton<WJSound2D>
 	public static event EventMute OnMuteCallback;
 
 	private const string SOUND_PATH = "Sound/";
-	private const int PLACEHOLDER_FREQUENCY = 44100;
 
 	private static bool sMute = false;
 
 	private AudioSource mBackground;
 	private List<AudioSource> mEffects = new List<AudioSource>();
-	private Dictionary<string, AudioClip> mClips = new Dictionary<string, AudioClip>();
 
 	/// <summary>
 	/// 静音(音乐和音效)
@@ -111,17 +109,7 @@ public class WJSound2D : MonoSingleton<WJSound2D>
 
 	private AudioClip LoadClip(string name)
 	{
-		AudioClip clip;
-		if (!mClips.TryGetValue(name, out clip) || clip == null)
-		{
-			clip = Resources.Load<AudioClip>(SOUND_PATH + name);
-			if (clip == null)
-			{
-				clip = AudioClip.Create(name, PLACEHOLDER_FREQUENCY, 1, PLACEHOLDER_FREQUENCY, false);
-			}
-			mClips[name] = clip;
-		}
-		return clip;
+		return Resources.Load<AudioClip>(SOUND_PATH + name);
 	}
 
 	private AudioSource NewSource()
