@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Threading;
 using System.Security.Cryptography;
 using SharpCompress.Compressors.LZMA;
@@ -22,15 +21,8 @@ public static class CryptUtils
 	public static string Md5FromFile(string filePath)
 	{
 		using (FileStream fs = File.OpenRead(filePath))
-		using (MD5 md5 = MD5.Create())
 		{
-			byte[] hash = md5.ComputeHash(fs);
-			StringBuilder sb = new StringBuilder(hash.Length * 2);
-			for (int i = 0; i < hash.Length; i++)
-			{
-				sb.Append(hash[i].ToString("x2"));
-			}
-			return sb.ToString();
+			return Convert.ToHexStringLower(MD5.HashData(fs));
 		}
 	}
 
