@@ -4,17 +4,22 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	private readonly Callback mCallback;
-	private readonly MonoBehaviour mTarget;
-	private readonly string mMethodName;
+	[SerializeField] private MonoBehaviour mTarget;
+	[SerializeField] private string mMethodName;
 
+	// as NGUI: a method of a behaviour is kept as its target and name (so Instantiate points it at the copy),
+	// any other delegate as it is
 	public EventDelegate(Callback call)
 	{
-		mCallback = call;
+		mTarget = call.Target as MonoBehaviour;
+		if (mTarget != null) mMethodName = call.Method.Name;
+		else mCallback = call;
 	}
 
 	public EventDelegate(MonoBehaviour target, string methodName)

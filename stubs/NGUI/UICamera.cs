@@ -1,8 +1,8 @@
 // Replaces NGUI's UICamera: put on an object with a Camera, it takes the touches (or, without touches, the mouse)
 // from Input each frame, finds the object under each one by a raycast through the camera against the colliders,
-// and sends it NGUI's messages with SendMessage: OnPress(true) when pressed, OnDragStart, OnDrag(delta) while
-// moved past the drag threshold, then OnDragEnd and OnPress(false) when released, with OnClick if released over
-// the pressed object without a large drag, or OnDrop(dragged object) to the object under the release after a drag.
+// and sends it NGUI's messages with SendMessage: OnPress(true) when pressed, OnDrag(delta) while moved past the
+// drag threshold (the first one with the whole movement since the press), then OnPress(false) when released,
+// with OnClick if released over the pressed object without a large drag.
 // With the UI event type the hit of the highest panel and widget depth wins, otherwise the nearest.
 using System.Collections.Generic;
 using UnityEngine;
@@ -124,7 +124,7 @@ public class UICamera : MonoBehaviour
 			if (!touch.dragStarted && touch.totalDelta.magnitude > drag)
 			{
 				touch.dragStarted = true;
-				Notify(touch.pressed, "OnDragStart", null);
+				touch.delta = touch.totalDelta;
 			}
 			if (touch.dragStarted) Notify(touch.pressed, "OnDrag", touch.delta);
 		}
@@ -134,16 +134,11 @@ public class UICamera : MonoBehaviour
 			sTouches.Remove(id);
 			GameObject under = phase == TouchPhase.Canceled ? null : Raycast(pos);
 			touch.current = under;
-			if (touch.dragStarted) Notify(touch.pressed, "OnDragEnd", null);
 			Notify(touch.pressed, "OnPress", false);
 			float click = mouse ? MouseClickThreshold : TouchClickThreshold;
 			if (under != null && under == touch.pressed && touch.totalDelta.magnitude <= click)
 			{
 				Notify(touch.pressed, "OnClick", null);
-			}
-			else if (touch.dragStarted && under != null && under != touch.pressed)
-			{
-				Notify(under, "OnDrop", touch.pressed);
 			}
 		}
 	}

@@ -11,6 +11,7 @@ namespace UnityEngine
         private static readonly List<GameObject> sGameObjects = new List<GameObject>();
         private static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<Object, float>> sPendingDestroy = new List<KeyValuePair<Object, float>>();
+        private static float sFixedTime;
 
         // runs once a frame after the behaviours' Update, with the scaled and unscaled delta time
         public static event Action<float, float> OnFrame;
@@ -49,7 +50,12 @@ namespace UnityEngine
                     mb.CallMessage("Start", null, false);
                 }
             }
-            ForEach(behaviours, mb => mb.CallMessage("FixedUpdate", null, false), true);
+            // as the engine: one FixedUpdate for each Time.fixedDeltaTime of scaled time passed, zero or more a frame
+            while (sFixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
+            {
+                sFixedTime += Time.fixedDeltaTime;
+                ForEach(behaviours, mb => mb.CallMessage("FixedUpdate", null, false), true);
+            }
             ForEach(behaviours, mb => mb.CallMessage("Update", null, false), true);
             RunOnFrame();
             ForEach(behaviours, mb => mb.RunInvokes(), false);
@@ -125,6 +131,7 @@ namespace UnityEngine
             sBehaviours.Clear();
             sPendingDestroy.Clear();
             OnFrame = null;
+            sFixedTime = 0f;
             Time.Reset();
             Input.Reset();
         }

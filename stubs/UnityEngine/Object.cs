@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -158,7 +159,6 @@ namespace UnityEngine
                 t.position = worldPos;
                 t.rotation = worldRot;
             }
-            FrameRunner.Register(clone);
             clone.WakeHierarchy();
 
             if (original is GameObject) return clone;
@@ -167,7 +167,7 @@ namespace UnityEngine
 
         private static GameObject CloneHierarchy(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name, false);
+            GameObject go = new GameObject(source.name);
             go.tag = source.tag;
             go.layer = source.layer;
             go.mActiveSelf = source.mActiveSelf;
@@ -197,7 +197,7 @@ namespace UnityEngine
         }
 
         // Unity copies what it serializes: public fields and [SerializeField] ones
-        private static void CopySerializedFields(Object from, Object to, Dictionary<Object, Object> map)
+        private static void CopySerializedFields(object from, object to, Dictionary<Object, Object> map)
         {
             for (Type type = from.GetType(); type != null && type != typeof(Object); type = type.BaseType)
             {
@@ -217,6 +217,15 @@ namespace UnityEngine
             {
                 Object mapped;
                 return map.TryGetValue(uo, out mapped) ? mapped : value;
+            }
+            // a serializable class of the game's or a library's (not the runtime's) is copied field by field
+            Type type = value?.GetType();
+            if (type != null && type.IsClass && !type.IsGenericType && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
+            {
+                object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+                    ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
+                CopySerializedFields(value, copy, map);
+                return copy;
             }
             Array array = value as Array;
             if (array != null)
@@ -267,20 +276,18 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name) : this(name, true) { }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
-        internal GameObject(string name, bool register)
+        public GameObject(string name)
         {
             this.name = name;
             mTransform = new Transform();
             mTransform.mGameObject = this;
             mComponents.Add(mTransform);
-            if (register) FrameRunner.Register(this);
+            FrameRunner.Register(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get { return mTransform; } }

@@ -23,7 +23,9 @@ public class DragObjectTests
         drag.OnTouchEnd += s => { events.Add("end"); atEnd = s.transform.localPosition; return false; };
         drag.OnGoBack += s => { events.Add("goback"); return false; };
 
-        TouchWorld.Drag(Vector2.zero, new Vector2(50f, 0f), new Vector2(100f, 0f), new Vector2(150f, -30f));
+        // 每帧 10 像素: 拖动一开始 (过了 40 像素的门槛) 就在手指下
+        TouchWorld.Drag(Vector2.zero, new Vector2(10f, 0f), new Vector2(20f, 0f), new Vector2(30f, 0f), new Vector2(40f, 0f),
+            new Vector2(50f, 0f), new Vector2(100f, 0f), new Vector2(150f, -30f));
 
         Assert.Equal(new[] { "begin", "moving", "moving", "moving", "end", "goback" }, events);
         // 跟着手指走, 加上按下时抬起的 TouchEffectPositionBy

@@ -12,26 +12,31 @@ public class ScheduleTests
     }
 
     [Fact]
-    public void ScheduleFiresItsActionsAtTheirTimes()
+    public void ScheduleCountsFixedStepsOfGameTimeAndWaitsWhilePaused()
     {
         GameObject go = new GameObject("target");
-        List<float> once = new List<float>();
+        float passed = -1f;
+        float firedAt = -1f;
         List<float> every = new List<float>();
-        Schedule.scheduleOnce(go, t => once.Add(t), 0.5f);
+        Schedule once = Schedule.scheduleOnce(go, t => { passed = t; firedAt = Time.time; }, 0.5f);
         Schedule.schedule(go, t => every.Add(t), 0.2f);
 
-        // the schedules count fixed steps of Time.fixedDeltaTime (0.02s)
-        FrameRunner.RunFrames(10);
-        Assert.Empty(every);
-        FrameRunner.RunFrames(14);
-        Assert.Empty(once);
+        // 60 frames a second: FixedUpdate runs once per Time.fixedDeltaTime (0.02s) of game time
+        FrameRunner.Run(0.3f);
         Assert.InRange(every[0], 0.2f, 0.25f);
-        int count = every.Count;
 
-        FrameRunner.RunFrames(4);
-        Assert.Single(once);
-        Assert.InRange(once[0], 0.5f, 0.55f);
-        Assert.Equal(count + 4, every.Count);
+        // 升级弹框暂停了游戏 (timeScale 0): the schedules wait
+        Time.timeScale = 0f;
+        float stopped = once.time;
+        int count = every.Count;
+        FrameRunner.Run(1f);
+        Assert.Equal(stopped, once.time);
+        Assert.Equal(count, every.Count);
+
+        Time.timeScale = 1f;
+        FrameRunner.Run(0.3f);
+        Assert.InRange(passed, 0.5f, 0.55f);
+        Assert.InRange(firedAt, passed, passed + 0.04f);
         Assert.Single(go.GetComponents<Schedule>());
         Assert.Single(Scheduler.Instance.scheduleList);
     }
