@@ -387,14 +387,14 @@ public class P004 : PBaseScene
         foreach (Transform item in bubbleClick.transform)
         {
             bubScale[i] = item.localScale;
+            item.localScale = new Vector2(0.1f, 0.1f);
+            item.gameObject.SetActive(false);
             i++;
 
             if (i >= 8)
             {
                 break;
             }
-            item.localScale = new Vector2(0.1f, 0.1f);
-            item.gameObject.SetActive(false);
         }
     }
     //8个泡泡一起弹出

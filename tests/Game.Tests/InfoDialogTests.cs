@@ -24,10 +24,12 @@ public class InfoDialogTests
         GameObject copy = Object.Instantiate(prefab);
         copy.SetActive(true);
         copy.GetComponent<InfoDialog>().Show();
+        Assert.True(Common.IsPlaySoundEffect("Common:popup"));
         FrameRunner.Run(1f);
         Assert.True(copy.activeSelf);
 
         TouchWorld.Drag(new Vector2(100f, 0f));
+        Assert.True(Common.IsPlaySoundEffect("Common:close"));
         FrameRunner.Run(1f);
         Assert.False(copy.activeSelf);
     }

@@ -7,10 +7,11 @@ public class JumpyNumberTests
     public JumpyNumberTests()
     {
         FrameRunner.Reset();
+        new GameObject("WJApplication").AddComponent<WJApplication>();
     }
 
     [Fact]
-    public void CountsUpToItsNumber()
+    public void CountsUpToItsNumberWithItsTick()
     {
         GameObject go = new GameObject("coins");
         UILabel label = go.AddComponent<UILabel>();
@@ -23,6 +24,7 @@ public class JumpyNumberTests
         // each tick (0.1s) adds a fifth of what is left, at least one
         FrameRunner.Run(0.15f);
         Assert.Equal("x30", label.text);
+        Assert.True(Common.IsPlaySoundEffect("Common:clock"));
         FrameRunner.Run(10f);
         Assert.Equal("x110", label.text);
 

@@ -105,4 +105,26 @@ public class RendererUtilTests
 
         Assert.InRange(canvas.GetDrawPercentage(false), 0.9f, 1f);
     }
+
+    // P003Fifi.Step4End 的顺序: 先 LoadTexturePixelColor, 再换上泡泡图 (只有左半边有泡泡); 洗完泡泡就完成
+    [Fact]
+    public void ResettingBeforeTheBubbleIsSetJudgesTheBubble()
+    {
+        Texture2D bubble = (Texture2D)Resources.Load<Texture>("UI/p003_feed/feed/bubble");
+        for (int y = 0; y < bubble.height; y++)
+            for (int x = bubble.width / 2; x < bubble.width; x++) bubble.SetPixel(x, y, Color.clear);
+        bubble.Apply();
+        canvas.CanvasMaterial.SetTexture("_MainTex", Filled(8, Color.red));
+
+        canvas.Saved = false;
+        canvas.DrawFinish = false;
+        canvas.ClearRender(false);
+        canvas.m_settlement = RendererUtil.SettlementType.MainTextureColor;
+        canvas.LoadTexturePixelColor();
+        canvas.SetMainTextureFile("UI/p003_feed/feed/bubble", false);
+        canvas.SetTargetTextureFile("UI/Paint/Clean", false);
+        Stroke(-50f);
+
+        Assert.Equal(PaintFinishSettle.s_finish, new PaintFinishSettle().GetFinishUtil(canvas, false));
+    }
 }

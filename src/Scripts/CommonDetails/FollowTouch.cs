@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 跟随触摸的眼球:挂在眼珠上,眼珠在半径m_radius以内朝着被触摸的物体看
+/// 跟随触摸的眼球:挂在眼珠上,眼珠在半径m_radius以内朝着触摸的点看
 /// 由场景上的FollowTouchControl统一告诉它跟随谁
 /// </summary>
 public class FollowTouch : MonoBehaviour
@@ -24,6 +24,7 @@ public class FollowTouch : MonoBehaviour
 
     protected Vector3 m_restPos = Vector3.zero;
     protected GameObject m_target = null;
+    protected Vector3 m_touchPos = Vector3.zero;
 
     public static List<FollowTouch> All
     {
@@ -53,6 +54,8 @@ public class FollowTouch : MonoBehaviour
     public void Follow(GameObject go, TouchType type)
     {
         m_target = type == TouchType.End ? null : go;
+        // 触摸打到的点 (全屏的触摸层或拖着的物体都在手指下)
+        m_touchPos = UICamera.lastWorldPosition;
     }
 
     void Update()
@@ -60,7 +63,7 @@ public class FollowTouch : MonoBehaviour
         Vector3 to = m_restPos;
         if (m_target && transform.parent)
         {
-            Vector3 dir = transform.parent.InverseTransformPoint(m_target.transform.position) - m_restPos;
+            Vector3 dir = transform.parent.InverseTransformPoint(m_touchPos) - m_restPos;
             dir.z = 0;
             to = m_restPos + Vector3.ClampMagnitude(dir, m_radius);
         }

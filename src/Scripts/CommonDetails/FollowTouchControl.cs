@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 挂在场景上,让场景里所有的FollowTouch(眼珠)跟着被触摸的物体看
-/// Begin/Moving 看着物体, End 回到原位
+/// 挂在场景上,让场景里所有的FollowTouch(眼珠)跟着触摸看
+/// Begin/Moving 看着触摸的点, End 回到原位
 /// </summary>
 public class FollowTouchControl : MonoBehaviour
 {

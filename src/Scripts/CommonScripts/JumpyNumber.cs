@@ -38,7 +38,7 @@ public class JumpyNumber : MonoBehaviour
 				num2 *= num / Mathf.Abs(num);
 				this.mValue += num2;
 				this.mValueLab.text = this.PrefixStr + this.mValue.ToString() + this.SuffixStr;
-				if (Common.IsPlaySoundEffect("Common:clock"))
+				if (!Common.IsPlaySoundEffect("Common:clock"))
 				{
 					Common.PlaySoundEffect("Common:clock");
 				}

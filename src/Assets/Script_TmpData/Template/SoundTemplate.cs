@@ -411,7 +411,7 @@ public class SoundTemplate
 				Delay = 0f,
 				IsLoop = false,
 				MutexSoundID = string.Empty,
-				MutexAndStopSoundID = "P001：droptrash_2"
+				MutexAndStopSoundID = "P001:droptrash_2"
 			};
 			SoundTemplate.msData.Add(soundTemplate32.key, soundTemplate32);
 			SoundTemplate soundTemplate33 = new SoundTemplate()
@@ -422,7 +422,7 @@ public class SoundTemplate
 				Delay = 0f,
 				IsLoop = false,
 				MutexSoundID = string.Empty,
-				MutexAndStopSoundID = "P001：spade_shit"
+				MutexAndStopSoundID = "P001:spade_shit"
 			};
 			SoundTemplate.msData.Add(soundTemplate33.key, soundTemplate33);
 			SoundTemplate soundTemplate34 = new SoundTemplate()
@@ -2361,6 +2361,39 @@ public class SoundTemplate
 				MutexAndStopSoundID = string.Empty
 			};
 			SoundTemplate.msData.Add(soundTemplate209.key, soundTemplate209);
+			SoundTemplate soundTemplate210 = new SoundTemplate()
+			{
+				key = "Common:popup",
+				Name = "popup",
+				Volume = 1f,
+				Delay = 0f,
+				IsLoop = false,
+				MutexSoundID = string.Empty,
+				MutexAndStopSoundID = string.Empty
+			};
+			SoundTemplate.msData.Add(soundTemplate210.key, soundTemplate210);
+			SoundTemplate soundTemplate211 = new SoundTemplate()
+			{
+				key = "Common:close",
+				Name = "close",
+				Volume = 1f,
+				Delay = 0f,
+				IsLoop = false,
+				MutexSoundID = string.Empty,
+				MutexAndStopSoundID = string.Empty
+			};
+			SoundTemplate.msData.Add(soundTemplate211.key, soundTemplate211);
+			SoundTemplate soundTemplate212 = new SoundTemplate()
+			{
+				key = "Common:clock",
+				Name = "clock",
+				Volume = 1f,
+				Delay = 0f,
+				IsLoop = false,
+				MutexSoundID = string.Empty,
+				MutexAndStopSoundID = string.Empty
+			};
+			SoundTemplate.msData.Add(soundTemplate212.key, soundTemplate212);
 		}
 		return SoundTemplate.msData;
 	}

@@ -449,7 +449,7 @@ public static class GameUtils
     }
 
     /// <summary>
-    /// 滚动框下显示在屏幕上的项目(T 组件), 放进 visible; 返回第一个(random 时随机一个), 没有时为 null
+    /// 滚动框下显示在屏幕上的项目(T 组件; ScrollItem 还要在它列表的可见范围里), 放进 visible; 返回第一个(random 时随机一个), 没有时为 null
     /// </summary>
     public static T GetVisibleItem<T>(GameObject scroll, ref List<T> visible, bool random = false) where T : Component
     {
@@ -462,7 +462,8 @@ public static class GameUtils
         foreach (T item in scroll.GetComponentsInChildren<T>())
         {
             Vector3 p = camera.WorldToViewportPoint(item.transform.position);
-            if (p.x >= 0f && p.x <= 1f && p.y >= 0f && p.y <= 1f)
+            ScrollItem scrollItem = item as ScrollItem;
+            if (p.x >= 0f && p.x <= 1f && p.y >= 0f && p.y <= 1f && (!scrollItem || scrollItem.InVisibleRange()))
             {
                 visible.Add(item);
             }
