@@ -1,5 +1,6 @@
 // Replaces NGUI's NGUITools: making children (empty, from a prefab, with a component, a sprite), fitting a
-// BoxCollider to a widget, destroying children, finding a component above an object or the camera of a layer.
+// BoxCollider to a widget or to the widgets under an object, destroying children, finding a component above
+// an object or the camera of a layer.
 using UnityEngine;
 
 public static class NGUITools
@@ -61,7 +62,7 @@ public static class NGUITools
 		return depth + 1;
 	}
 
-	// the object's BoxCollider (added if missing) takes the size of its widget
+	// the object's BoxCollider (added if missing) takes the size of its widget, or of the widgets under it
 	public static void AddWidgetCollider(GameObject go)
 	{
 		if (go == null) return;
@@ -74,10 +75,38 @@ public static class NGUITools
 	{
 		if (box == null) return;
 		UIWidget w = box.GetComponent<UIWidget>();
-		if (w == null || (!considerInactive && !GetActive(w))) return;
+		if (w == null)
+		{
+			FitToChildWidgets(box, considerInactive);
+			return;
+		}
+		if (!considerInactive && !GetActive(w)) return;
 		Rect r = w.localRect;
 		box.center = new Vector3(r.center.x, r.center.y, 0f);
 		box.size = new Vector3(r.width, r.height, 0f);
+	}
+
+	// an object with no widget of its own: the box covers the widgets under it, in the object's space
+	private static void FitToChildWidgets(BoxCollider box, bool considerInactive)
+	{
+		Transform t = box.transform;
+		Bounds b = new Bounds();
+		bool found = false;
+		foreach (UIWidget w in box.GetComponentsInChildren<UIWidget>(considerInactive))
+		{
+			if (!considerInactive && !GetActive(w)) continue;
+			Rect r = w.localRect;
+			foreach (Vector3 corner in new[] { new Vector3(r.xMin, r.yMin), new Vector3(r.xMax, r.yMax), new Vector3(r.xMin, r.yMax), new Vector3(r.xMax, r.yMin) })
+			{
+				Vector3 p = t.InverseTransformPoint(w.transform.TransformPoint(corner));
+				if (found) b.Encapsulate(p);
+				else b = new Bounds(p, Vector3.zero);
+				found = true;
+			}
+		}
+		if (!found) return;
+		box.center = new Vector3(b.center.x, b.center.y, 0f);
+		box.size = new Vector3(b.size.x, b.size.y, 0f);
 	}
 
 	// the children are taken off at once and destroyed at the end of the frame

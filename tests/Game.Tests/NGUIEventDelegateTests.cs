@@ -43,4 +43,22 @@ public class NGUIEventDelegateTests
         TouchWorld.Drag(Vector2.zero);
         Assert.Equal(0, clicks);
     }
+
+    [Fact]
+    public void AContainerIsTouchedOnTheWidgetsUnderIt()
+    {
+        // P006_Kiki 的手臂: 自己没有控件, 图片是离原点较远的子物体
+        GameObject arm = new GameObject("arm_r");
+        arm.transform.position = new Vector3(-200f, -100f, 0f);
+        UISprite picture = TouchWorld.Add<UISprite>(arm, "arm");
+        picture.transform.localPosition = new Vector3(150f, 120f, 0f);
+        picture.SetDimensions(80, 60);
+        GameUtils.AddWidgetCollider(arm);
+        int touches = 0;
+        GameUtils.AddBehaviour<NGUIEventDelegate>(arm).OnTouchBegin += s => touches++;
+
+        TouchWorld.Drag(new Vector2(-50f, 20f));
+
+        Assert.Equal(1, touches);
+    }
 }
