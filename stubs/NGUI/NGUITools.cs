@@ -77,7 +77,11 @@ public static class NGUITools
 		UIWidget w = box.GetComponent<UIWidget>();
 		if (w == null)
 		{
-			FitToChildWidgets(box, considerInactive);
+			// no widget of its own: the box covers the widgets under the object
+			Bounds b;
+			if (!CalculateRelativeWidgetBounds(box.transform, considerInactive, out b)) return;
+			box.center = new Vector3(b.center.x, b.center.y, 0f);
+			box.size = new Vector3(b.size.x, b.size.y, 0f);
 			return;
 		}
 		if (!considerInactive && !GetActive(w)) return;
@@ -86,27 +90,24 @@ public static class NGUITools
 		box.size = new Vector3(r.width, r.height, 0f);
 	}
 
-	// an object with no widget of its own: the box covers the widgets under it, in the object's space
-	private static void FitToChildWidgets(BoxCollider box, bool considerInactive)
+	// the box of the widgets under relativeTo, in its own space; false (and an empty box) when there are none
+	internal static bool CalculateRelativeWidgetBounds(Transform relativeTo, bool considerInactive, out Bounds bounds)
 	{
-		Transform t = box.transform;
-		Bounds b = new Bounds();
-		bool found = false;
-		foreach (UIWidget w in box.GetComponentsInChildren<UIWidget>(considerInactive))
+		bool any = false;
+		bounds = new Bounds(Vector3.zero, Vector3.zero);
+		foreach (UIWidget w in relativeTo.GetComponentsInChildren<UIWidget>(considerInactive))
 		{
-			if (!considerInactive && !GetActive(w)) continue;
 			Rect r = w.localRect;
-			foreach (Vector3 corner in new[] { new Vector3(r.xMin, r.yMin), new Vector3(r.xMax, r.yMax), new Vector3(r.xMin, r.yMax), new Vector3(r.xMax, r.yMin) })
+			for (int i = 0; i < 4; i++)
 			{
-				Vector3 p = t.InverseTransformPoint(w.transform.TransformPoint(corner));
-				if (found) b.Encapsulate(p);
-				else b = new Bounds(p, Vector3.zero);
-				found = true;
+				Vector3 corner = new Vector3((i & 1) == 0 ? r.xMin : r.xMax, (i & 2) == 0 ? r.yMin : r.yMax, 0f);
+				Vector3 p = relativeTo.InverseTransformPoint(w.transform.TransformPoint(corner));
+				if (!any) bounds = new Bounds(p, Vector3.zero);
+				else bounds.Encapsulate(p);
+				any = true;
 			}
 		}
-		if (!found) return;
-		box.center = new Vector3(b.center.x, b.center.y, 0f);
-		box.size = new Vector3(b.size.x, b.size.y, 0f);
+		return any;
 	}
 
 	// the children are taken off at once and destroyed at the end of the frame

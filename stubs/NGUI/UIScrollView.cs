@@ -37,20 +37,8 @@ public class UIScrollView : MonoBehaviour
 	{
 		get
 		{
-			bool any = false;
-			Bounds b = new Bounds(Vector3.zero, Vector3.zero);
-			foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
-			{
-				Rect r = w.localRect;
-				for (int i = 0; i < 4; i++)
-				{
-					Vector3 corner = new Vector3((i & 1) == 0 ? r.xMin : r.xMax, (i & 2) == 0 ? r.yMin : r.yMax, 0f);
-					Vector3 p = transform.InverseTransformPoint(w.transform.TransformPoint(corner));
-					if (!any) b = new Bounds(p, Vector3.zero);
-					else b.Encapsulate(p);
-					any = true;
-				}
-			}
+			Bounds b;
+			NGUITools.CalculateRelativeWidgetBounds(transform, false, out b);
 			return b;
 		}
 	}
