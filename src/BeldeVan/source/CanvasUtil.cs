@@ -105,6 +105,7 @@ public class CanvasUtil : MonoBehaviour
     {
         mRenderTexture.Release();
         UnityEngine.Object.Destroy(mRenderTexture);
+        UnityEngine.Object.Destroy(mPaintMat);
         mNoneTexture = null;
         mRenderTexture = null;
     }
@@ -149,6 +150,7 @@ public class CanvasUtil : MonoBehaviour
         Graphics.DrawTexture(new Rect(0, 0, rtt.width, rtt.height),mNoneTexture,mat);
         GL.PopMatrix();
         RenderTexture.active = tmp;
+        UnityEngine.Object.Destroy(mat);
     }
     protected void RenderToTexture(RenderTexture dest,Texture src,Vector2 posInPixel,Color color,Vector2 scale)
     {
@@ -173,6 +175,7 @@ public class CanvasUtil : MonoBehaviour
 
     public void SetPaintBrushShader(string name)
     {
+        UnityEngine.Object.Destroy(mPaintMat);
         mPaintMat = new Material(Shader.Find(name));
     }
 
@@ -200,8 +203,8 @@ public class CanvasUtil : MonoBehaviour
                     isHit = true;
                     Vector2 uv = hitList[j].textureCoord;
                     RenderToTexture(mRenderTexture, PaintBrush, new Vector2(uv.x * TextureWith, (1 - uv.y) * TextureHeigth), color, scale);
-                    int u  = (int)(uv.x / mTileLocationSize.x);
-                    int v = (int)(uv.y / mTileLocationSize.y);
+                    int u  = Mathf.Min((int)(uv.x / mTileLocationSize.x), mFillNumU - 1);
+                    int v = Mathf.Min((int)(uv.y / mTileLocationSize.y), mFillNumV - 1);
                     int tag = v * mFillNumU + u;
                     if (!mFillSign[tag])
                     {
