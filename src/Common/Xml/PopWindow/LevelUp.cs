@@ -93,6 +93,7 @@ public class LevelUp : PopupBoxBase
     protected override void OnHidedOver()
     {
         base.OnHidedOver();
+        ResetBoxCollider();
         if (mIsAdsVisble)
         {
             Common.ShowAdsLastPos();
@@ -136,6 +137,7 @@ public class LevelUp : PopupBoxBase
         //点击收集之后禁止按钮的boxcollider，防止动画移入过程中点击
         mBtnCollectReward.GetComponent<BoxCollider>().enabled = false;
         Hide(null, true);
+        Time.timeScale = 1;
         var pbase = PBaseScene.GetPBaseScene();
         if (pbase)
         {
