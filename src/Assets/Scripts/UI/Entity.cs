@@ -28,7 +28,7 @@ public class Entity : MonoBehaviour
         {
             mAnimationSpeed = value;
 
-            if (null != GetComponent<Animation>()[mCurrentAnimationName])
+            if (null != GetComponent<Animation>() && null != GetComponent<Animation>()[mCurrentAnimationName])
                 GetComponent<Animation>()[mCurrentAnimationName].speed = mAnimationSpeed;
         }
     }
@@ -59,7 +59,7 @@ public class Entity : MonoBehaviour
         {
             if (mIsCompleted)
             {
-                if (state.time == 0 || state.time > state.length)
+                if (GetComponent<Animation>().IsPlaying(mCurrentAnimationName) && (state.time == 0 || state.time > state.length))
                 {
                     state.time = 0;
                     mIsCompleted = false;
