@@ -169,7 +169,7 @@ public class ScrollItem : DirtyObject
     public bool AfterOnMoveEndDoNothing
     {
         get { return mAfterOnMoveEndDoNothing; }
-        set { mAfterOnMoveEndDoNothing = true; }
+        set { mAfterOnMoveEndDoNothing = value; }
     }
 
     public bool IsSprite
@@ -260,7 +260,7 @@ public class ScrollItem : DirtyObject
             dragObj.OnGoBack += OnSpriteGoBack;
             dragObj.TouchIncreaseZorder = 0;
 
-            originDepth = mIcon.depth;
+            originDepth = mSprite.depth;
             mSprite.gameObject.SetActive(false);
         }
     }
@@ -668,7 +668,7 @@ public class ScrollItem : DirtyObject
         mIcon.panel.AddWidget(mIcon);
 
 
-        if (Template.CanDrag && Template.Icon != mIcon.mainTexture.name && Template.Icon == mMainTextureFile)
+        if (Template.CanDrag && Template.Icon != mIcon.mainTexture.name && GameData.GetTextureFilePath() + Template.filePath + "/" + Template.Icon == mMainTextureFile)
         {
             mIcon.mainTexture = Resources.Load<Texture>(GameData.GetTextureFilePath() + Template.filePath + "/" + Template.Icon);
             mIcon.MakePixelPerfect();
@@ -1293,8 +1293,8 @@ public class ScrollItem : DirtyObject
         }
         else if (mMovement == UIScrollView.Movement.Vertical)
         {
-            if (mVisibleLB.transform.position.y > mSideLeft.transform.position.y ||
-                mVisibleRT.transform.position.y < mSideRight.transform.position.y)
+            if (mVisibleLB.transform.position.y > mSideBottom.transform.position.y ||
+                mVisibleRT.transform.position.y < mSideTop.transform.position.y)
             {
                 return false;
             }
