@@ -79,6 +79,38 @@ public class DragObjectTests
         Assert.Equal(new Vector3(900f, 0f, 0f), drag.transform.localPosition);
     }
 
+    // 页面在 OnGoBack 里换成自己的移动并返回 true (不回原位): 停掉的只是回原位的移动
+    [Fact]
+    public void APageTakingOverTheGoBackKeepsItsOwnMove()
+    {
+        DragObject drag = TouchWorld.Touchable("cup", Vector2.zero).AddComponent<DragObject>();
+        drag.OnGoBack += s =>
+        {
+            s.transform.DOKill();
+            s.transform.DOLocalMove(new Vector3(0f, 300f, 0f), 0.3f);
+            return true;
+        };
+
+        TouchWorld.Drag(Vector2.zero, new Vector2(80f, 0f));
+        FrameRunner.Run(0.5f);
+
+        Assert.Equal(new Vector3(0f, 300f, 0f), drag.transform.localPosition);
+    }
+
+    // 页面在 OnTouchEnd 里接手 (返回 true): 物体留在原处, 按下的缩放和旋转不留下, 再按也不叠加
+    [Fact]
+    public void APressHandledAtItsEndLeavesNoPressEffect()
+    {
+        DragObject drag = TouchWorld.Touchable("sticker", Vector2.zero).AddComponent<DragObject>();
+        drag.OnTouchEnd += s => true;
+
+        TouchWorld.Drag(Vector2.zero);
+        TouchWorld.Drag(Vector2.zero);
+
+        Assert.Equal(Vector3.one, drag.transform.localScale);
+        Assert.True(drag.transform.localRotation == Quaternion.identity);
+    }
+
     [Fact]
     public void SetPressFalseEndsTheTouchWhileTheFingerIsDown()
     {

@@ -165,28 +165,36 @@ public class DragObject : MonoBehaviour
         GoBack();
     }
 
-    // 先开始回原位, 再通知页面: 页面在 OnGoBack 里 DOKill 后可以换成自己的移动(移出屏幕)
+    // 先开始回原位, 再通知页面: 页面在 OnGoBack 里 DOKill 后可以换成自己的移动(移出屏幕); 返回 true 时只停掉回原位的移动
     protected void GoBack()
     {
         transform.DOKill(false);
-        transform.DOScale(m_startScale, m_goBackTime);
-        transform.DOLocalRotate(m_startEuler, m_goBackTime);
-        transform.DOLocalMove(m_startPos, m_goBackTime).OnComplete(delegate ()
+        transform.DOScale(m_startScale, m_goBackTime).SetId(this);
+        transform.DOLocalRotate(m_startEuler, m_goBackTime).SetId(this);
+        transform.DOLocalMove(m_startPos, m_goBackTime).SetId(this).OnComplete(delegate ()
         {
             StayHere();
         });
 
         if (OnGoBack != null && OnGoBack(this))
         {
-            transform.DOKill(false);
+            DOTween.Kill(this);
             StayHere();
         }
     }
 
-    // 不再回原位: 下一次按下时的位置就是新的原位
+    // 不再回原位: 下一次按下时的位置就是新的原位; 按下效果的缩放和旋转(页面没改过的)去掉, 不算进原位
     protected void StayHere()
     {
         m_atHome = true;
+        if (transform.localScale == m_startScale + TouchEffectScaleBy)
+        {
+            transform.localScale = m_startScale;
+        }
+        if (transform.localRotation == Quaternion.Euler(m_startEuler + TouchEffectRotationBy))
+        {
+            transform.localEulerAngles = m_startEuler;
+        }
         RestoreDepth();
     }
 
