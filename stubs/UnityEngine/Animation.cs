@@ -31,6 +31,9 @@ namespace UnityEngine
         public WrapMode wrapMode = WrapMode.Default;
 
         public void AddEvent(AnimationEvent evt) { mEvents.Add(evt); }
+
+        // a copy of the clip's events, as Unity gives
+        public AnimationEvent[] events { get { return mEvents.ToArray(); } }
     }
 
     public sealed class AnimationState

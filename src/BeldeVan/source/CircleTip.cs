@@ -53,7 +53,7 @@ public class CircleTip : MonoBehaviour
     public List<GameObject> m_tipsObjectList;
     protected float m_time;
 
-    protected Vector2 m_position = Vector3.zero;
+    protected Vector3 m_position = Vector3.zero;
     protected Vector3 m_scale = Vector3.one;
     
     void Awake()
@@ -69,6 +69,11 @@ public class CircleTip : MonoBehaviour
             if (!clip)
             {
                 return false;
+            }
+            //同一个剪辑被几个提示共用时只加一次
+            if (Array.Exists(clip.events, e => e.functionName == funName))
+            {
+                return true;
             }
             AnimationEvent _event = new AnimationEvent();
             _event.functionName = funName;
