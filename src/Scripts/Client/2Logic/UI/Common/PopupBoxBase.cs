@@ -302,7 +302,11 @@ public class PopupBoxBase : MonoBehaviour
             Debug.LogError("Need ContentWidget!!!!");
         }
         DG.Tweening.DOTween.Kill(mContent.transform);
-        mContent.transform.DOLocalMove(-Vector3.up * 220, 0.6f).SetEase(DG.Tweening.Ease.InOutSine).SetRelative();
+        mContent.transform.DOLocalMove(-Vector3.up * 220, 0.6f).SetEase(DG.Tweening.Ease.InOutSine).SetRelative().OnComplete(() =>
+        {
+            // 藏好后回到原位, 下次出现时再从下面移上来
+            mContent.transform.localPosition += Vector3.up * 220;
+        });
         mContent.transform.DOLocalRotate(new UnityEngine.Vector3(0, 0, -5), 0.3f).SetEase(DG.Tweening.Ease.InOutSine).SetDelay(0.3f).OnComplete(() =>
         {
             if (callback != null)
