@@ -150,6 +150,13 @@ namespace DG.Tweening
             return (TSelf)this;
         }
 
+        // the target that DOTween.Kill(target) finds the tween by, as a shortcut's own target
+        public TSelf SetTarget(object target)
+        {
+            this.target = target;
+            return (TSelf)this;
+        }
+
         // true: the tween runs on unscaled time, untouched by Time.timeScale
         public TSelf SetUpdate(bool isIndependentUpdate)
         {

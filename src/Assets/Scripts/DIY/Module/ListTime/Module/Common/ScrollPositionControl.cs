@@ -333,6 +333,8 @@ public class ScrollPositionControl : MonoBehaviour
             pos = min;
         if (pos > max)
             pos = max;
+        if (pos == 0)
+            return 0.5f;
         if (pos < 0)
             return 0.5f + Mathf.Abs(pos / min / 2);
         return Mathf.Abs((pos - max) / max / 2);
@@ -418,9 +420,10 @@ public class ScrollPositionControl : MonoBehaviour
                 m_scrollLastPos = m_scrollView.transform.localPosition.x;
             else
                 m_scrollLastPos = m_scrollView.transform.localPosition.y;
-            if (m_scrollLastPos < m_scrollPosMin)
+            //只有横向算了范围
+            if (m_movement == UIScrollView.Movement.Horizontal && m_scrollLastPos < m_scrollPosMin)
                 m_scrollLastPos = m_scrollPosMin;
-            if (m_scrollLastPos > m_scrollPosMax)
+            if (m_movement == UIScrollView.Movement.Horizontal && m_scrollLastPos > m_scrollPosMax)
                 m_scrollLastPos = m_scrollPosMax;
             PlayerPrefs.SetFloat(m_lastPosKey, m_scrollLastPos);
         }
@@ -578,6 +581,7 @@ public class ScrollPositionControl : MonoBehaviour
         }
         StopScroll();
         DOTween.To(() => m_scrollBar.value, x => m_scrollBar.value = x, destinationValue, destinationTime)
+            .SetTarget(m_scrollBar)
             .SetEase(m_actionDistanceEase)
             .OnComplete(() =>
             {
@@ -609,6 +613,7 @@ public class ScrollPositionControl : MonoBehaviour
         destinationPercent = destinationPercent < 0f ? 0f : ( destinationPercent > 1f ? 1f : destinationPercent);
         StopScroll();
         DOTween.To(() => m_scrollBar.value, x => m_scrollBar.value = x, destinationPercent, m_actionDistanceTime)
+            .SetTarget(m_scrollBar)
             .SetEase(m_actionDistanceEase)
             .OnComplete(() =>
             {
@@ -663,7 +668,7 @@ public class ScrollPositionControl : MonoBehaviour
             if (m_firstLoad)
             {
                 DOTween.To(() => m_scrollBar.value, x => m_scrollBar.value = x, 0, m_firstShowTime)
-                        .SetEase(Ease.OutSine);//将当前scrollValue带到0的位置
+                        .SetTarget(m_scrollBar).SetEase(Ease.OutSine);//将当前scrollValue带到0的位置
                 return true;
             }
         }//StartedRollType.Normal
@@ -700,7 +705,7 @@ public class ScrollPositionControl : MonoBehaviour
 
                 float endBarValue = Pos2BarValue(endPos);
                 DOTween.To(() => m_scrollBar.value, x => m_scrollBar.value = x, endBarValue, m_firstShowTime)
-                        .SetEase(Ease.OutSine);
+                        .SetTarget(m_scrollBar).SetEase(Ease.OutSine);
             }
             
         }
