@@ -103,7 +103,7 @@ public class UI_Experience : MonoBehaviour
 			starSequence.Append(m_star.transform.DOScale(m_starOldScale, StarScaleTime / 4).SetEase(StarEase2).SetUpdate(true));
 			starSequence.Append(m_star.transform.DOScale(m_starOldScale * StarScale, StarScaleTime / 4).SetEase(StarEase3).SetUpdate(true));
 			starSequence.Append(m_star.transform.DOScale(m_starOldScale, StarScaleTime / 4).SetEase(StarEase4).SetUpdate(true));
-			starSequence.SetUpdate(true);
+			starSequence.SetUpdate(true).SetTarget(m_star.transform);
 
 			DG.Tweening.DOTween.Kill(m_progress, false);
 			DG.Tweening.DOTween.Kill(m_progress.color, false);
@@ -112,7 +112,7 @@ public class UI_Experience : MonoBehaviour
 			DG.Tweening.Sequence progressSequence = DG.Tweening.DOTween.Sequence();
 			progressSequence.Append(DG.Tweening.DOTween.To(() => { return m_progress.color; }, x => m_progress.color = x, ProgressColor, ProgressTime / 2).SetUpdate(true));
 			progressSequence.Append(DG.Tweening.DOTween.To(() => { return m_progress.color; }, x => m_progress.color = x, m_progressOldColor, ProgressTime / 2).SetUpdate(true));
-			progressSequence.SetUpdate(true);
+			progressSequence.SetUpdate(true).SetTarget(m_progress);
 		}
     
     }
