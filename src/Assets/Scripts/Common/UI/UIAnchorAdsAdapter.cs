@@ -16,9 +16,6 @@ public class UIAnchorAdsAdapter : MonoBehaviour
 		//有广告
 		var bVisible = Common.IsAdsReallyVisible();
 
-		if(!bVisible)
-			return;
-
 		//找UIAnchor
 		var anchor = gameObject.GetComponent<UIAnchor>();
 
@@ -46,7 +43,7 @@ public class UIAnchorAdsAdapter : MonoBehaviour
 			anchor.side == UIAnchor.Side.TopLeft ||
 			anchor.side == UIAnchor.Side.TopRight)
 		{
-			if(Common.GetAdsLastPos() != Common.AdsPosition.Bottom)
+			if(Common.GetAdsLastPos() != Common.AdsPosition.Top)
 				return;
 		}
 
