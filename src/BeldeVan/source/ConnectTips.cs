@@ -19,6 +19,11 @@ public class ConnectTips : MonoBehaviour {
             obj = WJUtils.InstantiatePrefab(prefabPath, GameObject.Find("UI Root/Screen_Top"));
             obj.name = "ConnectTips";
         }
+        else if (obj.GetComponent<ConnectTips>() != null)
+        {
+            // 还在显示: Start 已经过了, 直接换上新的提示
+            obj.GetComponent<ConnectTips>().mTipLabelAd.SetNewTemplateKey(tipsKey, true);
+        }
         if (obj.GetComponent<ConnectTips>() == null)
         {
             obj.AddComponent<ConnectTips>();

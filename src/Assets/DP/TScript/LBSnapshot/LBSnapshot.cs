@@ -79,7 +79,7 @@ public class LBSnapshot : MonoBehaviour {
         m_snapshotUITexture.height = m_textureMaxHeight;
         m_snapshotTransform.localScale = Vector3.one;
 
-        Vector2 snapshotBgScale = m_snapshotBgDefaultScale;
+        Vector3 snapshotBgScale = m_snapshotBgDefaultScale;
         float texScale = (float)texture.width / (float)texture.height;
         float uiTexScale = (float)m_textureMaxWidth / (float)m_textureMaxHeight;
         float snapshotScale = texScale / uiTexScale;

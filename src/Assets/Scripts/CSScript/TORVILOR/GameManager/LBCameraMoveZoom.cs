@@ -95,7 +95,7 @@ public class LBCameraMoveZoom : MonoBehaviour
                 if(IsUiObstacle)
                 {
                     ray             = UICamera.mainCamera.ScreenPointToRay(mDownPos);
-                    mIsObstacleTouched = Physics.Raycast(ray);
+                    mIsObstacleTouched = Physics.Raycast(ray, UICamera.mainCamera.farClipPlane, UICamera.mainCamera.cullingMask);
                 }
 
                 //再检测3D物体阻挡
