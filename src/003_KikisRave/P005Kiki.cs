@@ -614,6 +614,7 @@ public class P005Kiki : PBaseScene {
     }
 
     protected void Step1End () {
+        gameStep = 0;
         StopFingerTips ();
         foreach (Transform prop in hairProp.transform) {
             BoxCollider box = prop.gameObject.GetComponent<BoxCollider> ();

@@ -718,6 +718,7 @@ public class P001Scene : PBaseScene {
     //铲砂回位
     protected bool OnShovelGoBack(DragObject sender) {
         if (cleanLitter >= 4) {
+            sender.enabled = false;
             Invoke("Step3End", Step3MoveWait);
         } else {
             ActiveFingerTips(true);
@@ -968,6 +969,7 @@ public class P001Scene : PBaseScene {
         ragPar.Stop();
         waterCleanT.OnEnd(sender, CanvasUtil.SaveMaterialUseTexture.ALL);
         if (waterCleanT.DrawFinish && waterCleanT.GetMaterialAlpha() > 0) {
+            sender.enabled = false;
             waterCleanT.DoMaterialAlpha(0.5f, 0, Ease.OutSine, true);
         } else {
             ActiveFingerTips(true);

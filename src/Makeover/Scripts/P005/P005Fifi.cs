@@ -713,6 +713,7 @@ public class P005Fifi : PBaseScene {
 
 	protected void Step1End()
 	{
+		gameStep = 0;
 		StopFingerTips ();
 
 		foreach(Transform t in hairProp.transform){
