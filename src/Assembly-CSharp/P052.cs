@@ -114,6 +114,9 @@ public class P052 : PopupBoxBase {
 			var lPanel = left.GetComponent<UIPanel>();
 			var rPanel = right.GetComponent<UIPanel>();
 
+			if (lPanel.sortingOrder == rPanel.sortingOrder) {
+				return 0;
+			}
 			if (lPanel.sortingOrder <= rPanel.sortingOrder) {
 				return -1;
 			}

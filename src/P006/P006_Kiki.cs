@@ -1044,7 +1044,7 @@ public class P006Kiki : PBaseScene
 			Vector3 startPos = GameUtils.SetTransformOutScreen2D(wash, size.x, size.y, AnchorType.Right);
 			wash.transform.localPosition = GameUtils.OnlySetOneTransform(wash, posEnd.y, GameUtils.PointType.y);
 			wash.transform.DOKill();
-			wash.transform.DOLocalMove(posEnd, _CupMoveInDelay).SetEase(_CupMoveInEase).SetDelay(_CupMoveInDelay).OnComplete(delegate
+			wash.transform.DOLocalMove(posEnd, _CupMoveInTime).SetEase(_CupMoveInEase).SetDelay(_CupMoveInDelay).OnComplete(delegate
 			{
 				DragObject dragObj = GameUtils.AddBehaviour<DragObject>(wash);
 				dragObj.OnTouchBegin += OnWaterTouchBegin;
@@ -1177,7 +1177,7 @@ public class P006Kiki : PBaseScene
 					m_waterTime = 0;
 				}
 
-				float percent = m_waterTime / _AddWaterTime;
+				float percent = m_waterTime / _DrinkWaterTime;
 				if(percent <= 0)
 				{
 					m_drinkWater = false;

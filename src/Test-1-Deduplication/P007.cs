@@ -374,7 +374,7 @@ public class P007 : PBaseScene
         if (flag && fristBar)
         {
             DOTween.To(() => fristBar.value, x => fristBar.value = x, 0f, m_scrollFristRollTime).SetEase(m_scrollFristRollEase);
-            P007Config.SetFristUse(0, true);
+            P007Config.SetFristUse(0, false);
         }
     }
         

@@ -272,7 +272,7 @@ public class P004 : PBaseScene
     protected void OnStep1FingerTipEnd(FingerTip sender, string clipName)
     {
         int tag = Random.Range(1, 3);
-        if (tag == 1 && bubbleCatT.DrawFinish == false)
+        if ((tag == 1 || bubbleDogT.DrawFinish) && bubbleCatT.DrawFinish == false)
         {
             m_curFingerTip.m_moveList[0].go = bubbleCat;
         }
@@ -494,7 +494,7 @@ public class P004 : PBaseScene
     protected void OnStep3FingerTipEnd(FingerTip sender, string clipName)
     {
         int tag = Random.Range(1, 3);
-        if (tag == 1 && bubbleCatT.DrawFinish == false)
+        if ((tag == 1 || bubbleDogT.DrawFinish) && bubbleCatT.DrawFinish == false)
         {
             m_curFingerTip.m_moveList[0].go = bubbleCat;
         }
@@ -587,7 +587,7 @@ public class P004 : PBaseScene
     protected void OnStep5FingerTipEnd(FingerTip sender, string clipName)
     {
         int tag = Random.Range(1, 3);
-        if (tag == 1 && bodyCat2.GetComponent<UITexture>().alpha < 0.98f)
+        if ((tag == 1 || bodyDog2.GetComponent<UITexture>().alpha >= 0.98f) && bodyCat2.GetComponent<UITexture>().alpha < 0.98f)
         {
             m_curFingerTip.m_moveList[0].go = bodyCat2;
             Debug.Log("vf" + tag);
@@ -654,7 +654,7 @@ public class P004 : PBaseScene
     protected void OnStep6FingerTipEnd(FingerTip sender, string clipName)
     {
         int tag = Random.Range(1, 3);
-        if (tag == 1 && catBody2T.DrawFinish == false)
+        if ((tag == 1 || dogBody2T.DrawFinish) && catBody2T.DrawFinish == false)
         {
             m_curFingerTip.m_moveList[0].go = catBody2Q;
         }
@@ -829,6 +829,7 @@ public class P004 : PBaseScene
             if (catAlpha > 1)
             {
                 catAlpha = 1;
+                bodyCat2.GetComponent<UITexture>().alpha = catAlpha;
                 if (!isAddCoin1)
                 {
                     AutoAddCoin(sender.gameObject);
@@ -857,6 +858,7 @@ public class P004 : PBaseScene
             if (dogAlpha > 1)
             {
                 dogAlpha = 1;
+                bodyDog2.GetComponent<UITexture>().alpha = dogAlpha;
                 if (!isAddCoin2)
                 {
                     AutoAddCoin(sender.gameObject);

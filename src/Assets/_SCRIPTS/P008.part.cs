@@ -371,7 +371,7 @@ public partial class P008 : PBaseScene
         {
 
             DOTween.To(delegate() { return fristBar.value; }, delegate(float x) { fristBar.value = x; }, 0, m_scrollFristRollTime).SetEase(m_scrollFristRollEase);
-            P008Config.SetFristUse(1, true);
+            P008Config.SetFristUse(1, false);
         }
     }
     #endregion
@@ -409,7 +409,7 @@ public partial class P008 : PBaseScene
                     {
                         DOTween.To(delegate() { return one.Value.bar.value; }, delegate(float x) { one.Value.bar.value = x; }, 0, 0.5f).SetEase(m_scrollFristRollEase);
                     }
-                    P008Config.SetFristUse(index, true);
+                    P008Config.SetFristUse(index, false);
                 }
 
             }

@@ -558,6 +558,7 @@ public class P003Kiki : PBaseScene
         cannedT.OnGoBack(sender);
         if(cannedT.DrawFinish && cannedT.GetMaterialAlpha() > 0)
         {
+            sender.enabled = false;
             cannedT.DoMaterialAlpha(0.5f, 0f, Ease.OutSine, true);
             Cat_Step1End();
         }

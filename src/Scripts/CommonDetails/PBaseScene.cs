@@ -1110,7 +1110,7 @@ public abstract class PBaseScene : MonoBehaviour
     {
         if (m_P052Panel)
         {
-            Destroy(m_P052Panel);
+            Destroy(m_P052Panel.gameObject);
             m_P052Panel = null;
         }
 

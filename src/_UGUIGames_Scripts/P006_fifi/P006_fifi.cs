@@ -450,7 +450,9 @@ public class P006Fifi : PBaseScene
                 }
             }
         }
-        m_mouseToothDirtyArr.Add(GameUtils.GetComponent<RendererUtil>(act35, "QuadParent/Quad01", "/"));
+        if (!m_mouseToothDirtyArr.Contains(GameUtils.GetComponent<RendererUtil>(act35, "QuadParent/Quad01", "/"))) {
+            m_mouseToothDirtyArr.Add(GameUtils.GetComponent<RendererUtil>(act35, "QuadParent/Quad01", "/"));
+        }
 
         // 小怪兽快说话了
         Common.PlaySoundEffect("P006_fifi:vo-first-lets-use-some-dental-floss");

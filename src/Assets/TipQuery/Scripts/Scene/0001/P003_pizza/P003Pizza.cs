@@ -1169,8 +1169,8 @@ GameObject act6;
 		bake_pizza.GetComponent<BoxCollider>().enabled = false;
 		bake_pizza.transform.DOLocalRotate(new Vector3(0, 0, 360 * pizaaRota), pizaaRotaTime, RotateMode.LocalAxisAdd);
 		bake_pizza.transform.DOScaleX(pizaaIn.transform.localScale.x, pizaaScale).SetEase(pizaaEase);
-        bake_pizza.transform.DOMove(pizaaPos.transform.position, pizaaMove);
-		bake_pizza.transform.DOScaleY(pizaaIn.transform.localScale.y, pizaaScale).SetEase(pizaaEase).OnComplete(delegate () 
+		bake_pizza.transform.DOScaleY(pizaaIn.transform.localScale.y, pizaaScale).SetEase(pizaaEase);
+        bake_pizza.transform.DOMove(pizaaPos.transform.position, pizaaMove).OnComplete(delegate () 
 		{
 
 			AutoAddCoin(bake_pizza);
@@ -1251,7 +1251,10 @@ GameObject act6;
 		}
 		else
 		{
-			m_curFingerTip.m_fromList.Remove(sender.gameObject);
+			if(!sender.gameObject.activeSelf)
+			{
+				m_curFingerTip.m_fromList.Remove(sender.gameObject);
+			}
 			ActiveFingerTips(true);
 		}
 
