@@ -40,4 +40,27 @@ public class ScheduleTests
         Assert.Single(go.GetComponents<Schedule>());
         Assert.Single(Scheduler.Instance.scheduleList);
     }
+
+    int ticks;
+    int tocks;
+    void Tick(float t) { ticks++; }
+    void Tock(float t) { tocks++; }
+
+    [Fact]
+    public void ScheduleKeepsTheIntervalItsCallerSetAndStopsByItsCallbacksName()
+    {
+        GameObject go = new GameObject("target");
+        Schedule.schedule(go, Tick).interval = 0.1f;
+        Schedule.schedule(go, Tock);
+        FrameRunner.Run(0.5f);
+        Assert.InRange(ticks, 3, 5);
+
+        // 只停 Tick, Tock 照常
+        Schedule.stopScheduleByName(go, "Tick");
+        int count = ticks;
+        int tockCount = tocks;
+        FrameRunner.Run(0.2f);
+        Assert.Equal(count, ticks);
+        Assert.True(tocks > tockCount);
+    }
 }

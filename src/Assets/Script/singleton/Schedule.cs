@@ -35,7 +35,10 @@ public class Schedule : MonoBehaviour
     }
     void Start()
     {
-        interval = Time.fixedDeltaTime;
+        if (interval == 0)
+        {
+            interval = Time.fixedDeltaTime;
+        }
         Scheduler.Instance.Add(this);
     }
 
@@ -66,12 +69,13 @@ public class Schedule : MonoBehaviour
 
     }
 
+    // scheduleName: 计划的 step 回调的方法名
     public static void stopScheduleByName(GameObject target, string scheduleName)
     {
         Schedule[] schedulies = target.GetComponents<Schedule>();
         foreach (Schedule schedule in schedulies)
         {
-            if (schedule.name == scheduleName)
+            if (schedule.step != null && schedule.step.Method.Name == scheduleName)
             {
                 schedule.Run = false;
             }
