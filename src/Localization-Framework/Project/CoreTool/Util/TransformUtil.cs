@@ -101,11 +101,11 @@ public class TransformUtil : MonoBehaviour
         }
         else
         {
-            Sequence my = DOTween.Sequence();
+            Sequence my = DOTween.Sequence().SetId(this.gameObject);
             my
-                .Append(transform.DOLocalMove(GameUtils.VectorMulVector1st(m_savedScale, m_savedPostion), t, false))
-                .Append(transform.DOScale(GameUtils.VectorMulVector1st(m_savedScale, this.m_savedScale), t))
-                .Append(transform.DOLocalRotate(GameUtils.VectorMulVector1st(m_savedScale, this.m_savedRotation.eulerAngles), t, RotateMode.Fast));
+                .Append(transform.DOLocalMove(m_savedPostion, t, false))
+                .Append(transform.DOScale(this.m_savedScale, t))
+                .Append(transform.DOLocalRotate(this.m_savedRotation.eulerAngles, t, RotateMode.Fast));
         }
 
         if (depth)
@@ -137,7 +137,7 @@ public class TransformUtil : MonoBehaviour
      ************/
     public virtual void SaveRotation()
     {
-        this.m_savedRotation = transform.rotation;
+        this.m_savedRotation = transform.localRotation;
     }
 
     public virtual void SaveRotation(Quaternion rotation)
@@ -147,7 +147,7 @@ public class TransformUtil : MonoBehaviour
 
     public virtual void RestoreSavedRotation()
     {
-        transform.rotation = this.m_savedRotation;
+        transform.localRotation = this.m_savedRotation;
     }
 
     /************
@@ -233,7 +233,7 @@ public class TransformUtil : MonoBehaviour
             DOTween.Kill(this.gameObject);
         }
 
-        Sequence my = DOTween.Sequence();
+        Sequence my = DOTween.Sequence().SetId(this.gameObject);
         my
             .Append(transform.DOScale(GameUtils.VectorMulVector1st(m_savedScale, scaleFromSave1), t1))
             .Append(transform.DOScale(GameUtils.VectorMulVector1st(m_savedScale, scaleFromSave2), t2));
