@@ -115,6 +115,8 @@ public class TransformPlayerPrefsStruct : PlayerPrefsBase
             PlayerPrefs.SetFloat(GetPlayerPrefsKey(s_strPositionX), m_position.x);
             PlayerPrefs.SetFloat(GetPlayerPrefsKey(s_strPositionY), m_position.y);
 
+            PlayerPrefs.SetFloat(GetPlayerPrefsKey(s_strRotationX), m_rotation.x);
+            PlayerPrefs.SetFloat(GetPlayerPrefsKey(s_strRotationY), m_rotation.y);
              PlayerPrefs.SetFloat(GetPlayerPrefsKey(s_strRotationZ), m_rotation.z);
 
             PlayerPrefs.SetFloat(GetPlayerPrefsKey(s_strScaleX), m_scale.x);
@@ -132,6 +134,7 @@ public class TransformPlayerPrefsStruct : PlayerPrefsBase
         if (tf && !IsDirty)
         { 
             m_position = tf.localPosition;
+            m_rotation = tf.localEulerAngles;
             m_scale = tf.localScale;
             var widget = tf.GetComponent<UIWidget>();
             if (widget)

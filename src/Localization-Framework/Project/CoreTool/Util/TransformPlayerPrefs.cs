@@ -283,15 +283,16 @@ public class TransformPlayerPrefs
             Transform t = texture.transform;
             t.localPosition = GameUtils.VectorMulVector1st(item.m_position, scale);
             t.localEulerAngles = item.m_rotation;
-            if (scale.x > scale.y)
+            Vector3 uniformScale = scale;
+            if (uniformScale.x > uniformScale.y)
             {
-                scale.x = scale.y;
+                uniformScale.x = uniformScale.y;
             }
-            else if (scale.x < scale.y)
+            else if (uniformScale.x < uniformScale.y)
             {
-                scale.y = scale.x;
+                uniformScale.y = uniformScale.x;
             }
-            t.localScale = GameUtils.VectorMulVector1st(item.m_scale, scale);
+            t.localScale = GameUtils.VectorMulVector1st(item.m_scale, uniformScale);
         }
     }
     public GameObject InstantiateUIWidget(GameObject parent, GameObject from, TransformPlayerPrefsStruct st, Vector3 scale, string widgetName = "GameObject", int startedDepth = 0)

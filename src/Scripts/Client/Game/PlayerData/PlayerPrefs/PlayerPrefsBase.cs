@@ -42,6 +42,7 @@ public class PlayerPrefsBase
     }
     public PlayerPrefsBase(string playerPrefsKey, int tag)
     {
+        Tag = tag;
         if (playerPrefsKey == null)
         {
             m_playerPrefsKey = string.Empty;
@@ -51,8 +52,6 @@ public class PlayerPrefsBase
         {
             m_playerPrefsKey = playerPrefsKey;
         }
-
-        Tag = tag;
     }
 
     public virtual string GetPlayerPrefsKey(string key)
