@@ -379,7 +379,7 @@ public static class GameUtils
         return pos;
     }
 
-    /// <summary> 设置物体下所有控件(和面板)的透明度 </summary>
+    /// <summary> 设置物体下所有控件(和面板)的透明度; 物体带面板时由面板带透明度, 面板下的控件为1 </summary>
     public static void SetAlpha(GameObject go, float alpha)
     {
         if (go == null)
@@ -393,7 +393,7 @@ public static class GameUtils
         }
         foreach (UIWidget widget in go.GetComponentsInChildren<UIWidget>(true))
         {
-            widget.alpha = alpha;
+            widget.alpha = panel != null && widget.gameObject != go ? 1f : alpha;
         }
     }
 
@@ -661,6 +661,7 @@ public static class GameUtils
         Texture2D texture = new Texture2D(2, 2);
         if (!texture.LoadImage(File.ReadAllBytes(filePath)))
         {
+            Object.Destroy(texture);
             return null;
         }
         texture.name = Path.GetFileNameWithoutExtension(filePath);

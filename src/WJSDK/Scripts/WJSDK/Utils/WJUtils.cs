@@ -137,6 +137,8 @@ public static partial class WJUtils
 	/// </summary>
 	public static float CalcIncludedAngle(Vector3 from, Vector3 to)
 	{
+		from.y = 0f;
+		to.y = 0f;
 		float angle = Vector3.Angle(from, to);
 		return Vector3.Cross(from, to).y < 0 ? -angle : angle;
 	}

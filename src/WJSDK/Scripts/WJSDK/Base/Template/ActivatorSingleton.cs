@@ -3,7 +3,7 @@ using UnityEngine;
 
 /**
 * 继承自MonoBehaviour的单例
-* Activator构造对象
+* 新建物体挂载
 * 随场景销毁
 */
 public class ActivatorSingleton<T> : MonoBehaviour where T : ActivatorSingleton<T>
@@ -16,7 +16,7 @@ public class ActivatorSingleton<T> : MonoBehaviour where T : ActivatorSingleton<
 		{
 			if (sInstance == null)
 			{
-				sInstance = Activator.CreateInstance<T>();
+				sInstance = new GameObject(typeof(T).Name).AddComponent<T>();
 			}
 			return sInstance;
 		}
