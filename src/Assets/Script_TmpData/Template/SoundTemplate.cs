@@ -422,7 +422,7 @@ public class SoundTemplate
 				Delay = 0f,
 				IsLoop = false,
 				MutexSoundID = string.Empty,
-				MutexAndStopSoundID = "P001:spade_shit"
+				MutexAndStopSoundID = "P001:spade_litter"
 			};
 			SoundTemplate.msData.Add(soundTemplate33.key, soundTemplate33);
 			SoundTemplate soundTemplate34 = new SoundTemplate()
@@ -1411,7 +1411,7 @@ public class SoundTemplate
 				Volume = 1f,
 				Delay = 0f,
 				IsLoop = false,
-				MutexSoundID = "P005:cat2,P005:dog2",
+				MutexSoundID = "P005:sound_cat2,P005:sound_dog2",
 				MutexAndStopSoundID = string.Empty
 			};
 			SoundTemplate.msData.Add(soundTemplate123.key, soundTemplate123);
@@ -1422,7 +1422,7 @@ public class SoundTemplate
 				Volume = 1f,
 				Delay = 0f,
 				IsLoop = false,
-				MutexSoundID = "P005:cat2,P005:dog2",
+				MutexSoundID = "P005:sound_cat2,P005:sound_dog2",
 				MutexAndStopSoundID = string.Empty
 			};
 			SoundTemplate.msData.Add(soundTemplate124.key, soundTemplate124);
@@ -1731,7 +1731,7 @@ public class SoundTemplate
 				Delay = 0f,
 				IsLoop = true,
 				MutexSoundID = string.Empty,
-				MutexAndStopSoundID = "P006:drink_water"
+				MutexAndStopSoundID = "P006_kiki:drink_water"
 			};
 			SoundTemplate.msData.Add(soundTemplate152.key, soundTemplate152);
 			SoundTemplate soundTemplate153 = new SoundTemplate()
@@ -1742,7 +1742,7 @@ public class SoundTemplate
 				Delay = 0f,
 				IsLoop = false,
 				MutexSoundID = string.Empty,
-				MutexAndStopSoundID = "P006:gargle"
+				MutexAndStopSoundID = "P006_kiki:gargle"
 			};
 			SoundTemplate.msData.Add(soundTemplate153.key, soundTemplate153);
 			SoundTemplate soundTemplate154 = new SoundTemplate()
@@ -1972,7 +1972,7 @@ public class SoundTemplate
 				Volume = 1f,
 				Delay = 0f,
 				IsLoop = false,
-				MutexSoundID = "P008:sound_wuhu1,P008:sound_wuhu1",
+				MutexSoundID = "P008:wuhu",
 				MutexAndStopSoundID = string.Empty
 			};
 			SoundTemplate.msData.Add(soundTemplate174.key, soundTemplate174);

@@ -35,7 +35,7 @@ public class UtilSound
 	public static void Encourage1(float per = 0.3f)
 	{
 		float rand = GameUtils.Random0_1();
-		if (rand <= 0.5f)
+		if (rand <= per)
         {
             Common.PlaySoundEffect("Common:encourage");
         }

@@ -231,6 +231,16 @@ namespace TORVILOR
         private void OnDownloadStreamingAssetsManifestEnter(LiteState state)
         {
             byte[] manifestbytes = ReadAllBytesFromStreamingAssets("AssetsBundle/Manifest.json");
+            if (manifestbytes == null)
+            {
+                mIsUpdating = false;
+                state.Performer.NextState   = UpdaterState.None.ToString();
+                if (onAssetsUpdateFinish != null)
+                {
+                    onAssetsUpdateFinish(false);
+                }
+                return;
+            }
 
             //据此找到索引文件：
             mSourceManifest.Serialize(Encoding.Default.GetString(manifestbytes));
