@@ -636,19 +636,19 @@ public abstract class PBaseScene : MonoBehaviour
     protected void OnCheckAdTimer()
     {
         float y = mAdsReferenceAnchor.pixelOffset.y;
-        bool flag;
+        bool needAdsUpdate;
         if (mAdPos == Common.AdsPosition.Top)
         {
-            flag = (y >  -Common.GetAdsRealSize().y + 1f && Common.IsAdsReallyVisible()) ||
+            needAdsUpdate = (y >  -Common.GetAdsRealSize().y + 1f && Common.IsAdsReallyVisible()) ||
                 (y < -1f && !Common.IsAdsReallyVisible());
         }
         else
         {
-            flag = (y < Common.GetAdsRealSize().y - 1f && Common.IsAdsReallyVisible()) ||
+            needAdsUpdate = (y < Common.GetAdsRealSize().y - 1f && Common.IsAdsReallyVisible()) ||
                 (y > 1f && !Common.IsAdsReallyVisible());
         }
 
-        if (flag)
+        if (needAdsUpdate)
         {
             if (!IsInvoking("AdsUpdate"))
             {
@@ -1717,7 +1717,7 @@ public abstract class PBaseScene : MonoBehaviour
 
     protected virtual bool MoveRewardOutScreen(MoveRewardOutCallback call = null)
     {
-        bool flag = false;
+        bool movingOut = false;
         for (int i = 0; i < Rewards.Length; i++)
         {
             GameObject reward = Rewards[i];
@@ -1733,7 +1733,7 @@ public abstract class PBaseScene : MonoBehaviour
                 Vector3 v3 = reward.transform.localPosition;
                 v3.x = GameUtils.SetTransformOutScreen2D(reward, size.x, size.y, AnchorType.Right, Vector3.zero, false).x;
 
-                if (!flag && call != null)
+                if (!movingOut && call != null)
                 {
                     reward.transform.DOLocalMove(v3, s_moveRewardOutScreenTime)
                         .SetEase(Ease.InSine)
@@ -1754,11 +1754,11 @@ public abstract class PBaseScene : MonoBehaviour
                            
                         });
                 }
-                flag = true;
+                movingOut = true;
             }
         }
 
-        return MoveOtherPropOutScreem(flag, call);
+        return MoveOtherPropOutScreem(movingOut, call);
     }
 
     protected virtual void SetCurrentReward(GameObject current)

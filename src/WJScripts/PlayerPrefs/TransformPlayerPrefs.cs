@@ -4,11 +4,11 @@ using UnityEngine;
 
 public class TransformPlayerPrefs
 {
-    // public societies.
+    // public properties.
     public static string s_strUtil = "TransformPlayerPrefs";
     public static string s_strCount = "Count";
 
-    // protected or private societies.
+    // protected or private properties.
     protected int m_count;
 
     protected int m_removeCount;
@@ -80,9 +80,9 @@ public class TransformPlayerPrefs
 
         for (int i = 0; i < m_count; i++)
         {
-            var ee = new TransformPlayerPrefsStruct(m_strSelfDefine, i);
-            ee.ReadAll();
-            m_list.Add(ee);
+            var item = new TransformPlayerPrefsStruct(m_strSelfDefine, i);
+            item.ReadAll();
+            m_list.Add(item);
         }
     }
 
@@ -303,25 +303,25 @@ public class TransformPlayerPrefs
         }
 
         // instantiate from
-        var _o = GameObject.Instantiate(from, parent.transform);
+        var clone = GameObject.Instantiate(from, parent.transform);
 
         // set position and so on
-        if (_o)
+        if (clone)
         {
-            _o.name = widgetName;
+            clone.name = widgetName;
 
-            Transform t = _o.transform;
+            Transform t = clone.transform;
             t.localPosition = GameUtils.VectorMulVector1st(st.m_position, scale);
             t.localEulerAngles = st.m_rotation;
 
-            var widget = _o.GetComponent<UIWidget>();
+            var widget = clone.GetComponent<UIWidget>();
             if (widget)
             {
                 widget.depth += startedDepth;
             }
         }
 
-        return _o;
+        return clone;
     }
 
     public GameObject InstantiateUIWidget(GameObject parent, TransformPlayerPrefsStruct st, Vector3 scale, string widgetName = "GameObject", int startedDepth = 0)

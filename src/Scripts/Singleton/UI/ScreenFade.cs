@@ -74,12 +74,12 @@ public class ScreenFade : MonoBehaviour
                 width = height * ratio;
             }
 
-            //算出最终比例
-            float finalScale = (width - Screen.width) / 2;
-            float pointZ = (height - Screen.height) / 2;
+            //算出超出屏幕部分的一半
+            float overflowX = (width - Screen.width) / 2;
+            float overflowY = (height - Screen.height) / 2;
 
-            Vector3 topLeft = transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(-finalScale, -pointZ, 0)));
-            Vector3 bottomRight = transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width + finalScale, Screen.height + pointZ, 0)));
+            Vector3 topLeft = transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(-overflowX, -overflowY, 0)));
+            Vector3 bottomRight = transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Screen.width + overflowX, Screen.height + overflowY, 0)));
 
             float xPlus = bottomRight.x - topLeft.x;
             float yPlus = bottomRight.y - topLeft.y;

@@ -101,8 +101,8 @@ public class TransformUtil : MonoBehaviour
         }
         else
         {
-            Sequence my = DOTween.Sequence().SetId(this.gameObject);
-            my
+            Sequence sequence = DOTween.Sequence().SetId(this.gameObject);
+            sequence
                 .Append(transform.DOLocalMove(m_savedPostion, t, false))
                 .Append(transform.DOScale(this.m_savedScale, t))
                 .Append(transform.DOLocalRotate(this.m_savedRotation.eulerAngles, t, RotateMode.Fast));
@@ -233,8 +233,8 @@ public class TransformUtil : MonoBehaviour
             DOTween.Kill(this.gameObject);
         }
 
-        Sequence my = DOTween.Sequence().SetId(this.gameObject);
-        my
+        Sequence sequence = DOTween.Sequence().SetId(this.gameObject);
+        sequence
             .Append(transform.DOScale(GameUtils.VectorMulVector1st(m_savedScale, scaleFromSave1), t1))
             .Append(transform.DOScale(GameUtils.VectorMulVector1st(m_savedScale, scaleFromSave2), t2));
     }
