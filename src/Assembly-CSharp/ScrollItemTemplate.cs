@@ -42,15 +42,15 @@ public partial class ScrollItemTemplate
     public static List<ScrollItemTemplate> Lis(params object[] keys)
     {
         ScrollItemTemplate.Dic();
-        string text = string.Empty;
+        string rkey = string.Empty;
         foreach (object obj in keys)
         {
-            text = text + obj.ToString() + ":";
+            rkey = rkey + obj.ToString() + ":";
         }
         List<ScrollItemTemplate> list = new List<ScrollItemTemplate>();
         foreach (KeyValuePair<string, ScrollItemTemplate> keyValuePair in ScrollItemTemplate.msData)
         {
-            if ((keyValuePair.Key.ToString() + ":").StartsWith(text))
+            if ((keyValuePair.Key.ToString() + ":").StartsWith(rkey))
             {
                 list.Add(keyValuePair.Value);
             }

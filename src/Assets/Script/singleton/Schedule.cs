@@ -28,7 +28,7 @@ public class Schedule : MonoBehaviour
 
             if (!run)
             {
-                PrefabSingleton<Scheduler>.Instance.Remove(this);
+                Scheduler.Instance.Remove(this);
                 Destroy(this);
             }
         }

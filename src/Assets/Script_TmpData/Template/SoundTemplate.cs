@@ -29,16 +29,15 @@ public class SoundTemplate
 	public static List<SoundTemplate> Lis(params object[] keys)
 	{
 		SoundTemplate.Dic();
-		string str = string.Empty;
-		object[] objArray = keys;
-		for (int i = 0; i < objArray.Length; i++)
+		string rkey = string.Empty;
+		for (int i = 0; i < keys.Length; i++)
 		{
-			str = string.Concat(str, objArray[i].ToString(), ":");
+			rkey = string.Concat(rkey, keys[i].ToString(), ":");
 		}
 		List<SoundTemplate> soundTemplates = new List<SoundTemplate>();
 		foreach (KeyValuePair<string, SoundTemplate> keyValuePair in SoundTemplate.msData)
 		{
-			if (string.Concat(keyValuePair.Key.ToString(), ":").StartsWith(str))
+			if (string.Concat(keyValuePair.Key.ToString(), ":").StartsWith(rkey))
 			{
 				soundTemplates.Add(keyValuePair.Value);
 			}

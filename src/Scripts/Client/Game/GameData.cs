@@ -13,7 +13,7 @@ public class GameData : Singleton<GameData>
 	}
 
 	protected string m_experienceKey = "Experience_Number";
-	protected int m_expMax = 2147483647;
+	protected int m_expMax = int.MaxValue;
 
 	public static string GetTextureFilePath()
 	{

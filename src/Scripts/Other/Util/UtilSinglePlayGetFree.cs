@@ -9,8 +9,8 @@ public class UtilSinglePlayGetFree {
 	{
 		s_getFreeRewardVideoCallBack = callBack;
 		m_isReward = false;
-		WJUtils.OnGetFreeRewardVideoCallback += new WJUtils.RewardVideoCallbackDelegate(GetFreeRewardVideoCallback);
-		WJUtils.OnGetFreeRewardVideoClose += new WJUtils.RewardVideoCallbackDelegate(GetFreeVideoCloseCallback);
+		WJUtils.OnGetFreeRewardVideoCallback += GetFreeRewardVideoCallback;
+		WJUtils.OnGetFreeRewardVideoClose += GetFreeVideoCloseCallback;
 		WJUtils.PlayGetFreeRewardVideo(getFreeLockKey, true);
 	}
 
@@ -25,7 +25,7 @@ public class UtilSinglePlayGetFree {
 			s_getFreeRewardVideoCallBack();
 		s_getFreeRewardVideoCallBack = null;
 		m_isReward = false;
-		WJUtils.OnGetFreeRewardVideoCallback -= new WJUtils.RewardVideoCallbackDelegate(GetFreeRewardVideoCallback);
-		WJUtils.OnGetFreeRewardVideoClose -= new WJUtils.RewardVideoCallbackDelegate(GetFreeVideoCloseCallback);
+		WJUtils.OnGetFreeRewardVideoCallback -= GetFreeRewardVideoCallback;
+		WJUtils.OnGetFreeRewardVideoClose -= GetFreeVideoCloseCallback;
 	}
 }

@@ -14,8 +14,7 @@ public class CustomSingleton<T> : MonoBehaviour where T : CustomSingleton<T>
 		{
 			if (sInstance == null)
 			{
-				GameObject gameObject = new GameObject();
-				sInstance = gameObject.AddComponent<T>();
+				sInstance = new GameObject().AddComponent<T>();
 			}
 			return sInstance;
 		}
