@@ -1047,10 +1047,10 @@ public abstract class PBaseScene : MonoBehaviour
     /// </summary>
     protected void OpenTheMultiTouch()
     {
-        UICamera[] ni = FindObjectsOfType<UICamera>();
-        for (int i = 0; i < ni.Length; i++)
+        UICamera[] cameras = FindObjectsOfType<UICamera>();
+        for (int i = 0; i < cameras.Length; i++)
         {
-            ni[i].allowMultiTouch = true;
+            cameras[i].allowMultiTouch = true;
         }
     }
 
@@ -1059,10 +1059,10 @@ public abstract class PBaseScene : MonoBehaviour
     /// </summary>
     protected void CloseTheMultiTouch()
     {
-        UICamera[] ni = FindObjectsOfType<UICamera>();
-        for (int i = 0; i < ni.Length; i++)
+        UICamera[] cameras = FindObjectsOfType<UICamera>();
+        for (int i = 0; i < cameras.Length; i++)
         {
-            ni[i].allowMultiTouch = false;
+            cameras[i].allowMultiTouch = false;
         }
     }
 
@@ -1101,9 +1101,9 @@ public abstract class PBaseScene : MonoBehaviour
 
     public void EnableHomeButton(bool b)
     {
-        BoxCollider be = GetUnderAnchorComponent<BoxCollider>("TopLeftBtnPanel(Clone)/Home", AnchorType.TopLeft);
-        if (be)
-            be.enabled = b;
+        BoxCollider homeCollider = GetUnderAnchorComponent<BoxCollider>("TopLeftBtnPanel(Clone)/Home", AnchorType.TopLeft);
+        if (homeCollider)
+            homeCollider.enabled = b;
     }
 
     public void ShowP052(bool fade = true)
@@ -1371,10 +1371,10 @@ public abstract class PBaseScene : MonoBehaviour
             return;
 
         GameUtils.AddWidgetCollider(go);
-        NGUIEventDelegate delegate_a = GameUtils.AddBehaviour<NGUIEventDelegate>(go);
+        NGUIEventDelegate eventDelegate = GameUtils.AddBehaviour<NGUIEventDelegate>(go);
         if(isClick)
         {
-            delegate_a.OnSingleClick += (a) =>
+            eventDelegate.OnSingleClick += (a) =>
             {
                 if (mutex)
                 {
@@ -1389,7 +1389,7 @@ public abstract class PBaseScene : MonoBehaviour
         }
         else
         {
-            delegate_a.OnTouchBegin += (a) =>
+            eventDelegate.OnTouchBegin += (a) =>
             {
                 if (mutex)
                 {
