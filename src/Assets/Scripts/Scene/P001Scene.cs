@@ -308,7 +308,7 @@ public class P001Scene : PBaseScene {
         Common.PlaySoundEffect("P001:vo-throw-out-the-old-litter");
 
         shovelArm.transform.DOLocalMoveY(shovelArmPos.y, Step3MoveIn).SetEase(propEase).OnComplete(delegate () {
-            DragObject dragObject = shovel.AddComponent<DragObject>() as DragObject;
+            DragObject dragObject = shovel.AddComponent<DragObject>();
             dragObject.TouchEffectPositionBy = new Vector3(0, 10, 0);
             dragObject.TouchEffectRotationBy = Vector3.zero;
             dragObject.OnTouchBegin += OnShovelTouchBegin;

@@ -201,7 +201,7 @@ public class P002Fifi : PBaseScene
         {
             if ("p002_fifi_mainIcon" == node.Value.Type)
             {
-                ScrollItem item = ScrollItem.Generate(m_scrollItemPrefabPath, node.Key, mainScroll.transform, m_itemOffset + new Vector3(0f * (m_itemScale.x * 2.0f), (float)index * Vector3.down.y * m_itemSpace, 0f), m_itemDragValueNeverOut);
+                ScrollItem item = ScrollItem.Generate(m_scrollItemPrefabPath, node.Key, mainScroll.transform, m_itemOffset + new Vector3(0f * (m_itemScale.x * 2.0f), index * Vector3.down.y * m_itemSpace, 0f), m_itemDragValueNeverOut);
                 item.transform.localScale = new Vector3(0.8f, 0.8f, 1f);
                 item.index = index + 1;
                 item.IsSprite = true;
@@ -270,7 +270,7 @@ public class P002Fifi : PBaseScene
             {
                 if (type == node.Value.Type)
                 {
-                    ScrollItem item = ScrollItem.Generate(m_scrollItemPrefabPath, node.Key, scrl.scroll.transform, m_itemOffset + new Vector3(0f * (m_itemScale.x * 2.0f), (float)index * Vector3.down.y * m_itemSpace, 0f), m_itemDragValueNeverOut);
+                    ScrollItem item = ScrollItem.Generate(m_scrollItemPrefabPath, node.Key, scrl.scroll.transform, m_itemOffset + new Vector3(0f * (m_itemScale.x * 2.0f), index * Vector3.down.y * m_itemSpace, 0f), m_itemDragValueNeverOut);
                     if (index == 0)
                     {
                         item.IsSprite = true;

@@ -1018,7 +1018,7 @@ public class P003Fifi : PBaseScene
     protected void Step2End()
     {
         toolsArm.transform.DOLocalMoveY(-350, 0.5f).SetEase(propEase).OnComplete(delegate {
-            ChangeScreen(new ED_Void(Step3), 0f, false);
+            ChangeScreen(Step3, 0f, false);
         });
 
         canned.transform.DOLocalMoveX(870, 0.5f).SetEase(propEase);
@@ -1028,7 +1028,7 @@ public class P003Fifi : PBaseScene
     {
         spoon.GetComponent<BoxCollider>().enabled = false;
         spoon.transform.DOLocalMoveX(850, spoonMoveOut).SetEase(propEase).OnComplete(delegate {
-            ChangeScreen(new ED_Void(Step4), 0f, false);
+            ChangeScreen(Step4, 0f, false);
         });
     }
     //---------------------------------------------------
@@ -1053,7 +1053,7 @@ public class P003Fifi : PBaseScene
         SetSceneTouchEnable(false, null);
         shower.transform.DOLocalMoveY(-500, showerMoveOut).SetEase(propEase).OnComplete(delegate {
             shower.SetActive(false);
-            ChangeScreen(new ED_Void(delegate {GotoScene(PageNumber.P020_003_fifi, "LoadingScene"); }), 0, false);
+            ChangeScreen(delegate {GotoScene(PageNumber.P020_003_fifi, "LoadingScene"); }, 0, false);
         });
     }
     //---------------------------------------------------

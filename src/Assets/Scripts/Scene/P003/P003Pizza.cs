@@ -225,7 +225,7 @@ GameObject act6;
 				Step5End();
 			}
 
-			((BoxCollider)mNextBtn.GetComponent<BoxCollider>()).enabled = false;
+			mNextBtn.GetComponent<BoxCollider>().enabled = false;
 
         }));
 
@@ -868,7 +868,7 @@ GameObject act6;
     {
         m_isFromDecotateTouch = false;
         GameObject pizzaOrnament = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
-        GameObject deco = (GameObject)GameObject.Instantiate(pizzaOrnament, foodLay.transform);
+        GameObject deco = GameObject.Instantiate(pizzaOrnament, foodLay.transform);
         deco.name = "food";
         deco.SetActive(true);
         deco.transform.position = sender.transform.position;
@@ -905,7 +905,7 @@ GameObject act6;
     {
         
         GameObject soils = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
-        GameObject deco = (GameObject)GameObject.Instantiate(soils, foodLay.transform);
+        GameObject deco = GameObject.Instantiate(soils, foodLay.transform);
         deco.SetActive(true);
         deco.transform.position = sender.transform.position;
         Vector3 decoScale = deco.transform.localScale;

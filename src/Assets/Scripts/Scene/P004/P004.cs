@@ -333,7 +333,7 @@ public class P004 : PBaseScene
                ActiveFingerTips(true);
                OnStep1FingerTipEnd(m_curFingerTip, "HandIn");
                m_curFingerTip.OnPlayFinish += OnStep1FingerTipEnd;//fingerTip回调
-               DragObject dragObj_t = sponge.AddComponent<DragObject>() as DragObject;
+               DragObject dragObj_t = sponge.AddComponent<DragObject>();
                dragObj_t.OnTouchBegin += OnSpongeTouchBegin;
                dragObj_t.OnMoving += OnSpongeMoving;
                dragObj_t.OnTouchEnd += OnSpongeTouchEnd;
@@ -449,7 +449,7 @@ public class P004 : PBaseScene
                 ActiveFingerTips(true);
             }
         };
-        BoxCollider collidr = item.AddComponent<BoxCollider>() as BoxCollider;
+        BoxCollider collidr = item.AddComponent<BoxCollider>();
         collidr.size = item.GetComponent<UISprite>().localSize;
     }
 
@@ -484,7 +484,7 @@ public class P004 : PBaseScene
                 m_curFingerTip.transform.localPosition = shower.transform.localPosition;
                 m_curFingerTip.gameObject.SetActive(true);
                 ActiveFingerTips(true);
-                DragObject dragObj_t = shower.AddComponent<DragObject>() as DragObject;
+                DragObject dragObj_t = shower.AddComponent<DragObject>();
                 dragObj_t.OnTouchBegin += OnShowerTouchBegin;
                 dragObj_t.OnMoving += OnShowerMoving;
                 dragObj_t.OnTouchEnd += OnShowerTouchEnd;
@@ -576,7 +576,7 @@ public class P004 : PBaseScene
                 ActiveFingerTips(true);
                 OnStep5FingerTipEnd(m_curFingerTip, "HandIn");
                 m_curFingerTip.OnPlayFinish += OnStep5FingerTipEnd;
-                DragObject dragObj_t = rag.AddComponent<DragObject>() as DragObject;
+                DragObject dragObj_t = rag.AddComponent<DragObject>();
                 dragObj_t.OnTouchBegin += OnRagTouchBegin;
                 dragObj_t.OnMoving += OnRagMoving;
                 dragObj_t.OnTouchEnd += OnRagTouchEnd;
@@ -631,7 +631,7 @@ public class P004 : PBaseScene
                 ActiveFingerTips(true);
                 OnStep6FingerTipEnd(m_curFingerTip, "HandIn");
                 m_curFingerTip.OnPlayFinish += OnStep6FingerTipEnd;
-                DragObject dragObj_t = brush.AddComponent<DragObject>() as DragObject;
+                DragObject dragObj_t = brush.AddComponent<DragObject>();
                 dragObj_t.OnTouchBegin += OnBrushTouchBegin;
                 dragObj_t.OnMoving += OnBrushMoving;
                 dragObj_t.OnTouchEnd += OnBrushTouchEnd;

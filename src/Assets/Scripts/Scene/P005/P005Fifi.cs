@@ -111,8 +111,8 @@ public class P005Fifi : PBaseScene {
             return;
         }
 
-        GameObject deco_prefab = jewelleryPos.transform.GetChild((int)(st.m_tragetTag1st - 1)).gameObject;
-        GameObject item = Instantiate(deco_prefab, deco.transform) as GameObject;
+        GameObject deco_prefab = jewelleryPos.transform.GetChild(st.m_tragetTag1st - 1).gameObject;
+        GameObject item = Instantiate(deco_prefab, deco.transform);
         item.transform.localPosition = st.m_position;
         TransformPlayerPrefsTag tag = item.gameObject.AddComponent<TransformPlayerPrefsTag>();
         tag.ConnectTag = st.Tag;
@@ -432,8 +432,8 @@ public class P005Fifi : PBaseScene {
 
 	protected void DecoClickAppear(ScrollItem sender)
 	{
-		GameObject deco_prefab = jewelleryPos.transform.GetChild((int)(sender.index - 1)).gameObject;
-		GameObject item = Instantiate(deco_prefab, deco.transform) as GameObject;
+		GameObject deco_prefab = jewelleryPos.transform.GetChild(sender.index - 1).gameObject;
+		GameObject item = Instantiate(deco_prefab, deco.transform);
 		item.transform.position = sender.transform.position;
 		Vector3 finalScale = item.transform.localScale;
 		item.transform.localScale = new Vector2 (0f, 0f);
@@ -520,8 +520,8 @@ public class P005Fifi : PBaseScene {
 	{
 		m_isFromDecotateTouch = false;
 
-		GameObject deco_prefab = jewelleryPos.transform.GetChild((int)(sender.index - 1)).gameObject;
-		GameObject deco = Instantiate(deco_prefab, this.deco.transform) as GameObject;
+		GameObject deco_prefab = jewelleryPos.transform.GetChild(sender.index - 1).gameObject;
+		GameObject deco = Instantiate(deco_prefab, this.deco.transform);
 		deco.SetActive(true);
 		deco.transform.position = sender.transform.position;
 		GameObject dragItem = WJUtils.FindGameObjectByName(sender.gameObject, ScrollItem.DragItemName);

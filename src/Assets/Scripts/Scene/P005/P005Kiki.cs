@@ -233,7 +233,7 @@ public class P005Kiki : PBaseScene {
         int index = 0;
         foreach (KeyValuePair<string, ScrollItemTemplate> p in dic) {
             if (p.Value.Type == "p005_jewellery_kiki") {
-                ScrollItem sItem = ScrollItem.Generate (ScrollItemPrefabpath, p.Key, scroll.transform, ItemOffset + Vector3.down * ((float) index) * ItemSpace, ItemDragValue);
+                ScrollItem sItem = ScrollItem.Generate (ScrollItemPrefabpath, p.Key, scroll.transform, ItemOffset + Vector3.down * index * ItemSpace, ItemDragValue);
                 ScrollItmList.Add (sItem);
                 sItem.OnTouchBegin += OnItemBegin_scroll;
                 sItem.OnClick += OnItemClick_scroll;
