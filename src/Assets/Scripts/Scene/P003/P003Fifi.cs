@@ -781,49 +781,49 @@ public class P003Fifi : PBaseScene
     //勺子移动返回
     protected bool OnSpoonGoBack(DragObject sender)
     {        
-        GameObject gf = null;
-        GameObject f = null;
-        Vector2 fpos = spoonFoodPos1;
-        int fire = oneFeed;
+        GameObject spoonFood = null;
+        GameObject food = null;
+        Vector2 pos = spoonFoodPos1;
+        int foodOnSpoon = oneFeed;
 
         if (oneFeed != 0)
         {
             oneFeed = 0;
-            if (fire == 1)
+            if (foodOnSpoon == 1)
             {
-                gf = spoonFood1;
-                f = food1;
-                fpos = spoonFoodPos1;
+                spoonFood = spoonFood1;
+                food = food1;
+                pos = spoonFoodPos1;
             }
-            else if (fire == 2)
+            else if (foodOnSpoon == 2)
             {
-                gf = spoonFood2;
-                f = food2;
-                fpos = spoonFoodPos2;
+                spoonFood = spoonFood2;
+                food = food2;
+                pos = spoonFoodPos2;
             }
-            else if (fire == 3)
+            else if (foodOnSpoon == 3)
             {
-                gf = spoonFood3;
-                f = food3;
-                fpos = spoonFoodPos3;
+                spoonFood = spoonFood3;
+                food = food3;
+                pos = spoonFoodPos3;
             }
-            else if (fire == 4)
+            else if (foodOnSpoon == 4)
             {
-                gf = spoonFood4;
-                f = food4;
-                fpos = spoonFoodPos4;
+                spoonFood = spoonFood4;
+                food = food4;
+                pos = spoonFoodPos4;
             }
-            else if (fire == 5)
+            else if (foodOnSpoon == 5)
             {
-                gf = spoonFood5;
-                f = food5;
-                fpos = spoonFoodPos5;
+                spoonFood = spoonFood5;
+                food = food5;
+                pos = spoonFoodPos5;
             }
-            Tweener tween = gf.transform.DOMove(f.transform.position, 0.5f).SetEase(Ease.OutCubic);
+            Tweener tween = spoonFood.transform.DOMove(food.transform.position, 0.5f).SetEase(Ease.OutCubic);
             tween.OnComplete(delegate{
-                gf.SetActive(false);
-                f.SetActive(true);
-                gf.transform.localPosition = fpos;
+                spoonFood.SetActive(false);
+                food.SetActive(true);
+                spoonFood.transform.localPosition = pos;
             });
         }
 

@@ -741,11 +741,11 @@ public class P003Kiki : PBaseScene
         GameObject food = null;
         ActiveFingerTips(true);
         Vector2 pos = spoonFoodPos1;
-        int num = oneFeed;
+        int foodOnSpoon = oneFeed;
         if (oneFeed != 0)
         {
             oneFeed = 0;
-            switch (num)
+            switch (foodOnSpoon)
             {
                 case 1:
                     spoonFood = spoonFood1;
