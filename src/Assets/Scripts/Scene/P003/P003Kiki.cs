@@ -646,13 +646,13 @@ public class P003Kiki : PBaseScene
         if (mFollowTouchControl) //控制物体跟随手指移动
             mFollowTouchControl.Follow<DragObject>(sender, FollowTouch.TouchType.Moving);
 
-        Camera cog = UICamera.mainCamera;
-        Ray ray = cog.ScreenPointToRay(cog.WorldToScreenPoint(spoonPos.transform.position));
+        Camera uiCamera = UICamera.mainCamera;
+        Ray ray = uiCamera.ScreenPointToRay(uiCamera.WorldToScreenPoint(spoonPos.transform.position));
 
-        RaycastHit[] res = Physics.RaycastAll(ray);
-        for (int j = 0; j < res.Length; j++)
+        RaycastHit[] hits = Physics.RaycastAll(ray);
+        for (int j = 0; j < hits.Length; j++)
         {
-            if (res[j].collider.gameObject == food1 && food1.activeSelf && oneFeed == 0)
+            if (hits[j].collider.gameObject == food1 && food1.activeSelf && oneFeed == 0)
             {
                 food1.SetActive(false);
                 spoonFood1.SetActive(true);
@@ -661,7 +661,7 @@ public class P003Kiki : PBaseScene
                 Common.PlaySoundEffect("P003_kiki:bowl");
                 break;
             }
-            else if (res[j].collider.gameObject == food2 && food2.activeSelf && oneFeed == 0)
+            else if (hits[j].collider.gameObject == food2 && food2.activeSelf && oneFeed == 0)
             {
                 food2.SetActive(false);
                 spoonFood2.SetActive(true);
@@ -670,7 +670,7 @@ public class P003Kiki : PBaseScene
                 Common.PlaySoundEffect("P003_kiki:bowl");
                 break;
             }
-            else if (res[j].collider.gameObject == food3 && food3.activeSelf && oneFeed == 0)
+            else if (hits[j].collider.gameObject == food3 && food3.activeSelf && oneFeed == 0)
             {
                 food3.SetActive(false);
                 spoonFood3.SetActive(true);
@@ -679,7 +679,7 @@ public class P003Kiki : PBaseScene
                 Common.PlaySoundEffect("P003_kiki:bowl");
                 break;
             }
-            else if (res[j].collider.gameObject == food4 && food4.activeSelf && oneFeed == 0)
+            else if (hits[j].collider.gameObject == food4 && food4.activeSelf && oneFeed == 0)
             {
                 food4.SetActive(false);
                 spoonFood4.SetActive(true);

@@ -382,15 +382,15 @@ GameObject act6;
 		Common.PlaySoundEffect("P003_pizza:vo-now-grate-some-cheese");
 		cheesePar = GameUtils.FindGameObjectByName(cheese, "item/cheese", "/").GetComponent<ParticleSystem>();
 
-		GameObject tomatoSauce3 = WJUtils.FindGameObjectByName(pizza, "cheese");
-        pizzaCheeseT = tomatoSauce3.AddComponent<RendererUtil>();
+		GameObject pizzaCheese = WJUtils.FindGameObjectByName(pizza, "cheese");
+        pizzaCheeseT = pizzaCheese.AddComponent<RendererUtil>();
         pizzaCheeseT.m_settlement = RendererUtil.SettlementType.TargetTextureColor;
         pizzaCheeseT.SetDrawScale(new Vector2(step2Vec, step2Vec));
         CheeseList.Add(pizzaCheeseT);
         pizzaCheeseT.m_pixelDrawFix = Step2Settle.PixelDrawFix;
 		//解决两个笔刷图层问题
-		GameObject tomatoSauce4 = WJUtils.FindGameObjectByName(pizza, "cheese2");
-        pizzaCheeseT2 = tomatoSauce4.AddComponent<RendererUtil>();
+		GameObject pizzaCheese2 = WJUtils.FindGameObjectByName(pizza, "cheese2");
+        pizzaCheeseT2 = pizzaCheese2.AddComponent<RendererUtil>();
         pizzaCheeseT2.SetMainTextureFile("UI/p003_feed/pizza/cheese_sauce");
         pizzaCheeseT2.SetDrawScale(new Vector2(step2Vec * 0.9f, step2Vec * 0.9f));
         pizzaCheeseT2.CanvasMaterial.color = new Color(1f, 1f, 1f, 0);
@@ -627,15 +627,15 @@ GameObject act6;
         {
             if (item.collider == frame.GetComponent<BoxCollider>())
             {
-                float pp =  decoPart.transform.localPosition.y 
+                float decoBottom =  decoPart.transform.localPosition.y 
                     -decoPart.GetComponent<BoxCollider>().size.y/2* 
                     decoPart.transform.localScale.y;
-                float a = (frame.transform.localPosition.y 
+                float targetY = (frame.transform.localPosition.y 
                     +frame.GetComponent<BoxCollider>().size.y/2) 
-                    - pp-240;
-                a = decoPart.transform.localPosition.y + a;
-                print("dd "+a);
-                decoPart.transform.DOLocalMoveY(a, 0.4f).OnComplete(delegate ()
+                    - decoBottom-240;
+                targetY = decoPart.transform.localPosition.y + targetY;
+                print("dd "+targetY);
+                decoPart.transform.DOLocalMoveY(targetY, 0.4f).OnComplete(delegate ()
                 {
                     FoodDragInit(decoPart, sender);
                     SaveItemInfoOnTouchEnd(decoPart, sender);
@@ -659,16 +659,16 @@ GameObject act6;
         {
             if (item.collider == frame.GetComponent<BoxCollider>())
             {
-                float pp = decoPart.transform.localPosition.y
+                float decoBottom = decoPart.transform.localPosition.y
                     - decoPart.GetComponent<BoxCollider>().size.y / 2 *
                     decoPart.transform.localScale.y;
-                float a = (frame.transform.localPosition.y
+                float targetY = (frame.transform.localPosition.y
                     + frame.GetComponent<BoxCollider>().size.y / 2)
-                    - pp - 240;
-                a = decoPart.transform.localPosition.y + a;
-                print("ff " + a);
+                    - decoBottom - 240;
+                targetY = decoPart.transform.localPosition.y + targetY;
+                print("ff " + targetY);
                 decoPart.GetComponent<DragObject>().enabled = false;
-                decoPart.transform.DOLocalMoveY(a, 0.4f).OnComplete(delegate ()
+                decoPart.transform.DOLocalMoveY(targetY, 0.4f).OnComplete(delegate ()
                 {
                     decoPart.GetComponent<DragObject>().enabled = true;
                 });
@@ -904,8 +904,8 @@ GameObject act6;
     protected void DecoClickAppear(ScrollItem sender)
     {
         
-        GameObject soils = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
-        GameObject deco = GameObject.Instantiate(soils, foodLay.transform);
+        GameObject pizzaOrnament = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
+        GameObject deco = GameObject.Instantiate(pizzaOrnament, foodLay.transform);
         deco.SetActive(true);
         deco.transform.position = sender.transform.position;
         Vector3 decoScale = deco.transform.localScale;
@@ -913,7 +913,7 @@ GameObject act6;
 
         deco.transform.DOScale(decoScale,0.5f);//放大到原来的大小
 
-        deco.transform.DOMove(soils.transform.position, 0.5f).SetEase(propEase).OnComplete(delegate ()
+        deco.transform.DOMove(pizzaOrnament.transform.position, 0.5f).SetEase(propEase).OnComplete(delegate ()
         {
             PlayFoodSound(sender.index);
             FoodDragInit(deco, sender);
