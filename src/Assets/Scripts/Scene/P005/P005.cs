@@ -180,13 +180,13 @@ public class P005 :PBaseScene {
             return;
         }
 
-        GameObject temBase = kiki_jewelleryPos.transform.GetChild(st.m_tragetTag1st - 1).gameObject;
-        GameObject tem = GameObject.Instantiate(temBase, kiki_deco.transform);
+        GameObject decoPrefab = kiki_jewelleryPos.transform.GetChild(st.m_tragetTag1st - 1).gameObject;
+        GameObject decoPart = GameObject.Instantiate(decoPrefab, kiki_deco.transform);
 
-        tem.transform.localPosition = st.m_position;
-        tem.GetComponent<UIWidget>().depth = st.m_depth;
+        decoPart.transform.localPosition = st.m_position;
+        decoPart.GetComponent<UIWidget>().depth = st.m_depth;
 
-        TransformPlayerPrefsTag tag = tem.gameObject.AddComponent<TransformPlayerPrefsTag>();
+        TransformPlayerPrefsTag tag = decoPart.gameObject.AddComponent<TransformPlayerPrefsTag>();
         tag.ConnectTag = st.Tag;
     }
 
@@ -195,13 +195,13 @@ public class P005 :PBaseScene {
             return;
         }
 
-        GameObject temBase = fifi_jewelleryPos.transform.GetChild(st.m_tragetTag1st - 1).gameObject;
-        GameObject tem = GameObject.Instantiate(temBase, fifi_deco.transform);
+        GameObject decoPrefab = fifi_jewelleryPos.transform.GetChild(st.m_tragetTag1st - 1).gameObject;
+        GameObject decoPart = GameObject.Instantiate(decoPrefab, fifi_deco.transform);
 
-        tem.transform.localPosition = st.m_position;
-        tem.GetComponent<UIWidget>().depth = st.m_depth;
+        decoPart.transform.localPosition = st.m_position;
+        decoPart.GetComponent<UIWidget>().depth = st.m_depth;
 
-        TransformPlayerPrefsTag tag = tem.gameObject.AddComponent<TransformPlayerPrefsTag>();
+        TransformPlayerPrefsTag tag = decoPart.gameObject.AddComponent<TransformPlayerPrefsTag>();
         tag.ConnectTag = st.Tag;
     }
 

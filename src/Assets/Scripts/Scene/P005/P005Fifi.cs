@@ -226,14 +226,14 @@ public class P005Fifi : PBaseScene {
 
 		Common.PlaySoundEffect ("P005:vo-choose-hair-accessory-for-fifi");
 
-		Dictionary<string, ScrollItemTemplate> temp = ScrollItemTemplate.Dic();
+		Dictionary<string, ScrollItemTemplate> templates = ScrollItemTemplate.Dic();
 		ScrollItmList = new List<ScrollItem>();
 		int num = 0;
-		foreach (KeyValuePair<string, ScrollItemTemplate> dic in temp)
+		foreach (KeyValuePair<string, ScrollItemTemplate> pair in templates)
 		{
-			if(dic.Value.Type == "p005_jewellery_fifi")
+			if(pair.Value.Type == "p005_jewellery_fifi")
 			{
-				ScrollItem t = ScrollItem.Generate(ScrollItemPrefabpath, dic.Key, scroll.transform, ItemOffset + num * Vector3.down * ItemSpace, ItemDragValue);
+				ScrollItem t = ScrollItem.Generate(ScrollItemPrefabpath, pair.Key, scroll.transform, ItemOffset + num * Vector3.down * ItemSpace, ItemDragValue);
 				ScrollItmList.Add(t);
 				t.OnTouchBegin += OnItemBegin_scroll;
 				t.OnClick += OnItemClick_scroll;
@@ -461,13 +461,13 @@ public class P005Fifi : PBaseScene {
 	}
 
 	protected bool m_isFromDecotateTouch = false;
-	protected void ItemDragInit(GameObject foodPart, ScrollItem sender)
+	protected void ItemDragInit(GameObject decoPart, ScrollItem sender)
 	{
-		if(foodPart.GetComponent<DragObject>() != null)
+		if(decoPart.GetComponent<DragObject>() != null)
 		{
-			Destroy(foodPart.GetComponent<DragObject>());
+			Destroy(decoPart.GetComponent<DragObject>());
 		}
-		var d = foodPart.AddComponent<DragObject>();
+		var d = decoPart.AddComponent<DragObject>();
 		if(d.GetComponent<UISprite>() != null)
 		{
 			d.GetComponent<UISprite>().autoResizeBoxCollider = true;
@@ -500,8 +500,8 @@ public class P005Fifi : PBaseScene {
 			mFollowTouchControl.Follow<DragObject>(sender.mSprite.GetComponent<DragObject>(), FollowTouch.TouchType.Begin);
 		}
 
-		int first = TipsPop.Popup(sender.gameObject, mCenter);
-		if (first == 0)
+		int answer = TipsPop.Popup(sender.gameObject, mCenter);
+		if (answer == 0)
 		{
 			DecoClickAppear(sender);
 			UtilSound.Encourage1(0.4f);

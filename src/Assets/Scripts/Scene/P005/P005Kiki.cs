@@ -272,8 +272,8 @@ public class P005Kiki : PBaseScene {
     }
 
     void BeforeTipPlay (FingerTip tip, string clipName) {
-        List<ScrollItem> m_checkList = new List<ScrollItem>();
-        ScrollItem target = GameUtils.GetVisibleItem(scroll.gameObject,ref m_checkList);
+        List<ScrollItem> visible = new List<ScrollItem>();
+        ScrollItem target = GameUtils.GetVisibleItem(scroll.gameObject,ref visible);
         m_curFingerTip.SetMoveToObject (target.gameObject);
     }
 
@@ -435,11 +435,11 @@ public class P005Kiki : PBaseScene {
         GameUtils.SetAlpha (dragItem, 0);
     }
 
-    protected void ItemDragInit (GameObject foodPart, ScrollItem sender) {
-        if (foodPart.GetComponent<DragObject> () != null) {
-            Destroy (foodPart.GetComponent<DragObject> ());
+    protected void ItemDragInit (GameObject decoPart, ScrollItem sender) {
+        if (decoPart.GetComponent<DragObject> () != null) {
+            Destroy (decoPart.GetComponent<DragObject> ());
         }
-        DragObject drag = foodPart.AddComponent<DragObject> ();
+        DragObject drag = decoPart.AddComponent<DragObject> ();
         if (drag.GetComponent<UISprite> () != null) {
             drag.GetComponent<UISprite> ().autoResizeBoxCollider = true;
         }
@@ -462,8 +462,8 @@ public class P005Kiki : PBaseScene {
             mFollowTouchControl.Follow<DragObject> (sender.mSprite.GetComponent<DragObject> (), FollowTouch.TouchType.Begin);
         }
 
-        int index = TipsPop.Popup (sender.gameObject, mCenter);
-        if (index == 0) {
+        int answer = TipsPop.Popup (sender.gameObject, mCenter);
+        if (answer == 0) {
             DecoClickAppear (sender);
             UtilSound.Encourage1 (0.4f);
         }
