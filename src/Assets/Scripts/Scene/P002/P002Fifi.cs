@@ -92,8 +92,8 @@ public class P002Fifi : PBaseScene
         if (body)
         {
             GameUtils.AddWidgetCollider(body);
-            NGUIEventDelegate beiginDele = GameUtils.AddBehaviour<NGUIEventDelegate>(body);
-            beiginDele.OnTouchBegin += (NGUIEventDelegate a) =>
+            NGUIEventDelegate bodyTouch = GameUtils.AddBehaviour<NGUIEventDelegate>(body);
+            bodyTouch.OnTouchBegin += (NGUIEventDelegate a) =>
             {
                 Common.PlaySoundEffect("P005:sound_dog2");
                 EyeFollow(body.gameObject);
@@ -185,12 +185,12 @@ public class P002Fifi : PBaseScene
         GameObject dragScroll = FindUnderAnchorGameObject("ScrollGroup/MainScroll/dragScroll", AnchorType.Center);
         if (dragScroll)
         {
-            NGUIEventDelegate dgsd = GameUtils.AddBehaviour<NGUIEventDelegate>(dragScroll);
-            dgsd.OnTouchBegin += (NGUIEventDelegate a) =>
+            NGUIEventDelegate dragTouch = GameUtils.AddBehaviour<NGUIEventDelegate>(dragScroll);
+            dragTouch.OnTouchBegin += (NGUIEventDelegate a) =>
             {
                 StopTip();
             };
-            dgsd.OnTouchEnd += (NGUIEventDelegate a) =>
+            dragTouch.OnTouchEnd += (NGUIEventDelegate a) =>
             {
                 ActiveTip();
             };
@@ -255,12 +255,12 @@ public class P002Fifi : PBaseScene
             GameObject dragScrollItem = GameUtils.FindGameObjectByName(child.gameObject, "dragScroll", "/");
             if (dragScrollItem)
             {
-                NGUIEventDelegate dgsd = GameUtils.AddBehaviour<NGUIEventDelegate>(dragScrollItem);
-                dgsd.OnTouchBegin += (NGUIEventDelegate a) =>
+                NGUIEventDelegate dragTouch = GameUtils.AddBehaviour<NGUIEventDelegate>(dragScrollItem);
+                dragTouch.OnTouchBegin += (NGUIEventDelegate a) =>
                 {
                     StopTip();
                 };
-                dgsd.OnTouchEnd += (NGUIEventDelegate a) =>
+                dragTouch.OnTouchEnd += (NGUIEventDelegate a) =>
                 {
                     ActiveTip();
                 };
@@ -444,13 +444,13 @@ public class P002Fifi : PBaseScene
             m_control.NewSelectIndex(ParentIndex-1, ChildIndex);
         }
         //克隆一个换装物体到此
-        GameObject theF = GameObject.Instantiate(targetDecorate, container.transform);
-        theF.transform.position = sender.mIcon.transform.position;
-        theF.SetActive(true);
-        Move2Target move2T = theF.AddComponent<Move2Target>();
+        GameObject newDecorate = GameObject.Instantiate(targetDecorate, container.transform);
+        newDecorate.transform.position = sender.mIcon.transform.position;
+        newDecorate.SetActive(true);
+        Move2Target move2T = newDecorate.AddComponent<Move2Target>();
         move2T.TragetObject = targetDecorate;
         move2T.TagList.Add(ChildIndex);move2T.TagList.Add(ParentIndex);
-        theF.name = "decorate";
+        newDecorate.name = "decorate";
         move2T.MoveEnd += DecorateMove2TargetFinish;
         move2T.MoveEase = m_decorateMoveEase;
         move2T.MoveToTarget(move?m_decorateMoveTime:0);
@@ -536,10 +536,10 @@ public class P002Fifi : PBaseScene
         {
             return false;
         }
-        int tag1 = sender.parentIndex-1;
-        int tag2 = sender.index;
-        int result = m_control.GetSelectIndex(tag1);
-        return tag2 == result;
+        int parent = sender.parentIndex-1;
+        int index = sender.index;
+        int result = m_control.GetSelectIndex(parent);
+        return index == result;
     }
     public class Scroll
     {

@@ -90,8 +90,8 @@ public class P004Intro :PBaseScene {
 
         Common.PlaySoundEffect("P004:vo-laugh-look-at-those-two-they-need-to-take-bath");
 
-        NGUIEventDelegate g1 = kiki.AddComponent<NGUIEventDelegate>();
-        g1.OnSingleClick += delegate (NGUIEventDelegate sender) {
+        NGUIEventDelegate kikiClick = kiki.AddComponent<NGUIEventDelegate>();
+        kikiClick.OnSingleClick += delegate (NGUIEventDelegate sender) {
 
             if (mFollowTouchControl){
                 mFollowTouchControl.Follow(sender, FollowTouch.TouchType.Begin);
@@ -100,8 +100,8 @@ public class P004Intro :PBaseScene {
             Common.PlaySoundEffect("P008:sound_cat");
         };
 
-        NGUIEventDelegate g2 = fifi.AddComponent<NGUIEventDelegate>();
-        g2.OnSingleClick += delegate (NGUIEventDelegate sender) {
+        NGUIEventDelegate fifiClick = fifi.AddComponent<NGUIEventDelegate>();
+        fifiClick.OnSingleClick += delegate (NGUIEventDelegate sender) {
 
             if (mFollowTouchControl){
                 mFollowTouchControl.Follow(sender, FollowTouch.TouchType.Begin);
