@@ -38,7 +38,7 @@ public class P003Pizza : PBaseScene
 	[Header("调试用步骤")]
 	public int debugStep = 1;
 
-#region Step1SurpriseTowards
+#region Step1
 	[Header("游戏开始前等待时间")]
 	public float waitTime = 0.1f;
 	[Header("番茄酱移入的时间")]
@@ -53,7 +53,7 @@ public class P003Pizza : PBaseScene
 	List<RendererUtil> pizzaSauceList = new List<RendererUtil>();
 #endregion
 
-#region Step2SurpriseTowards
+#region Step2
 	[Header("奶酪和道具移入前等待时间")]
 	public float Step2Wait = 0.1f;
 	[Header("奶酪和道具的移入时间")]
@@ -68,7 +68,7 @@ public class P003Pizza : PBaseScene
 	List<RendererUtil> CheeseList = new List<RendererUtil>();
 #endregion
 
-#region Step3SurpriseTowards
+#region Step3
 	[Header("放披萨步骤手移入前等待时间")]
 	public float Step3Wait = 0.1f;
 	GameObject oven;
@@ -98,7 +98,7 @@ public class P003Pizza : PBaseScene
 	int ratoTag;
 #endregion
 
-#region Step4SurpriseTowards
+#region Step4
 	[Header("热披萨步骤沙漏移入前等待时间")]
 	public float heatWait = 0.1f;
 	GameObject hourGlass;
@@ -108,7 +108,7 @@ public class P003Pizza : PBaseScene
 	public float heatPazza = 3.0f;
 #endregion
 
-#region Step5SurpriseTowards
+#region Step5
 	[Header("选食物步骤匹萨移入前等待时间")]
 	public float pizMoveWait = 0.1f;
 	[Header("选食物步骤匹萨移入时间")]
@@ -126,7 +126,7 @@ public class P003Pizza : PBaseScene
 	GameObject frame;
 #endregion
 
-#region Step6SurpriseTowards
+#region Step6
 	protected List<ScrollItem> ScrollItmList;
 	[Header("喂食步骤食物移入时间")]
 	public float step6MoveIn = 0.6f;
@@ -146,7 +146,7 @@ public class P003Pizza : PBaseScene
 
 #endregion
 
-#region Step7SurpriseTowards
+#region Step7
 GameObject act6;
 #endregion
 
@@ -278,7 +278,7 @@ GameObject act6;
         AutoAddCoin(renderer.gameObject);
     }
 
-#region Step1SurpriseTowards
+#region Step1
 	protected void Step1()
 	{
 		gameStep = 1;
@@ -366,7 +366,7 @@ GameObject act6;
 	}
 #endregion
 
-#region Step2SurpriseTowards
+#region Step2
 	protected void Step2()
 	{
 		gameStep = 2;
@@ -420,7 +420,7 @@ GameObject act6;
 
 #endregion
 
-#region Step3SurpriseTowards
+#region Step3
 	protected void Step3()
 	{
 		gameStep = 3;
@@ -476,7 +476,7 @@ GameObject act6;
 	
 #endregion
 
-#region Step4SurpriseTowards
+#region Step4
 	protected void Step4()
 	{
 		gameStep = 4;
@@ -513,7 +513,7 @@ GameObject act6;
 	
 #endregion
 
-#region Step5SurpriseTowards
+#region Step5
 	protected void Step5()
 	{
 		gameStep = 5;
@@ -680,7 +680,7 @@ GameObject act6;
     }
 #endregion
 
-#region Step6SurpriseTowards
+#region Step6
     protected void Step6()
 	{
 		gameStep = 6;
@@ -778,7 +778,7 @@ GameObject act6;
 	}
 #endregion
 
-#region Step7SurpriseTowards
+#region Step7
 	protected void Step7()
 	{
         act6 = WJUtils.FindGameObjectByName(mCenter, "act6");
