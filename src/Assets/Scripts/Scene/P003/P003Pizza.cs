@@ -38,7 +38,7 @@ public class P003Pizza : PBaseScene
 	[Header("调试用步骤")]
 	public int debugStep = 1;
 
-#region Step1SurpriseTowards
+#region Step1
 	[Header("游戏开始前等待时间")]
 	public float waitTime = 0.1f;
 	[Header("番茄酱移入的时间")]
@@ -53,7 +53,7 @@ public class P003Pizza : PBaseScene
 	List<RendererUtil> pizzaSauceList = new List<RendererUtil>();
 #endregion
 
-#region Step2SurpriseTowards
+#region Step2
 	[Header("奶酪和道具移入前等待时间")]
 	public float Step2Wait = 0.1f;
 	[Header("奶酪和道具的移入时间")]
@@ -68,7 +68,7 @@ public class P003Pizza : PBaseScene
 	List<RendererUtil> CheeseList = new List<RendererUtil>();
 #endregion
 
-#region Step3SurpriseTowards
+#region Step3
 	[Header("放披萨步骤手移入前等待时间")]
 	public float Step3Wait = 0.1f;
 	GameObject oven;
@@ -98,7 +98,7 @@ public class P003Pizza : PBaseScene
 	int ratoTag;
 #endregion
 
-#region Step4SurpriseTowards
+#region Step4
 	[Header("热披萨步骤沙漏移入前等待时间")]
 	public float heatWait = 0.1f;
 	GameObject hourGlass;
@@ -108,7 +108,7 @@ public class P003Pizza : PBaseScene
 	public float heatPazza = 3.0f;
 #endregion
 
-#region Step5SurpriseTowards
+#region Step5
 	[Header("选食物步骤匹萨移入前等待时间")]
 	public float pizMoveWait = 0.1f;
 	[Header("选食物步骤匹萨移入时间")]
@@ -126,7 +126,7 @@ public class P003Pizza : PBaseScene
 	GameObject frame;
 #endregion
 
-#region Step6SurpriseTowards
+#region Step6
 	protected List<ScrollItem> ScrollItmList;
 	[Header("喂食步骤食物移入时间")]
 	public float step6MoveIn = 0.6f;
@@ -146,7 +146,7 @@ public class P003Pizza : PBaseScene
 
 #endregion
 
-#region Step7SurpriseTowards
+#region Step7
 GameObject act6;
 #endregion
 
@@ -225,7 +225,7 @@ GameObject act6;
 				Step5End();
 			}
 
-			((BoxCollider)mNextBtn.GetComponent<BoxCollider>()).enabled = false;
+			mNextBtn.GetComponent<BoxCollider>().enabled = false;
 
         }));
 
@@ -278,7 +278,7 @@ GameObject act6;
         AutoAddCoin(renderer.gameObject);
     }
 
-#region Step1SurpriseTowards
+#region Step1
 	protected void Step1()
 	{
 		gameStep = 1;
@@ -366,7 +366,7 @@ GameObject act6;
 	}
 #endregion
 
-#region Step2SurpriseTowards
+#region Step2
 	protected void Step2()
 	{
 		gameStep = 2;
@@ -382,15 +382,15 @@ GameObject act6;
 		Common.PlaySoundEffect("P003_pizza:vo-now-grate-some-cheese");
 		cheesePar = GameUtils.FindGameObjectByName(cheese, "item/cheese", "/").GetComponent<ParticleSystem>();
 
-		GameObject tomatoSauce3 = WJUtils.FindGameObjectByName(pizza, "cheese");
-        pizzaCheeseT = tomatoSauce3.AddComponent<RendererUtil>();
+		GameObject pizzaCheese = WJUtils.FindGameObjectByName(pizza, "cheese");
+        pizzaCheeseT = pizzaCheese.AddComponent<RendererUtil>();
         pizzaCheeseT.m_settlement = RendererUtil.SettlementType.TargetTextureColor;
         pizzaCheeseT.SetDrawScale(new Vector2(step2Vec, step2Vec));
         CheeseList.Add(pizzaCheeseT);
         pizzaCheeseT.m_pixelDrawFix = Step2Settle.PixelDrawFix;
 		//解决两个笔刷图层问题
-		GameObject tomatoSauce4 = WJUtils.FindGameObjectByName(pizza, "cheese2");
-        pizzaCheeseT2 = tomatoSauce4.AddComponent<RendererUtil>();
+		GameObject pizzaCheese2 = WJUtils.FindGameObjectByName(pizza, "cheese2");
+        pizzaCheeseT2 = pizzaCheese2.AddComponent<RendererUtil>();
         pizzaCheeseT2.SetMainTextureFile("UI/p003_feed/pizza/cheese_sauce");
         pizzaCheeseT2.SetDrawScale(new Vector2(step2Vec * 0.9f, step2Vec * 0.9f));
         pizzaCheeseT2.CanvasMaterial.color = new Color(1f, 1f, 1f, 0);
@@ -420,7 +420,7 @@ GameObject act6;
 
 #endregion
 
-#region Step3SurpriseTowards
+#region Step3
 	protected void Step3()
 	{
 		gameStep = 3;
@@ -476,7 +476,7 @@ GameObject act6;
 	
 #endregion
 
-#region Step4SurpriseTowards
+#region Step4
 	protected void Step4()
 	{
 		gameStep = 4;
@@ -513,7 +513,7 @@ GameObject act6;
 	
 #endregion
 
-#region Step5SurpriseTowards
+#region Step5
 	protected void Step5()
 	{
 		gameStep = 5;
@@ -627,15 +627,15 @@ GameObject act6;
         {
             if (item.collider == frame.GetComponent<BoxCollider>())
             {
-                float pp =  decoPart.transform.localPosition.y 
+                float decoBottom =  decoPart.transform.localPosition.y 
                     -decoPart.GetComponent<BoxCollider>().size.y/2* 
                     decoPart.transform.localScale.y;
-                float a = (frame.transform.localPosition.y 
+                float targetY = (frame.transform.localPosition.y 
                     +frame.GetComponent<BoxCollider>().size.y/2) 
-                    - pp-240;
-                a = decoPart.transform.localPosition.y + a;
-                print("dd "+a);
-                decoPart.transform.DOLocalMoveY(a, 0.4f).OnComplete(delegate ()
+                    - decoBottom-240;
+                targetY = decoPart.transform.localPosition.y + targetY;
+                print("dd "+targetY);
+                decoPart.transform.DOLocalMoveY(targetY, 0.4f).OnComplete(delegate ()
                 {
                     FoodDragInit(decoPart, sender);
                     SaveItemInfoOnTouchEnd(decoPart, sender);
@@ -659,16 +659,16 @@ GameObject act6;
         {
             if (item.collider == frame.GetComponent<BoxCollider>())
             {
-                float pp = decoPart.transform.localPosition.y
+                float decoBottom = decoPart.transform.localPosition.y
                     - decoPart.GetComponent<BoxCollider>().size.y / 2 *
                     decoPart.transform.localScale.y;
-                float a = (frame.transform.localPosition.y
+                float targetY = (frame.transform.localPosition.y
                     + frame.GetComponent<BoxCollider>().size.y / 2)
-                    - pp - 240;
-                a = decoPart.transform.localPosition.y + a;
-                print("ff " + a);
+                    - decoBottom - 240;
+                targetY = decoPart.transform.localPosition.y + targetY;
+                print("ff " + targetY);
                 decoPart.GetComponent<DragObject>().enabled = false;
-                decoPart.transform.DOLocalMoveY(a, 0.4f).OnComplete(delegate ()
+                decoPart.transform.DOLocalMoveY(targetY, 0.4f).OnComplete(delegate ()
                 {
                     decoPart.GetComponent<DragObject>().enabled = true;
                 });
@@ -680,7 +680,7 @@ GameObject act6;
     }
 #endregion
 
-#region Step6SurpriseTowards
+#region Step6
     protected void Step6()
 	{
 		gameStep = 6;
@@ -778,7 +778,7 @@ GameObject act6;
 	}
 #endregion
 
-#region Step7SurpriseTowards
+#region Step7
 	protected void Step7()
 	{
         act6 = WJUtils.FindGameObjectByName(mCenter, "act6");
@@ -868,7 +868,7 @@ GameObject act6;
     {
         m_isFromDecotateTouch = false;
         GameObject pizzaOrnament = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
-        GameObject deco = (GameObject)GameObject.Instantiate(pizzaOrnament, foodLay.transform);
+        GameObject deco = GameObject.Instantiate(pizzaOrnament, foodLay.transform);
         deco.name = "food";
         deco.SetActive(true);
         deco.transform.position = sender.transform.position;
@@ -904,8 +904,8 @@ GameObject act6;
     protected void DecoClickAppear(ScrollItem sender)
     {
         
-        GameObject soils = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
-        GameObject deco = (GameObject)GameObject.Instantiate(soils, foodLay.transform);
+        GameObject pizzaOrnament = act4_diyPos.transform.GetChild(sender.index - 1).gameObject;
+        GameObject deco = GameObject.Instantiate(pizzaOrnament, foodLay.transform);
         deco.SetActive(true);
         deco.transform.position = sender.transform.position;
         Vector3 decoScale = deco.transform.localScale;
@@ -913,7 +913,7 @@ GameObject act6;
 
         deco.transform.DOScale(decoScale,0.5f);//放大到原来的大小
 
-        deco.transform.DOMove(soils.transform.position, 0.5f).SetEase(propEase).OnComplete(delegate ()
+        deco.transform.DOMove(pizzaOrnament.transform.position, 0.5f).SetEase(propEase).OnComplete(delegate ()
         {
             PlayFoodSound(sender.index);
             FoodDragInit(deco, sender);

@@ -111,8 +111,8 @@ public class P005Fifi : PBaseScene {
             return;
         }
 
-        GameObject deco_prefab = jewelleryPos.transform.GetChild((int)(st.m_tragetTag1st - 1)).gameObject;
-        GameObject item = Instantiate(deco_prefab, deco.transform) as GameObject;
+        GameObject deco_prefab = jewelleryPos.transform.GetChild(st.m_tragetTag1st - 1).gameObject;
+        GameObject item = Instantiate(deco_prefab, deco.transform);
         item.transform.localPosition = st.m_position;
         TransformPlayerPrefsTag tag = item.gameObject.AddComponent<TransformPlayerPrefsTag>();
         tag.ConnectTag = st.Tag;
@@ -226,14 +226,14 @@ public class P005Fifi : PBaseScene {
 
 		Common.PlaySoundEffect ("P005:vo-choose-hair-accessory-for-fifi");
 
-		Dictionary<string, ScrollItemTemplate> temp = ScrollItemTemplate.Dic();
+		Dictionary<string, ScrollItemTemplate> templates = ScrollItemTemplate.Dic();
 		ScrollItmList = new List<ScrollItem>();
 		int num = 0;
-		foreach (KeyValuePair<string, ScrollItemTemplate> dic in temp)
+		foreach (KeyValuePair<string, ScrollItemTemplate> pair in templates)
 		{
-			if(dic.Value.Type == "p005_jewellery_fifi")
+			if(pair.Value.Type == "p005_jewellery_fifi")
 			{
-				ScrollItem t = ScrollItem.Generate(ScrollItemPrefabpath, dic.Key, scroll.transform, ItemOffset + num * Vector3.down * ItemSpace, ItemDragValue);
+				ScrollItem t = ScrollItem.Generate(ScrollItemPrefabpath, pair.Key, scroll.transform, ItemOffset + num * Vector3.down * ItemSpace, ItemDragValue);
 				ScrollItmList.Add(t);
 				t.OnTouchBegin += OnItemBegin_scroll;
 				t.OnClick += OnItemClick_scroll;
@@ -432,8 +432,8 @@ public class P005Fifi : PBaseScene {
 
 	protected void DecoClickAppear(ScrollItem sender)
 	{
-		GameObject deco_prefab = jewelleryPos.transform.GetChild((int)(sender.index - 1)).gameObject;
-		GameObject item = Instantiate(deco_prefab, deco.transform) as GameObject;
+		GameObject deco_prefab = jewelleryPos.transform.GetChild(sender.index - 1).gameObject;
+		GameObject item = Instantiate(deco_prefab, deco.transform);
 		item.transform.position = sender.transform.position;
 		Vector3 finalScale = item.transform.localScale;
 		item.transform.localScale = new Vector2 (0f, 0f);
@@ -461,13 +461,13 @@ public class P005Fifi : PBaseScene {
 	}
 
 	protected bool m_isFromDecotateTouch = false;
-	protected void ItemDragInit(GameObject foodPart, ScrollItem sender)
+	protected void ItemDragInit(GameObject decoPart, ScrollItem sender)
 	{
-		if(foodPart.GetComponent<DragObject>() != null)
+		if(decoPart.GetComponent<DragObject>() != null)
 		{
-			Destroy(foodPart.GetComponent<DragObject>());
+			Destroy(decoPart.GetComponent<DragObject>());
 		}
-		var d = foodPart.AddComponent<DragObject>();
+		var d = decoPart.AddComponent<DragObject>();
 		if(d.GetComponent<UISprite>() != null)
 		{
 			d.GetComponent<UISprite>().autoResizeBoxCollider = true;
@@ -500,8 +500,8 @@ public class P005Fifi : PBaseScene {
 			mFollowTouchControl.Follow<DragObject>(sender.mSprite.GetComponent<DragObject>(), FollowTouch.TouchType.Begin);
 		}
 
-		int first = TipsPop.Popup(sender.gameObject, mCenter);
-		if (first == 0)
+		int answer = TipsPop.Popup(sender.gameObject, mCenter);
+		if (answer == 0)
 		{
 			DecoClickAppear(sender);
 			UtilSound.Encourage1(0.4f);
@@ -520,8 +520,8 @@ public class P005Fifi : PBaseScene {
 	{
 		m_isFromDecotateTouch = false;
 
-		GameObject deco_prefab = jewelleryPos.transform.GetChild((int)(sender.index - 1)).gameObject;
-		GameObject deco = Instantiate(deco_prefab, this.deco.transform) as GameObject;
+		GameObject deco_prefab = jewelleryPos.transform.GetChild(sender.index - 1).gameObject;
+		GameObject deco = Instantiate(deco_prefab, this.deco.transform);
 		deco.SetActive(true);
 		deco.transform.position = sender.transform.position;
 		GameObject dragItem = WJUtils.FindGameObjectByName(sender.gameObject, ScrollItem.DragItemName);

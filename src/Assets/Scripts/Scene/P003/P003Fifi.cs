@@ -781,49 +781,49 @@ public class P003Fifi : PBaseScene
     //勺子移动返回
     protected bool OnSpoonGoBack(DragObject sender)
     {        
-        GameObject gf = null;
-        GameObject f = null;
-        Vector2 fpos = spoonFoodPos1;
-        int fire = oneFeed;
+        GameObject spoonFood = null;
+        GameObject food = null;
+        Vector2 pos = spoonFoodPos1;
+        int foodOnSpoon = oneFeed;
 
         if (oneFeed != 0)
         {
             oneFeed = 0;
-            if (fire == 1)
+            if (foodOnSpoon == 1)
             {
-                gf = spoonFood1;
-                f = food1;
-                fpos = spoonFoodPos1;
+                spoonFood = spoonFood1;
+                food = food1;
+                pos = spoonFoodPos1;
             }
-            else if (fire == 2)
+            else if (foodOnSpoon == 2)
             {
-                gf = spoonFood2;
-                f = food2;
-                fpos = spoonFoodPos2;
+                spoonFood = spoonFood2;
+                food = food2;
+                pos = spoonFoodPos2;
             }
-            else if (fire == 3)
+            else if (foodOnSpoon == 3)
             {
-                gf = spoonFood3;
-                f = food3;
-                fpos = spoonFoodPos3;
+                spoonFood = spoonFood3;
+                food = food3;
+                pos = spoonFoodPos3;
             }
-            else if (fire == 4)
+            else if (foodOnSpoon == 4)
             {
-                gf = spoonFood4;
-                f = food4;
-                fpos = spoonFoodPos4;
+                spoonFood = spoonFood4;
+                food = food4;
+                pos = spoonFoodPos4;
             }
-            else if (fire == 5)
+            else if (foodOnSpoon == 5)
             {
-                gf = spoonFood5;
-                f = food5;
-                fpos = spoonFoodPos5;
+                spoonFood = spoonFood5;
+                food = food5;
+                pos = spoonFoodPos5;
             }
-            Tweener tween = gf.transform.DOMove(f.transform.position, 0.5f).SetEase(Ease.OutCubic);
+            Tweener tween = spoonFood.transform.DOMove(food.transform.position, 0.5f).SetEase(Ease.OutCubic);
             tween.OnComplete(delegate{
-                gf.SetActive(false);
-                f.SetActive(true);
-                gf.transform.localPosition = fpos;
+                spoonFood.SetActive(false);
+                food.SetActive(true);
+                spoonFood.transform.localPosition = pos;
             });
         }
 
@@ -1018,7 +1018,7 @@ public class P003Fifi : PBaseScene
     protected void Step2End()
     {
         toolsArm.transform.DOLocalMoveY(-350, 0.5f).SetEase(propEase).OnComplete(delegate {
-            ChangeScreen(new ED_Void(Step3), 0f, false);
+            ChangeScreen(Step3, 0f, false);
         });
 
         canned.transform.DOLocalMoveX(870, 0.5f).SetEase(propEase);
@@ -1028,7 +1028,7 @@ public class P003Fifi : PBaseScene
     {
         spoon.GetComponent<BoxCollider>().enabled = false;
         spoon.transform.DOLocalMoveX(850, spoonMoveOut).SetEase(propEase).OnComplete(delegate {
-            ChangeScreen(new ED_Void(Step4), 0f, false);
+            ChangeScreen(Step4, 0f, false);
         });
     }
     //---------------------------------------------------
@@ -1053,7 +1053,7 @@ public class P003Fifi : PBaseScene
         SetSceneTouchEnable(false, null);
         shower.transform.DOLocalMoveY(-500, showerMoveOut).SetEase(propEase).OnComplete(delegate {
             shower.SetActive(false);
-            ChangeScreen(new ED_Void(delegate {GotoScene(PageNumber.P020_003_fifi, "LoadingScene"); }), 0, false);
+            ChangeScreen(delegate {GotoScene(PageNumber.P020_003_fifi, "LoadingScene"); }, 0, false);
         });
     }
     //---------------------------------------------------
