@@ -33,10 +33,10 @@ public class JumpyNumber : MonoBehaviour
 			this.mTickDelta = 0f;
 			if (this.ResultValue != this.mValue)
 			{
-				int num = this.ResultValue - this.mValue;
-				int num2 = Mathf.Max(1, (int)((float)Mathf.Abs(num) * this.JumpyFactor));
-				num2 *= num / Mathf.Abs(num);
-				this.mValue += num2;
+				int diff = this.ResultValue - this.mValue;
+				int step = Mathf.Max(1, (int)(Mathf.Abs(diff) * this.JumpyFactor));
+				step *= diff / Mathf.Abs(diff);
+				this.mValue += step;
 				this.mValueLab.text = this.PrefixStr + this.mValue.ToString() + this.SuffixStr;
 				if (!Common.IsPlaySoundEffect("Common:clock"))
 				{
