@@ -306,23 +306,23 @@ public class ScrollItem : DirtyObject
         if (!IsSprite)
         {
             mIcon.gameObject.SetActive(true);
-            Texture mTexIcon = null;
+            Texture texIcon = null;
             if (string.IsNullOrEmpty(mMainTextureFile))
             {
                 mMainTextureFile = GameData.GetTextureFilePath() + Template.filePath + "/" + Template.Icon;
-                mTexIcon = Resources.Load<Texture>(mMainTextureFile);
+                texIcon = Resources.Load<Texture>(mMainTextureFile);
             }
             else
             {
-                mTexIcon = GameUtils.GetTexture(mMainTextureFile);
-                if (!mTexIcon)
+                texIcon = GameUtils.GetTexture(mMainTextureFile);
+                if (!texIcon)
                 {
                     mMainTextureFile = GameData.GetTextureFilePath() + Template.filePath + "/" + Template.Icon;
-                    mTexIcon = Resources.Load<Texture>(mMainTextureFile);
+                    texIcon = Resources.Load<Texture>(mMainTextureFile);
                 }
             }
 
-            mIcon.mainTexture = mTexIcon;
+            mIcon.mainTexture = texIcon;
             mIcon.MakePixelPerfect();
             //以icon的宽高为基础，根据配置的缩放。
 
@@ -531,7 +531,7 @@ public class ScrollItem : DirtyObject
             }
             else
             {
-                Vector3 mOffsetPos = GetOffsetPos();
+                Vector3 offsetPos = GetOffsetPos();
                 sender.CanDragMove = true;
                 sender.GetComponent<UIDragScrollView>().enabled = false;
                 sender.GetComponent<UIDragScrollView>().scrollView.Press(false);
@@ -548,7 +548,7 @@ public class ScrollItem : DirtyObject
                 if (ut == null)
                 {
                     Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                    pos += mOffsetPos;
+                    pos += offsetPos;
                     pos.z = 0;
                     pos = mBoxsRoot.worldToLocalMatrix.MultiplyPoint(pos);
                     sender.SetRealPos(pos);
@@ -562,7 +562,7 @@ public class ScrollItem : DirtyObject
                     if (ut != null)
                     {
                         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                        pos += mOffsetPos;
+                        pos += offsetPos;
                         pos.z = 0;
                         pos = sender.transform.parent.worldToLocalMatrix.MultiplyPoint(pos);
                         sender.SetRealPos(pos);
@@ -871,7 +871,7 @@ public class ScrollItem : DirtyObject
             }
             else
             {
-                Vector3 mOffsetPos = GetOffsetPos();
+                Vector3 offsetPos = GetOffsetPos();
                 sender.CanDragMove = true;
                 sender.GetComponent<UIDragScrollView>().enabled = false;
                 sender.GetComponent<UIDragScrollView>().scrollView.Press(false);
@@ -888,7 +888,7 @@ public class ScrollItem : DirtyObject
                     if (us == null)
                     {
                         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                        pos += mOffsetPos;
+                        pos += offsetPos;
                         pos.z = 0;
                         pos = mBoxsRoot.worldToLocalMatrix.MultiplyPoint(pos);
                         sender.SetRealPos(pos);
@@ -902,7 +902,7 @@ public class ScrollItem : DirtyObject
                     if (us != null)
                     {
                         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                        pos += mOffsetPos;
+                        pos += offsetPos;
                         pos.z = 0;
                         pos = sender.transform.parent.worldToLocalMatrix.MultiplyPoint(pos);
                         sender.SetRealPos(pos);
