@@ -453,14 +453,12 @@ public class ScrollItem : DirtyObject
 
     protected Vector3 GetOffsetPos()
     {
-        Vector3 mOffsetPos = Vector3.zero;
-        return mOffsetPos;
+        return Vector3.zero;
     }
 
     protected Vector3 GetCollisionPos()
     {
-        Vector3 mCollisionPos = mIcon.gameObject.transform.position;
-        return mCollisionPos;
+        return mIcon.gameObject.transform.position;
     }
 
     ///////////////////////////////////////////////////////
@@ -591,8 +589,7 @@ public class ScrollItem : DirtyObject
         {
             if (OnMoving != null)
             {
-                Vector3 mCollisionPos = GetCollisionPos();
-                OnMoving(this, mCollisionPos, sender);
+                OnMoving(this, GetCollisionPos(), sender);
             }
         }
 
@@ -930,8 +927,7 @@ public class ScrollItem : DirtyObject
         {
             if (OnMoving != null)
             {
-                Vector3 mCollisionPos = GetCollisionPos();
-                OnMoving(this, mCollisionPos, sender);
+                OnMoving(this, GetCollisionPos(), sender);
             }
         }
         return false;
