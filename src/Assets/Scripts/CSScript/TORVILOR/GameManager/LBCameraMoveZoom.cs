@@ -78,30 +78,30 @@ public class LBCameraMoveZoom : MonoBehaviour
         }
         else
         {
-            bool hasSon             = false;
-            Vector3 mDownPos        = Vector3.zero;
+            bool touchBegan         = false;
+            Vector3 downPos         = Vector3.zero;
 
             if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began)
             {
-                hasSon              = true;
-                mDownPos            = Input.touches[0].position;
+                touchBegan          = true;
+                downPos             = Input.touches[0].position;
             }
 
-            if(hasSon)
+            if(touchBegan)
             {
                 Ray ray;
 
                 //先检测UI阻挡
                 if(IsUiObstacle)
                 {
-                    ray             = UICamera.mainCamera.ScreenPointToRay(mDownPos);
+                    ray             = UICamera.mainCamera.ScreenPointToRay(downPos);
                     mIsObstacleTouched = Physics.Raycast(ray, UICamera.mainCamera.farClipPlane, UICamera.mainCamera.cullingMask);
                 }
 
                 //再检测3D物体阻挡
                 if(!mIsObstacleTouched)
                 {
-                    ray             = GetComponent<Camera>().ScreenPointToRay(mDownPos);
+                    ray             = GetComponent<Camera>().ScreenPointToRay(downPos);
                     RaycastHit hitInfo;
                     if(Physics.Raycast(ray, out hitInfo))
                     {
