@@ -580,9 +580,9 @@ public class GameObjectAdapter : MonoBehaviour {
 			m_colorGroupDic = new Dictionary<string, ColorGroup>();
 			UIWidget widget = gameObject.GetComponent<UIWidget>();
 			if(widget){
-				ColorGroup uw = new ColorGroup();
-				uw.m_color1 = widget.color;
-				m_colorGroupDic[s_defaultColorGroupKey] = uw;
+				ColorGroup cg = new ColorGroup();
+				cg.m_color1 = widget.color;
+				m_colorGroupDic[s_defaultColorGroupKey] = cg;
 			}
 			else{
 				m_colorGroupDic[s_defaultColorGroupKey] = new ColorGroup();
