@@ -7,7 +7,7 @@ public class StoreItem : DirtyObject {
 
     protected UIButton mButton;
 
-    protected UILabel mGeo;
+    protected UILabel mCoinNum;
 
     public Store TargetStore;
 
@@ -33,7 +33,7 @@ public class StoreItem : DirtyObject {
 
         GameObject coinNumGameObject = WJUtils.FindGameObjectByNameInAllChildren(gameObject, "CoinNum");
         if (coinNumGameObject) {
-            mGeo = coinNumGameObject.GetComponent<UILabel>();
+            mCoinNum = coinNumGameObject.GetComponent<UILabel>();
         }
 
         // bind
@@ -57,8 +57,8 @@ public class StoreItem : DirtyObject {
         base.OnDoRefresh();
 
         StoreTemplate storeTemplate = StoreTemplate.Tem(this.name);
-        if (mGeo) {
-            mGeo.text = "+" + storeTemplate.GetCoin.ToString();
+        if (mCoinNum) {
+            mCoinNum.text = "+" + storeTemplate.GetCoin.ToString();
         }
         bool unlocked = false;
         if (storeTemplate.key == "GetAll") {
