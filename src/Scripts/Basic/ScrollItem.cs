@@ -306,23 +306,23 @@ public class ScrollItem : DirtyObject
         if (!IsSprite)
         {
             mIcon.gameObject.SetActive(true);
-            Texture mTexIcon = null;
+            Texture texIcon = null;
             if (string.IsNullOrEmpty(mMainTextureFile))
             {
                 mMainTextureFile = GameData.GetTextureFilePath() + Template.filePath + "/" + Template.Icon;
-                mTexIcon = Resources.Load<Texture>(mMainTextureFile);
+                texIcon = Resources.Load<Texture>(mMainTextureFile);
             }
             else
             {
-                mTexIcon = GameUtils.GetTexture(mMainTextureFile);
-                if (!mTexIcon)
+                texIcon = GameUtils.GetTexture(mMainTextureFile);
+                if (!texIcon)
                 {
                     mMainTextureFile = GameData.GetTextureFilePath() + Template.filePath + "/" + Template.Icon;
-                    mTexIcon = Resources.Load<Texture>(mMainTextureFile);
+                    texIcon = Resources.Load<Texture>(mMainTextureFile);
                 }
             }
 
-            mIcon.mainTexture = mTexIcon;
+            mIcon.mainTexture = texIcon;
             mIcon.MakePixelPerfect();
             //以icon的宽高为基础，根据配置的缩放。
 
@@ -453,14 +453,12 @@ public class ScrollItem : DirtyObject
 
     protected Vector3 GetOffsetPos()
     {
-        Vector3 mOffsetPos = Vector3.zero;
-        return mOffsetPos;
+        return Vector3.zero;
     }
 
     protected Vector3 GetCollisionPos()
     {
-        Vector3 mCollisionPos = mIcon.gameObject.transform.position;
-        return mCollisionPos;
+        return mIcon.gameObject.transform.position;
     }
 
     ///////////////////////////////////////////////////////
@@ -531,7 +529,7 @@ public class ScrollItem : DirtyObject
             }
             else
             {
-                Vector3 mOffsetPos = GetOffsetPos();
+                Vector3 offsetPos = GetOffsetPos();
                 sender.CanDragMove = true;
                 sender.GetComponent<UIDragScrollView>().enabled = false;
                 sender.GetComponent<UIDragScrollView>().scrollView.Press(false);
@@ -548,7 +546,7 @@ public class ScrollItem : DirtyObject
                 if (ut == null)
                 {
                     Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                    pos += mOffsetPos;
+                    pos += offsetPos;
                     pos.z = 0;
                     pos = mBoxsRoot.worldToLocalMatrix.MultiplyPoint(pos);
                     sender.SetRealPos(pos);
@@ -562,7 +560,7 @@ public class ScrollItem : DirtyObject
                     if (ut != null)
                     {
                         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                        pos += mOffsetPos;
+                        pos += offsetPos;
                         pos.z = 0;
                         pos = sender.transform.parent.worldToLocalMatrix.MultiplyPoint(pos);
                         sender.SetRealPos(pos);
@@ -591,8 +589,7 @@ public class ScrollItem : DirtyObject
         {
             if (OnMoving != null)
             {
-                Vector3 mCollisionPos = GetCollisionPos();
-                OnMoving(this, mCollisionPos, sender);
+                OnMoving(this, GetCollisionPos(), sender);
             }
         }
 
@@ -871,7 +868,7 @@ public class ScrollItem : DirtyObject
             }
             else
             {
-                Vector3 mOffsetPos = GetOffsetPos();
+                Vector3 offsetPos = GetOffsetPos();
                 sender.CanDragMove = true;
                 sender.GetComponent<UIDragScrollView>().enabled = false;
                 sender.GetComponent<UIDragScrollView>().scrollView.Press(false);
@@ -888,7 +885,7 @@ public class ScrollItem : DirtyObject
                     if (us == null)
                     {
                         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                        pos += mOffsetPos;
+                        pos += offsetPos;
                         pos.z = 0;
                         pos = mBoxsRoot.worldToLocalMatrix.MultiplyPoint(pos);
                         sender.SetRealPos(pos);
@@ -902,7 +899,7 @@ public class ScrollItem : DirtyObject
                     if (us != null)
                     {
                         Vector3 pos = UICamera.mainCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
-                        pos += mOffsetPos;
+                        pos += offsetPos;
                         pos.z = 0;
                         pos = sender.transform.parent.worldToLocalMatrix.MultiplyPoint(pos);
                         sender.SetRealPos(pos);
@@ -930,8 +927,7 @@ public class ScrollItem : DirtyObject
         {
             if (OnMoving != null)
             {
-                Vector3 mCollisionPos = GetCollisionPos();
-                OnMoving(this, mCollisionPos, sender);
+                OnMoving(this, GetCollisionPos(), sender);
             }
         }
         return false;
