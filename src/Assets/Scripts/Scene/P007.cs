@@ -176,7 +176,7 @@ public class P007 : PBaseScene
 
     private void InitScroll()
     {
-        Dictionary<string, ScrollItemTemplate> list = ScrollItemTemplate.Dic();
+        Dictionary<string, ScrollItemTemplate> templates = ScrollItemTemplate.Dic();
 
         // 主集合  
         UIScrollView mainScroll = GameUtils.GetComponent<UIScrollView>(mCenter, "diyBar/MainScroll/main/scroll", "/");
@@ -218,7 +218,7 @@ public class P007 : PBaseScene
         }
         
         int valueUp = 0;
-        foreach (KeyValuePair<string, ScrollItemTemplate> pair in list)
+        foreach (KeyValuePair<string, ScrollItemTemplate> pair in templates)
         {
             if ("p007_mainIcon" == pair.Value.Type)
             {
@@ -265,7 +265,7 @@ public class P007 : PBaseScene
             Transform child = higherArchy.transform.GetChild(childIndex);
             int childNum = GetGameObjectNameLastNumber(child.gameObject);
 
-            Scroll temp = new Scroll()
+            Scroll childScroll = new Scroll()
             {
                 scroll = GameUtils.GetComponent<UIScrollView>(child.gameObject, "scroll", "/"),
                 bar = GameUtils.GetComponent<UIScrollBar>(child.gameObject, "bar", "/")
@@ -274,7 +274,7 @@ public class P007 : PBaseScene
             {
                 m_childScrollArray = new Dictionary<int, Scroll>();
             }
-            m_childScrollArray.Add(childNum, temp);
+            m_childScrollArray.Add(childNum, childScroll);
 
             GameObject childDrag = GameUtils.FindGameObjectByName(child.gameObject, "drag", "/");
             if (childDrag)
@@ -290,7 +290,7 @@ public class P007 : PBaseScene
                 };
             }
 
-            mainScrollPosControl = GameUtils.AddBehaviour<ScrollPositionControl>(temp.scroll.gameObject);
+            mainScrollPosControl = GameUtils.AddBehaviour<ScrollPositionControl>(childScroll.scroll.gameObject);
             if (mainScrollPosControl)
             {
                 mainScrollPosControl.OnButtonTouchBegin += (ScrollPositionControl a) =>
@@ -306,7 +306,7 @@ public class P007 : PBaseScene
             }
             
             int value = 0;
-            foreach (KeyValuePair<string, ScrollItemTemplate> pair in list)
+            foreach (KeyValuePair<string, ScrollItemTemplate> pair in templates)
             {
                 if ("p007_diyIcon" == pair.Value.Type)
                 {
@@ -316,7 +316,7 @@ public class P007 : PBaseScene
                         continue;
                     }
 
-                    ScrollItem item = ScrollItem.Generate(m_scrollItemPrefabPath, pair.Key, temp.scroll.transform, m_itemOffset + value * Vector3.down * m_itemSpace, m_itemDragValueNeverOut);
+                    ScrollItem item = ScrollItem.Generate(m_scrollItemPrefabPath, pair.Key, childScroll.scroll.transform, m_itemOffset + value * Vector3.down * m_itemSpace, m_itemDragValueNeverOut);
                     item.transform.localScale = m_itemScale;
                     item.index = value;
                     item.parentIndex = childIndex + 1;
@@ -334,15 +334,15 @@ public class P007 : PBaseScene
                     ++value;
                     item.OnGet += OnGoldGet;
 
-                    item.mMovement = temp.scroll.movement;
+                    item.mMovement = childScroll.scroll.movement;
                     item.mVisibleLB = mainVisibleDown;
                     item.mVisibleRT = mainVisibleUP;
                 }
             }
-            temp.scroll.UpdatePosition();
+            childScroll.scroll.UpdatePosition();
             if (P007Config.GetFristUse(childNum))
             {
-                temp.bar.value = 1f;
+                childScroll.bar.value = 1f;
             }
         }
 
@@ -369,9 +369,9 @@ public class P007 : PBaseScene
         }
         
 
-        bool flag = P007Config.GetFristUse(0);
+        bool isFirstUse = P007Config.GetFristUse(0);
         UIScrollBar fristBar = GameUtils.GetComponent<UIScrollBar>(mCenter, "diyBar/IconScroll/01/bar", "/");
-        if (flag && fristBar)
+        if (isFirstUse && fristBar)
         {
             DOTween.To(() => fristBar.value, x => fristBar.value = x, 0f, m_scrollFristRollTime).SetEase(m_scrollFristRollEase);
             P007Config.SetFristUse(0, false);
@@ -531,9 +531,9 @@ public class P007 : PBaseScene
     {
         if (m_decorateArray.ContainsKey(sender.parentIndex))
         {
-            Dictionary<int, GameObject> temp = m_decorateArray[sender.parentIndex];
+            Dictionary<int, GameObject> decorates = m_decorateArray[sender.parentIndex];
             GameObject aChild = null;
-            foreach (KeyValuePair<int, GameObject> pair in temp)
+            foreach (KeyValuePair<int, GameObject> pair in decorates)
             {
                 if (!aChild)
                 {
@@ -548,7 +548,7 @@ public class P007 : PBaseScene
                 NGUITools.DestroyChildren(container.transform);
             }
 
-            foreach (KeyValuePair<int, GameObject> pair in temp)
+            foreach (KeyValuePair<int, GameObject> pair in decorates)
             {
                 pair.Value.SetActive(false);
             }
@@ -569,13 +569,13 @@ public class P007 : PBaseScene
             return null;
         }
 
-        Dictionary<int, GameObject> temp = m_decorateArray[parentIndex];
-        if (!temp.ContainsKey(childIndex))
+        Dictionary<int, GameObject> decorates = m_decorateArray[parentIndex];
+        if (!decorates.ContainsKey(childIndex))
         {
             return null;
         }
 
-        return temp[childIndex];
+        return decorates[childIndex];
     }
 
     private GameObject GetTargetDecorate(int parent, int index)
@@ -585,13 +585,13 @@ public class P007 : PBaseScene
             return null;
         }
 
-        Dictionary<int, GameObject> temp = m_decorateArray[parent];
-        if (!temp.ContainsKey(index))
+        Dictionary<int, GameObject> decorates = m_decorateArray[parent];
+        if (!decorates.ContainsKey(index))
         {
             return null;
         }
 
-        return temp[index];
+        return decorates[index];
     }
 
     private bool IsCurrentDecorate(ScrollItem sender)
