@@ -303,22 +303,22 @@ public partial class P008 : PBaseScene
                         continue;
                     }
 
-                    ScrollItem _oder = ScrollItem.Generate(m_scrollItemPrefabPath, one.Key,
+                    ScrollItem _item = ScrollItem.Generate(m_scrollItemPrefabPath, one.Key,
                         pairScroll.scroll.transform, m_itemOffset + _index * Vector3.down * m_itemSpace, m_itemDragValueNeverOut);
-                    _oder.transform.localScale = m_itemScale;
-                    _oder.index = _index;
-                    _oder.parentIndex = i + 1;
-                    _oder.OnClick += OnItemClicked;
-                    _oder.OnTouchBegin += delegate(ScrollItem a, DragObject b) { StopTip7(); };
-                    _oder.OnTouchEnd += delegate(ScrollItem a, DragObject b) { ActiveTip7(); };
-                    _oder.ClickedEndEffect = ScrollItem.TouchEffect.ScaleWithAlphaAndRestoreOldSelectAlpha1;
-                    _oder.IsSprite = true;
+                    _item.transform.localScale = m_itemScale;
+                    _item.index = _index;
+                    _item.parentIndex = i + 1;
+                    _item.OnClick += OnItemClicked;
+                    _item.OnTouchBegin += delegate(ScrollItem a, DragObject b) { StopTip7(); };
+                    _item.OnTouchEnd += delegate(ScrollItem a, DragObject b) { ActiveTip7(); };
+                    _item.ClickedEndEffect = ScrollItem.TouchEffect.ScaleWithAlphaAndRestoreOldSelectAlpha1;
+                    _item.IsSprite = true;
                     _index++;
 
-                    _oder.OnGet += OnGoldGet;
-                    _oder.mMovement = pairScroll.scroll.movement;
-                    _oder.mVisibleLB = _mainVisibleLB;
-                    _oder.mVisibleRT = _mainVisibleRT;
+                    _item.OnGet += OnGoldGet;
+                    _item.mMovement = pairScroll.scroll.movement;
+                    _item.mVisibleLB = _mainVisibleLB;
+                    _item.mVisibleRT = _mainVisibleRT;
                 }
             }
             pairScroll.scroll.UpdatePosition();
@@ -365,9 +365,9 @@ public partial class P008 : PBaseScene
 
         //第一个表情滚动条回弹顶部
 
-        bool _ishase = P008Config.GetFristUse(1);
+        bool _isFirstUse = P008Config.GetFristUse(1);
         UIScrollBar fristBar = GameUtils.GetComponent<UIScrollBar>(mCenter, "act4/frame_diy/child/01/bar");
-        if (_ishase && fristBar)
+        if (_isFirstUse && fristBar)
         {
 
             DOTween.To(delegate() { return fristBar.value; }, delegate(float x) { fristBar.value = x; }, 0, m_scrollFristRollTime).SetEase(m_scrollFristRollEase);
@@ -404,8 +404,8 @@ public partial class P008 : PBaseScene
                 one.Value.scroll.transform.parent.gameObject.SetActive(true);
                 if (roll)
                 {
-                    bool _ishase = P008Config.GetFristUse(index);
-                    if (_ishase && one.Value.bar.value != 0)
+                    bool _isFirstUse = P008Config.GetFristUse(index);
+                    if (_isFirstUse && one.Value.bar.value != 0)
                     {
                         DOTween.To(delegate() { return one.Value.bar.value; }, delegate(float x) { one.Value.bar.value = x; }, 0, 0.5f).SetEase(m_scrollFristRollEase);
                     }
