@@ -39,8 +39,7 @@ public class P020_008 : PBaseScene
         if (m_arm)
         {
             GameUtils.AddWidgetCollider(m_arm);
-            NGUIEventDelegate nGUIEventDelegate = m_arm.AddComponent<NGUIEventDelegate>();
-            nGUIEventDelegate.OnTouchBegin += OnArmTouchBegin;
+            m_arm.AddComponent<NGUIEventDelegate>().OnTouchBegin += OnArmTouchBegin;
         }
     }
 
@@ -146,10 +145,10 @@ public class P020_008 : PBaseScene
         List<DIYPlayerPrefs> diyHousesList = diyHouse.List;
         for (int i = 1; i <= diyHousesList.Count; i++)
         {
-            DIYPlayerPrefs dy = diyHousesList[i - 1];
-            if (!dy.IsDirty)
+            DIYPlayerPrefs prefs = diyHousesList[i - 1];
+            if (!prefs.IsDirty)
             {
-                GameObject goDeco = GetHouseDecorate(i, dy.m_selectIndex);
+                GameObject goDeco = GetHouseDecorate(i, prefs.m_selectIndex);
                 if (goDeco)
                 {
                     goDeco.SetActive(true);
