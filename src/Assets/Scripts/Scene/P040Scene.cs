@@ -74,14 +74,14 @@ public class P040Scene : PBaseScene
         }
         {
             //重置每日签到的状态
-            int res = IsSignInFinish();
+            int daysSinceSignIn = IsSignInFinish();
             int signIndays = GetSignInDays();
-            if (res > 1)
+            if (daysSinceSignIn > 1)
             {
                 signIndays = 0;
                 SetSignInDays(0);
             }
-            else if (res == 1 && signIndays >= 7)
+            else if (daysSinceSignIn == 1 && signIndays >= 7)
             {
                 signIndays = 0;
                 SetSignInDays(0);
@@ -136,11 +136,11 @@ public class P040Scene : PBaseScene
     protected override void SuperStart()
     {
         base.SuperStart();
-        int res = IsSignInFinish(); // 判断玩家是否已经领取奖励了（当天已经领完了返回0，返回非零是没有领）
+        int daysSinceSignIn = IsSignInFinish(); // 判断玩家是否已经领取奖励了（当天已经领完了返回0，返回非零是没有领）
         m_collect = this.FindUnderAnchorGameObject("button_collect", AnchorType.Center);
         if (m_collect)
         {
-            if (res != 0)
+            if (daysSinceSignIn != 0)
             {
                 NGUITools.AddWidgetCollider(m_collect);
                 NGUIEventDelegate del = m_collect.AddComponent<NGUIEventDelegate>();
@@ -153,7 +153,7 @@ public class P040Scene : PBaseScene
         }
         if (m_day)
         {
-            if (res != 0)
+            if (daysSinceSignIn != 0)
             {
                 NGUITools.AddWidgetCollider(m_day.gameObject);
                 NGUIEventDelegate del = m_day.gameObject.AddComponent<NGUIEventDelegate>();
@@ -279,11 +279,11 @@ public class P040Scene : PBaseScene
         {
             m_particle.Play();
         }
-        int num = 10;
+        int coins = 10;
         UILabel lblCoin = GameUtils.GetComponent<UILabel>(m_day, "ScaleLayer/text_coinNum", "/");
         if (lblCoin)
         {
-            num = int.Parse(lblCoin.text);
+            coins = int.Parse(lblCoin.text);
         }
         Vector3 collectOldScale = m_collect.transform.localScale;
         if (sender.gameObject == m_collect)
@@ -297,7 +297,7 @@ public class P040Scene : PBaseScene
         {
             ok.SetActive(true);
         }
-        CoinEffectUtil.CreateGoldAndMoveToUI(mCoinPanel, m_day.transform.position, mUICoinBox.GetComponent<UI_CoinBox>().CoinPosition, num, 0.5f, () =>
+        CoinEffectUtil.CreateGoldAndMoveToUI(mCoinPanel, m_day.transform.position, mUICoinBox.GetComponent<UI_CoinBox>().CoinPosition, coins, 0.5f, () =>
         {
             Invoke("DelayGoToMain", m_waitSecond);
         }, false);
@@ -377,17 +377,17 @@ public class P040Scene : PBaseScene
                     var enumerator = collection.GetEnumerator();
                     while (enumerator.MoveNext())
                     {
-                        var enu = enumerator.Current;
-                        enu.Value.gameObject.SetActive(false);
+                        var pair = enumerator.Current;
+                        pair.Value.gameObject.SetActive(false);
                     }
                 }
             }
             else
             {
-                GameObject temp = this.GetTeddyDecorate(i, pref.m_selectIndex);
-                if (temp)
+                GameObject selected = this.GetTeddyDecorate(i, pref.m_selectIndex);
+                if (selected)
                 {
-                    Transform parent = temp.transform.parent;
+                    Transform parent = selected.transform.parent;
                     for (int j = 0; parent && j < parent.transform.childCount; j++)
                     {
                         Transform ch = parent.transform.GetChild(j);
@@ -397,7 +397,7 @@ public class P040Scene : PBaseScene
                         }
                         parent.transform.GetChild(j).gameObject.SetActive(false);
                     }
-                    temp.SetActive(true);
+                    selected.SetActive(true);
                 }
             }
         }
