@@ -105,9 +105,9 @@ public class PageTests
         GameObject go = new GameObject("P040");
         go.SetActive(false);
         P040Scene signIn = go.AddComponent<P040Scene>();
-        Assert.True(P040Scene.IsSignInFinish() > 1);
+        Assert.True(P040Scene.DaysSinceSignIn() > 1);
         signIn.WirteDateTime();
-        Assert.Equal(0, P040Scene.IsSignInFinish());
+        Assert.Equal(0, P040Scene.DaysSinceSignIn());
     }
 
     [Fact]

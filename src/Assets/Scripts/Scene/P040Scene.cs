@@ -74,7 +74,7 @@ public class P040Scene : PBaseScene
         }
         {
             //重置每日签到的状态
-            int daysSinceSignIn = IsSignInFinish();
+            int daysSinceSignIn = DaysSinceSignIn();
             int signIndays = GetSignInDays();
             if (daysSinceSignIn > 1)
             {
@@ -136,7 +136,7 @@ public class P040Scene : PBaseScene
     protected override void SuperStart()
     {
         base.SuperStart();
-        int daysSinceSignIn = IsSignInFinish(); // 判断玩家是否已经领取奖励了（当天已经领完了返回0，返回非零是没有领）
+        int daysSinceSignIn = DaysSinceSignIn(); // 判断玩家是否已经领取奖励了（当天已经领完了返回0，返回非零是没有领）
         m_collect = this.FindUnderAnchorGameObject("button_collect", AnchorType.Center);
         if (m_collect)
         {
@@ -203,7 +203,7 @@ public class P040Scene : PBaseScene
         }
     }
 
-    public static int IsSignInFinish()
+    public static int DaysSinceSignIn()
     {
         //返回值
         // 0 玩家已经领取今天的签到奖励

@@ -61,7 +61,7 @@ public class P050 : PBaseScene
 
     private void Go2NextScene()
     {
-        if (P040Scene.IsSignInFinish() > 0)
+        if (P040Scene.DaysSinceSignIn() > 0)
         {
             this.SetSceneTouchEnable(false);
             this.ChangeScreen(() =>
