@@ -32,9 +32,9 @@ public class P052 : PopupBoxBase {
 			for (int i = 0; i < rootGO.transform.childCount; ++i) {
 				Transform tran = rootGO.transform.GetChild(i);
 				if (tran.name.StartsWith("level_")) {
-					P052LevelObject script = tran.GetComponent<P052LevelObject>();
-					script.OnTouchOnce += OnLevelObjectTouch;
-					m_levelObjectArray.Add(script);
+					P052LevelObject levelObject = tran.GetComponent<P052LevelObject>();
+					levelObject.OnTouchOnce += OnLevelObjectTouch;
+					m_levelObjectArray.Add(levelObject);
 				}
 			}
 		}
@@ -97,8 +97,8 @@ public class P052 : PopupBoxBase {
 		}
 	}
 
-	protected void OnLevelObjectTouch(P052LevelObject go) {
-		if (!go || go.IsGet() == false) {
+	protected void OnLevelObjectTouch(P052LevelObject touched) {
+		if (!touched || touched.IsGet() == false) {
 			return;
 		}
 
@@ -130,7 +130,7 @@ public class P052 : PopupBoxBase {
 			if (m_levelObjectArray[i].IsGet()) {
 				var panel = m_levelObjectArray[i].GetComponent<UIPanel>();
 				if (panel) {
-					if (go == m_levelObjectArray[i]) {
+					if (touched == m_levelObjectArray[i]) {
 						m_levelObjectArray[i].SetPanelOrder(orderStart + m_levelObjectArray.Count);
 					}
 					else {
