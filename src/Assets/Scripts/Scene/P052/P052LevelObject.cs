@@ -192,7 +192,7 @@ public class P052LevelObject : MonoBehaviour {
 	}
 
 	protected void ChangeState(int i = 1, bool voice = true) {
-		int temp = m_state;
+		int oldState = m_state;
 		if (IsGet() == false) {
 			if (voice) {
 				Common.PlaySoundEffect("P052:duang"); 
@@ -242,7 +242,7 @@ public class P052LevelObject : MonoBehaviour {
 		}
 
 
-		if (temp != m_state) {
+		if (oldState != m_state) {
 			WriteState();
 		}
 
