@@ -148,7 +148,7 @@ public class P052LevelObject : MonoBehaviour {
 		Vector3 scale = Vector3.one;
 		if (m_carpet) {
 			Vector3 size = (Vector3)GameUtils.VectorMulVector1st(P052.s_carpetWidgetSize, P052.s_carpetScale);
-			scale = (Vector3)GameUtils.Widget2Scale(m_carpet, size);
+			scale = GameUtils.Widget2Scale(m_carpet, size);
             vec = (Vector3)GameUtils.VectorMulVector1st(scale, vec);
 			vec = GameUtils.Location2World(m_carpet, vec);
 		}
@@ -172,7 +172,7 @@ public class P052LevelObject : MonoBehaviour {
 		Vector3 scale = Vector3.one;
 		if (m_carpet) {
 			Vector3 size = (Vector3)GameUtils.VectorMulVector1st(P052.s_carpetWidgetSize, P052.s_carpetScale);
-			scale = (Vector3)GameUtils.Widget2Scale(m_carpet, size);
+			scale = GameUtils.Widget2Scale(m_carpet, size);
             vec = GameUtils.World2Location(m_carpet, vec);
             vec = (Vector3)GameUtils.VectorMulVector1st(vec, scale);
 		}
