@@ -839,7 +839,7 @@ public class P051Scene : PBaseScene
 		{
 			int	pixelWidth2Hintht = (int)(textureRate * Screen.height);
 
-			int		posx = (int)(Screen.width - pixelWidth2Hintht)/2 + 30;
+			int		posx = (Screen.width - pixelWidth2Hintht)/2 + 30;
 			int		posy = (Screen.height - 50) - 74;
 
 			WJUtils.ShowMoreGameButton(posx, posy, 74, 74, "YOUR_MORE_GAMES_APP_ID", "market://search?q=examplestudio&c=apps", '1', false);
