@@ -56,11 +56,10 @@ public class P008Bezier : MonoBehaviour
         CurTime = CurTime > TotalTime ? TotalTime : CurTime;
         CurTime = CurTime < 0 ? 0 : CurTime;
         float percent = CurTime / TotalTime;
-        int num = (int)(m_pointList.Count * percent);
-        num = num > m_pointList.Count - 1 ? m_pointList.Count - 1 : num;
-        num = num < 0 ? 0 : num;
-        Vector3 vector3 = m_pointList[num];
-        this.transform.localPosition = vector3;
+        int index = (int)(m_pointList.Count * percent);
+        index = index > m_pointList.Count - 1 ? m_pointList.Count - 1 : index;
+        index = index < 0 ? 0 : index;
+        this.transform.localPosition = m_pointList[index];
 
         if (percent == 1)
         {
