@@ -327,8 +327,8 @@ public class P006Kiki : PBaseScene
 		{
 			Vector3 end = armParent.transform.localPosition;
 			GameObject arm = GameUtils.FindGameObjectByName(armParent, "arm_r");
-			GameObject CC_arm = GameUtils.FindGameObjectStartWith(arm, "arm");
-			Vector3 v = GameUtils.GetWidgetSize2D(CC_arm, true);
+			GameObject armPicture = GameUtils.FindGameObjectStartWith(arm, "arm");
+			Vector3 v = GameUtils.GetWidgetSize2D(armPicture, true);
 			v *= 0.65f;
 			Vector3 start = GameUtils.SetTransformOutScreen2D(armParent, v.x, v.y, AnchorType.Bottom);
 			armParent.SetActive(true);
@@ -386,8 +386,8 @@ public class P006Kiki : PBaseScene
 			}
 
 			Destroy(collider);
-			GameObject CC_arm = GameUtils.FindGameObjectStartWith(sender.gameObject, "arm");
-			Vector3 v = GameUtils.GetWidgetSize2D(CC_arm, true);
+			GameObject armPicture = GameUtils.FindGameObjectStartWith(sender.gameObject, "arm");
+			Vector3 v = GameUtils.GetWidgetSize2D(armPicture, true);
 			v *= 0.65f;
 			Vector3 to = GameUtils.SetTransformOutScreen2D(sender.gameObject, v.x, v.y, AnchorType.Bottom, Vector3.zero, false);
 			to.x = sender.transform.localPosition.x;
@@ -405,19 +405,19 @@ public class P006Kiki : PBaseScene
 
 	void MoveArmOut()
 	{
-		GameObject act1 = FindUnderAnchorGameObject("act12/arm", AnchorType.Center);
-		if(act1)
+		GameObject armParent = FindUnderAnchorGameObject("act12/arm", AnchorType.Center);
+		if(armParent)
 		{
-			NGUIEventDelegate du = GameUtils.GetComponent<NGUIEventDelegate>(act1, "arm_r");
-			if(du)
+			NGUIEventDelegate armTouch = GameUtils.GetComponent<NGUIEventDelegate>(armParent, "arm_r");
+			if(armTouch)
 			{
-				OnArmTouchBegin(du);
+				OnArmTouchBegin(armTouch);
 			}
 
-			du = GameUtils.GetComponent<NGUIEventDelegate>(act1, "arm_l");
-			if (du)
+			armTouch = GameUtils.GetComponent<NGUIEventDelegate>(armParent, "arm_l");
+			if (armTouch)
 			{
-				OnArmTouchBegin(du);
+				OnArmTouchBegin(armTouch);
 			}
 		}
 	}
@@ -456,10 +456,10 @@ public class P006Kiki : PBaseScene
 		GameObject go = FindUnderAnchorGameObject("act12/kiki/mouse", AnchorType.Center);
 		if(go)
 		{
-			NGUIEventDelegate gou = go.GetComponent<NGUIEventDelegate>();
-			if(gou)
+			NGUIEventDelegate mouseTouch = go.GetComponent<NGUIEventDelegate>();
+			if(mouseTouch)
 			{
-				OnMouseTouchBegin(gou);
+				OnMouseTouchBegin(mouseTouch);
 			}
 		}
 	}
@@ -574,13 +574,13 @@ public class P006Kiki : PBaseScene
 				tmp = GameUtils.FindGameObjectStartWith(tmp, "mouse");
 			}
 
-			UIWidget du = null;
+			UIWidget boneWidget = null;
 			if(tmp)
-				du = tmp.GetComponent<UIWidget>();
+				boneWidget = tmp.GetComponent<UIWidget>();
 
-			if (du)
+			if (boneWidget)
 			{
-				DOTween.ToAlpha(() => { return(du.color);}, x => { du.color = x; }, 0, _FishFadeOutTime);
+				DOTween.ToAlpha(() => { return(boneWidget.color);}, x => { boneWidget.color = x; }, 0, _FishFadeOutTime);
 			}
 
 			ParticleSystem pas = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "click_teeth");
