@@ -892,9 +892,9 @@ public class P006Fifi : PBaseScene
                     AutoAddCoin(renderer.gameObject);
                 });
 
-                ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
-                if (toothPaste && false == toothPaste.isPlaying) {
-                    toothPaste.Play();
+                ParticleSystem bubbleEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
+                if (bubbleEffect && false == bubbleEffect.isPlaying) {
+                    bubbleEffect.Play();
                 }
             }
         }
@@ -910,9 +910,9 @@ public class P006Fifi : PBaseScene
 
         Common.StopSoundEffect("P006_fifi:brush_teeth");
 
-        ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
-        if (toothPaste) {
-            toothPaste.Stop();
+        ParticleSystem bubbleEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
+        if (bubbleEffect) {
+            bubbleEffect.Stop();
         }
 
         if (m_toothDirty) {
@@ -996,10 +996,10 @@ public class P006Fifi : PBaseScene
         GameObject game6 = FindUnderAnchorGameObject("act6", AnchorType.Center);
         m_teethDirty = null;
 
-        GameObject b = GameUtils.FindGameObjectByName(game6, "shitSmoke", "/");
-        for (int i = 0; b && i < b.transform.childCount; ++i) {
-            Transform b_child = b.transform.GetChild(i);
-            UIWidget uw = b_child.GetComponent<UIWidget>();
+        GameObject shitSmoke = GameUtils.FindGameObjectByName(game6, "shitSmoke", "/");
+        for (int i = 0; shitSmoke && i < shitSmoke.transform.childCount; ++i) {
+            Transform child = shitSmoke.transform.GetChild(i);
+            UIWidget uw = child.GetComponent<UIWidget>();
             if (uw) {
                 DOTween.ToAlpha(
                     delegate() {
@@ -1050,9 +1050,9 @@ public class P006Fifi : PBaseScene
                     AutoAddCoin(renderer.gameObject);
                 });
 
-                ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
-                if (toothPaste && false == toothPaste.isPlaying) {
-                    toothPaste.Play();
+                ParticleSystem dirtEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
+                if (dirtEffect && false == dirtEffect.isPlaying) {
+                    dirtEffect.Play();
                 }
             }
         }
@@ -1068,9 +1068,9 @@ public class P006Fifi : PBaseScene
 
         Common.StopSoundEffect("P006_fifi:brush_tongue");
 
-        ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
-        if (toothPaste) {
-            toothPaste.Stop();
+        ParticleSystem dirtEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
+        if (dirtEffect) {
+            dirtEffect.Stop();
         }
 
         if (m_teethDirty) {
