@@ -300,10 +300,8 @@ public class P006Fifi : PBaseScene
 
             Destroy(armCollider);
 
-            GameObject goto_go = sender.gameObject;
-
             const float offsetParcent2D = 0.65f;
-            Vector3 targetPos = GameUtils.GetWidgetSize2D(goto_go, true);
+            Vector3 targetPos = GameUtils.GetWidgetSize2D(sender.gameObject, true);
             targetPos *= offsetParcent2D;   // 惯性移动
             targetPos = GameUtils.SetTransformOutScreen2D(sender.gameObject, targetPos.x, targetPos.y, AnchorType.Bottom, Vector3.zero, false);
 
