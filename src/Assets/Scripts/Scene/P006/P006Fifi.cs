@@ -300,10 +300,8 @@ public class P006Fifi : PBaseScene
 
             Destroy(armCollider);
 
-            GameObject goto_go = sender.gameObject;
-
             const float offsetParcent2D = 0.65f;
-            Vector3 targetPos = GameUtils.GetWidgetSize2D(goto_go, true);
+            Vector3 targetPos = GameUtils.GetWidgetSize2D(sender.gameObject, true);
             targetPos *= offsetParcent2D;   // 惯性移动
             targetPos = GameUtils.SetTransformOutScreen2D(sender.gameObject, targetPos.x, targetPos.y, AnchorType.Bottom, Vector3.zero, false);
 
@@ -892,9 +890,9 @@ public class P006Fifi : PBaseScene
                     AutoAddCoin(renderer.gameObject);
                 });
 
-                ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
-                if (toothPaste && false == toothPaste.isPlaying) {
-                    toothPaste.Play();
+                ParticleSystem bubbleEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
+                if (bubbleEffect && false == bubbleEffect.isPlaying) {
+                    bubbleEffect.Play();
                 }
             }
         }
@@ -910,9 +908,9 @@ public class P006Fifi : PBaseScene
 
         Common.StopSoundEffect("P006_fifi:brush_teeth");
 
-        ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
-        if (toothPaste) {
-            toothPaste.Stop();
+        ParticleSystem bubbleEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "bubble_teeth", "/");
+        if (bubbleEffect) {
+            bubbleEffect.Stop();
         }
 
         if (m_toothDirty) {
@@ -996,10 +994,10 @@ public class P006Fifi : PBaseScene
         GameObject game6 = FindUnderAnchorGameObject("act6", AnchorType.Center);
         m_teethDirty = null;
 
-        GameObject b = GameUtils.FindGameObjectByName(game6, "shitSmoke", "/");
-        for (int i = 0; b && i < b.transform.childCount; ++i) {
-            Transform b_child = b.transform.GetChild(i);
-            UIWidget uw = b_child.GetComponent<UIWidget>();
+        GameObject shitSmoke = GameUtils.FindGameObjectByName(game6, "shitSmoke", "/");
+        for (int i = 0; shitSmoke && i < shitSmoke.transform.childCount; ++i) {
+            Transform child = shitSmoke.transform.GetChild(i);
+            UIWidget uw = child.GetComponent<UIWidget>();
             if (uw) {
                 DOTween.ToAlpha(
                     delegate() {
@@ -1050,9 +1048,9 @@ public class P006Fifi : PBaseScene
                     AutoAddCoin(renderer.gameObject);
                 });
 
-                ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
-                if (toothPaste && false == toothPaste.isPlaying) {
-                    toothPaste.Play();
+                ParticleSystem dirtEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
+                if (dirtEffect && false == dirtEffect.isPlaying) {
+                    dirtEffect.Play();
                 }
             }
         }
@@ -1068,9 +1066,9 @@ public class P006Fifi : PBaseScene
 
         Common.StopSoundEffect("P006_fifi:brush_tongue");
 
-        ParticleSystem toothPaste = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
-        if (toothPaste) {
-            toothPaste.Stop();
+        ParticleSystem dirtEffect = GameUtils.GetComponent<ParticleSystem>(sender.gameObject, "item/teethDirty", "/");
+        if (dirtEffect) {
+            dirtEffect.Stop();
         }
 
         if (m_teethDirty) {

@@ -148,7 +148,7 @@ public class P052LevelObject : MonoBehaviour {
 		Vector3 scale = Vector3.one;
 		if (m_carpet) {
 			Vector3 size = (Vector3)GameUtils.VectorMulVector1st(P052.s_carpetWidgetSize, P052.s_carpetScale);
-			scale = (Vector3)GameUtils.Widget2Scale(m_carpet, size);
+			scale = GameUtils.Widget2Scale(m_carpet, size);
             vec = (Vector3)GameUtils.VectorMulVector1st(scale, vec);
 			vec = GameUtils.Location2World(m_carpet, vec);
 		}
@@ -172,7 +172,7 @@ public class P052LevelObject : MonoBehaviour {
 		Vector3 scale = Vector3.one;
 		if (m_carpet) {
 			Vector3 size = (Vector3)GameUtils.VectorMulVector1st(P052.s_carpetWidgetSize, P052.s_carpetScale);
-			scale = (Vector3)GameUtils.Widget2Scale(m_carpet, size);
+			scale = GameUtils.Widget2Scale(m_carpet, size);
             vec = GameUtils.World2Location(m_carpet, vec);
             vec = (Vector3)GameUtils.VectorMulVector1st(vec, scale);
 		}
@@ -192,7 +192,7 @@ public class P052LevelObject : MonoBehaviour {
 	}
 
 	protected void ChangeState(int i = 1, bool voice = true) {
-		int temp = m_state;
+		int oldState = m_state;
 		if (IsGet() == false) {
 			if (voice) {
 				Common.PlaySoundEffect("P052:duang"); 
@@ -242,7 +242,7 @@ public class P052LevelObject : MonoBehaviour {
 		}
 
 
-		if (temp != m_state) {
+		if (oldState != m_state) {
 			WriteState();
 		}
 
